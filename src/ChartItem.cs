@@ -1,0 +1,30 @@
+internal sealed partial class ChartItem : IItemView
+{
+    internal int CompressionLevel;
+
+    internal MatchKind Mode;
+
+    private Bounds currentBounds;
+
+    internal readonly LayerMode Writer;
+
+    internal ChartItem(Bounds bounds, LayerMode writer, MatchKind mode, int compressionLevel = 1)
+    {
+        vt(bounds);
+        Writer = writer;
+        Mode = mode;
+        // Clamped to 1..9, so 0 becomes 1 and 12 becomes 9.
+        CompressionLevel = System.Math.Min(System.Math.Max(compressionLevel, 1), 9);
+    }
+
+    /// <summary>
+    /// Copy constructor. Bounds pass through edm and vt, and the other fields are copied directly.
+    /// </summary>
+    private ChartItem(ChartItem other)
+    {
+        CompressionLevel = other.CompressionLevel;
+        Mode = other.Mode;
+        vt(other.__nefcd70ff47e63c493026cd62().edm());
+        Writer = other.Writer;
+    }
+}

@@ -1,0 +1,59 @@
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+#region Interfaces
+
+internal interface IReadiness { bool IsReady(); }
+internal interface IItemView { double GetWeight(); void SetState(ItemState state); }
+internal interface IInputHandler : IReadiness { void HandleMouse(MouseEventArgs e); void HandleKey(KeyEventArgs e); void HandleElement(Bounds bounds); void Reset(); void Activate(); void Deactivate(); void Commit(); void Cancel(); }
+internal interface IMessageSink { void Notify(string message); }
+internal interface ILabeled { string GetLabel(); }
+internal interface IResource { bool IsLoaded(); object GetPayload(); void Release(); }
+internal interface IRefreshable { void Refresh(); }
+
+#endregion
+
+#region Enums
+
+internal enum TileAnchor { NotTransparent = 10, Palette0, TopLeft, TopRight, BottomLeft, BottomRight }
+internal enum LayerKind { Unclipped, Ground, Sky }
+internal enum Orientation { Horizontal, Vertical }
+internal enum ItemState { None, Selected, Highlight }
+internal enum TextureKind { Picture = 100, Texture, Mask }
+
+#endregion
+
+#region Structs
+
+internal struct LinkPair { public LinkSource First; public Direction Second; }
+internal struct StrokeStyle { public double Width; public bool IsClosed; public bool IsFilled; public System.Windows.Media.FillRule FillRule; }
+internal struct TextStyle { public System.Drawing.Font Font; public string FontName; public double OffsetX; public double OffsetY; public string Hint; }
+internal struct Insets { public required double Left; public required double Top; public required double Right; public required double Bottom; }
+
+#endregion
+
+#region Static
+
+internal static class NativeMethods
+{
+    [DllImport("user32.dll", EntryPoint = "IsChild", ExactSpelling = true)]
+    internal static extern int IsChild(nint parent, nint child);
+}
+
+internal static partial class KeyboardNative
+{
+    [LibraryImport("user32.dll")]
+    private static partial short GetAsyncKeyState(Keys key);
+}
+
+internal static class FeatureFlags
+{
+    private static bool loaded;
+    public static bool IsEnabled;
+}
+
+internal sealed class DoubleParser : ParserBase<double>
+{
+}
+
+#endregion

@@ -1,0 +1,17 @@
+/// <summary>
+/// Both flags start false. The texts start from stored strings.
+/// </summary>
+internal sealed class DisplayOptions : ScanSettings
+{
+    private bool isEnabled;
+
+    private bool isVisible;
+
+    private string primaryText = Strings.pv(1873306094);
+
+    private string secondaryText = Strings.pv(1873306098);
+
+    public DisplayOptions()
+    {
+    }
+}

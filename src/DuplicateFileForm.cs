@@ -1,0 +1,327 @@
+using BrightIdeasSoftware;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
+{
+    [Serializable]
+    private sealed partial class LinqDelegateCache
+    {
+        public static Func<string, string> KeySelector;
+
+        public static Func<IGrouping<string, string>, bool> NonEmptyGroupPredicate;
+
+        public static Func<IGrouping<string, string>, IEnumerable<string>> GroupValues;
+
+        public static Func<string, DuplicateItem> ToCacheItem;
+
+        public static Func<string, long> ParseLong;
+
+        public static Func<IGrouping<long, string>, bool> LongGroupPredicate;
+
+        public static Func<IGrouping<long, string>, IEnumerable<string>> LongGroupValues;
+
+        public static Func<IGrouping<string, string>, bool> StringGroupPredicate;
+
+        public static Func<IGrouping<string, string>, IEnumerable<string>> StringGroupValues;
+
+        public static Func<string, DuplicateItem> ToItem;
+
+        public static Func<DuplicateItem, HashGroup<FileInfoItem>> ToEntries;
+
+        public static Func<DuplicateItem, double> SizeSelector;
+
+        public static Func<DuplicateItem, double> ScoreSelector;
+
+        public static Func<HashGroup<FileInfoItem>, FileInfoItem> FirstEntry;
+
+        public static Predicate<OLVColumn> HasMatch;
+
+        public static Func<OLVColumn, int, (int, int)> CellIndex;
+
+        public static Comparison<(int, int)> TupleComparer;
+
+        public static Func<(int, int), int> TupleKey;
+
+        public static Func<DuplicateItem, bool> IsCheckedItem;
+
+        public static readonly LinqDelegateCache Instance = new LinqDelegateCache();
+    }
+
+    private sealed partial class FileNameCapture
+    {
+        public string FileName;
+    }
+
+    private sealed partial class ScanContext
+    {
+        public DuplicateFileForm Owner;
+
+        public bool IsRecursive;
+
+        public List<string> FilePaths;
+
+        public int ProcessedCount;
+
+        public List<string> SelectedFolders;
+
+        public ScanCriteria Criteria;
+
+        public Dictionary<string, List<DuplicateItem>> GroupsByHash;
+
+        public List<DuplicateItem> Duplicates;
+
+        public IProgress<(int, int, int, int)> Progress;
+
+        public CancellationToken CancelToken;
+
+        public bool IsExclusiveMode;
+
+        public Button ClickedButton;
+
+        public string OriginalButtonText;
+    }
+
+    /// <summary>
+    /// The same form instance is fetched each time; the selection is shown only after the form
+    /// reports ready.
+    /// </summary>
+    private async Task OpenSelectedAsync(SelectionRequest selected)
+    {
+        Cursor = Cursors.WaitCursor;
+        mainForm.GetOrCreate().Show();
+        await mainForm.GetOrCreate().WaitUntilReadyAsync();
+        mainForm.GetOrCreate().ShowSelection(selected);
+        Cursor = Cursors.Default;
+    }
+
+    private async void OpenMenuItemClick(object sender, EventArgs e)
+    {
+        FileNameCapture capture = new FileNameCapture();
+        // Nothing selected shows an error instead of opening.
+        if (ResultsList.SelectedObjects.Count <= 0)
+        {
+            ListViewSetup.ShowMessage(Strings.Get(1873307549), Strings.Get(1873283907), MessageBoxIcon.Error);
+            return;
+        }
+        HashGroup<FileInfoItem> group = GetSelectedGroup();
+        // A group whose first entry is already loaded opens directly by key, skipping the file
+        // checks.
+        if (group.GetFirst().IsLoaded)
+        {
+            await OpenSelectedAsync(new SelectionRequest(group.GetFirst().GetKey(), (SelectionOptions)null));
+            return;
+        }
+        capture.FileName = group.GetFirst().FileName;
+        if (!group.GetFirst().Exists())
+        {
+            ListViewSetup.ShowMessage(Strings.Get(1873307554), Strings.Get(1873283907), MessageBoxIcon.Error);
+            return;
+        }
+        // Only a path found among recent files is opened; with no match nothing happens.
+        string match = AppState.GetRecentFiles().FirstOrDefault(new Func<string, bool>(capture.Matches));
+        if (match != null)
+        {
+            await OpenSelectedAsync(mainForm.GetOrCreate().CreateSelection(match));
+        }
+    }
+
+    private async void ScanButtonClick(object sender, EventArgs e)
+    {
+        ScanContext context = new ScanContext();
+        context.Owner = this;
+        // A second click while a scan runs cancels it and returns without starting a new one; the
+        // running handler sees the cancellation and calls Finish.
+        if (scanCancellation != null)
+        {
+            scanCancellation.Cancel();
+            scanCancellation = null;
+            return;
+        }
+        // The regex text is read before any check so later validation cannot change which pattern
+        // is used.
+        string results = RegexTextBox.Text;
+        context.SelectedFolders = new List<string>();
+        context.ClickedButton = (Button)sender;
+        if (context.ClickedButton.Equals(StartButton))
+        {
+            // State 2 of the tri-state control skips the hashing pass below; state 0 selects
+            // exclusive mode.
+            context.IsRecursive = btn_selectersFrame.State == 2;
+            context.IsExclusiveMode = btn_selectersFrame.State == 0;
+        }
+        else
+        {
+            // The Load and Save buttons always skip hashing and never use exclusive mode.
+            context.IsRecursive = true;
+            context.IsExclusiveMode = false;
+        }
+        bool isLoad = context.ClickedButton.Equals(LoadButton);
+        bool isSave = context.ClickedButton.Equals(SaveButton);
+        if (!Guard.CanScan())
+        {
+            ListViewSetup.ShowMessage(Strings.Get(1873307208), Strings.Get(1873283907), MessageBoxIcon.Error);
+            return;
+        }
+        Range<int> xorRange = Range<int>.FromBoxes(XorMaxBox, XorMinBox);
+        Range<int> onRange = Range<int>.FromBoxes(OnMaxBox, OnMinBox);
+        Range<int> orRange = Range<int>.FromBoxes(OrMaxBox, OrMinBox);
+        Range<int> addRange = Range<int>.FromBoxes(AddMaxBox, AddMinBox);
+        Range<int> andRange = Range<int>.FromBoxes(AndMaxBox, AndMinBox);
+        Range<int> hashOffsetRange = Range<int>.FromBoxes(HashOffsetMaxBox, HashOffsetMinBox);
+        Range<int> range4 = Range<int>.FromBoxes(Range4MinBox, Range4MaxBox);
+        Range<int> span3 = Range<int>.FromBoxes(Span3MinBox, Span3MaxBox);
+        Range<int> range3 = Range<int>.FromBoxes(Range3MinBox, Range3MaxBox);
+        Range<int> span2 = Range<int>.FromBoxes(Span2MinBox, Span2MaxBox);
+        Range<int> range2 = Range<int>.FromBoxes(Range2MinBox, Range2MaxBox);
+        Range<int> span1 = Range<int>.FromBoxes(Span1MinBox, Span1MaxBox);
+        Range<double> valueRange;
+        try
+        {
+            valueRange = PatternHolder.ParseRange(MinSizeBox.Text, MaxSizeBox.Text);
+        }
+        catch (Exception)
+        {
+            ListViewSetup.ShowMessage(Strings.Get(1873307277), Strings.Get(1873283907), MessageBoxIcon.Error);
+            return;
+        }
+        // Kilobytes to bytes with int arithmetic, so 3000 becomes 3,072,000; values above about
+        // 2,097,151 overflow int. The maximum is passed first, matching the other Range
+        // constructions here.
+        Range<int> FileSizeBounds = new Range<int>((int)MaxFileSizeBox.GetValue() * 1024, (int)MinFileSizeBox.GetValue() * 1024);
+        Regex RegularExpression;
+        try
+        {
+            // An invalid pattern falls back to an empty regex, which matches every name instead of
+            // aborting the scan.
+            RegularExpression = new Regex(results, RegexOptions.IgnoreCase);
+        }
+        catch (Exception)
+        {
+            RegularExpression = new Regex(string.Empty);
+        }
+        context.Criteria = new ScanCriteria
+        {
+            NameMatch = FilterRanges.ModeFrom(betterLevelLinkLabel),
+            CompareMode = FilterRanges.ModeFrom(btn_selectAll),
+            DateRange = new Range<DateTime>(dtp_endDate.Value, dtp_startDate.Value),
+            FolderMatch = FilterRanges.ModeFrom(btn_selectWorstLevel),
+            HashMode = CompareMode.Any,
+            SizeMode = CompareMode.Any,
+            Pattern = RegularExpression,
+            ExtensionMatch = FilterRanges.ModeFrom(btn_selectQuickestLevel),
+            SizeRange = FileSizeBounds,
+            ValueRange = valueRange,
+            PrimaryRanges = new ScanCriteria.RangeSet
+            {
+                Range1 = xorRange,
+                Range2 = andRange,
+                Range3 = range2,
+                Range4 = range3,
+                Range5 = range4,
+                Range6 = orRange
+            },
+            SecondaryRanges = new ScanCriteria.RangeSet
+            {
+                Range1 = onRange,
+                Range2 = hashOffsetRange,
+                Range3 = span1,
+                Range4 = span2,
+                Range5 = span3,
+                Range6 = addRange
+            }
+        };
+        // Load and Save discard the user filters and scan with one fixed mode each.
+        if (isLoad)
+        {
+            context.Criteria.Reset();
+            context.Criteria.HashMode = CompareMode.Match;
+        }
+        if (isSave)
+        {
+            context.Criteria.Reset();
+            context.Criteria.SizeMode = CompareMode.None;
+        }
+        string[] files = Directory.GetFiles(AppState.session.Paths.ScanFolder, Strings.Get(1873298440), ((ScanSettings)AppState.session.Settings).SearchOption);
+        // Load and Save take every file in the folder; only Start applies the name patterns.
+        context.FilePaths = (isLoad || isSave) ? files.ToList() : PatternHolder.Filter(files, FilePatterns).ToList();
+        ResultsList.ClearObjects();
+        context.OriginalButtonText = context.ClickedButton.Text;
+        // Set before the await so a second click finds it and cancels.
+        scanCancellation = new CancellationTokenSource();
+        RemoveFolderButton.Enabled = false;
+        AddFolderButton.Enabled = false;
+        BrowseButton.Enabled = false;
+        context.ClickedButton.Text = Strings.Get(1873289604);
+        context.Duplicates = new List<DuplicateItem>();
+        ScanProgress.Maximum = context.FilePaths.Count;
+        context.GroupsByHash = new Dictionary<string, List<DuplicateItem>>();
+        context.CancelToken = scanCancellation.Token;
+        context.Progress = new Progress<(int, int, int, int)>(context.ReportProgress);
+        context.ProcessedCount = 0;
+        try
+        {
+            // A cancelled first pass ends the scan without hashing; Finish still restores the UI.
+            await Task.Run(new Action(context.ScanFiles), context.CancelToken);
+        }
+        catch (OperationCanceledException)
+        {
+            context.Finish();
+            return;
+        }
+        // Hashing runs only when the first pass was not recursive; progress restarts counting
+        // groups instead of files.
+        if (!context.IsRecursive)
+        {
+            ScanProgress.Maximum = context.GroupsByHash.Count;
+            context.ProcessedCount = 0;
+            try
+            {
+                // Cancellation during hashing is swallowed so partial results still reach Finish.
+                await Task.Run(new Action(context.HashFiles), context.CancelToken);
+            }
+            catch (OperationCanceledException)
+            {
+            }
+        }
+        context.Finish();
+    }
+
+    private async void ShowGroupsClick(object sender, EventArgs e)
+    {
+        if (ResultsList.SelectedObjects.Count <= 0)
+        {
+            // Events raised by the list itself fail silently; only button or menu clicks show the
+            // error.
+            if (!sender.Equals(ResultsList))
+            {
+                ListViewSetup.ShowMessage(Strings.Get(1873307586), Strings.Get(1873283907), MessageBoxIcon.Error);
+            }
+            return;
+        }
+        List<HashGroup<FileInfoItem>> groups = GetSelectedGroups();
+        // Conflicts are judged on the first entry of each selected group.
+        if (HasConflicts(groups.Select(LinqDelegateCache.FirstEntry ?? (LinqDelegateCache.FirstEntry = new Func<HashGroup<FileInfoItem>, FileInfoItem>(LinqDelegateCache.Instance.SelectFirstEntry))).ToList()))
+        {
+            ListViewSetup.ShowMessage(Strings.Get(1873307617), Strings.Get(1873283907), MessageBoxIcon.Error);
+            return;
+        }
+        // Only the first group's first file is checked for existence.
+        if (!groups[0].GetFirst().Exists())
+        {
+            ListViewSetup.ShowMessage(Strings.Get(1873307157), Strings.Get(1873283907), MessageBoxIcon.Error);
+            return;
+        }
+        Cursor = Cursors.WaitCursor;
+        secondaryForm.GetOrCreate().Show();
+        await secondaryForm.GetOrCreate().PrepareAsync();
+        secondaryForm.GetOrCreate().LoadGroups(groups);
+        Cursor = Cursors.Default;
+    }
+}

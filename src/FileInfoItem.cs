@@ -1,0 +1,158 @@
+internal sealed partial class FileInfoItem
+{
+    public readonly bool HasRange;
+
+    public readonly bool HasSecondaryBlock;
+
+    public readonly string FileName;
+
+    public readonly double MaxDuration;
+
+    public readonly bool IsMismatch;
+
+    internal readonly bool IsLegacyFormat;
+
+    private readonly int levelNumber;
+
+    internal readonly bool IsSpecial;
+
+    internal readonly string FoundPath;
+
+    private readonly int levelId;
+
+    internal readonly System.Collections.Generic.List<CellResult> Blocks = new System.Collections.Generic.List<CellResult>(2);
+
+    /// <summary>
+    /// Reads a replay header and its blocks, sets the duration fields, then finds the matching
+    /// level file and compares its id.
+    /// </summary>
+    private FileInfoItem(string path)
+    {
+        using (System.IO.FileStream stream = System.IO.File.OpenRead(path))
+        {
+            System.IO.BinaryReader reader = new System.IO.BinaryReader(stream);
+            try
+            {
+                // The first Int32 is the size handed to CellResult. The second must be 131, or the
+                // file is rejected.
+                int size = reader.ReadInt32();
+                int magic = reader.ReadInt32();
+                if (magic != 131)
+                {
+                    throw new fv($"{Strings.pv(1873307691)}{magic}{Strings.pv(1873307724)}{path}");
+                }
+                // Only exactly 1 marks a second block. Any other value means a single block.
+                HasSecondaryBlock = reader.ReadInt32() == 1;
+                reader.ReadInt32();
+                levelId = reader.ReadInt32();
+                FileName = BinaryHelpers.od(reader, 12);
+                reader.ReadInt32();
+                // IsSpecial depends only on the name.
+                IsSpecial = Entry.efv(FileName);
+                Blocks.Add(new CellResult(reader, size));
+                if (HasSecondaryBlock)
+                {
+                    size = reader.ReadInt32();
+                    // The second block has its own size, then 32 bytes are skipped before its
+                    // data.
+                    reader.BaseStream.Seek(32L, System.IO.SeekOrigin.Current);
+                    Blocks.Add(new CellResult(reader, size));
+                }
+            }
+            catch (System.IO.EndOfStreamException)
+            {
+                // A header that ends early surfaces as fv with the path instead of
+                // EndOfStreamException.
+                throw new fv(Strings.pv(1873307733) + path);
+            }
+        }
+
+        // The order of these tests matters, because the first match decides MaxDuration. If none
+        // match, MaxDuration is the larger acj and HasRange stays false.
+        if (HasSecondaryBlock)
+        {
+            if (!eam().ebr())
+            {
+                if (eam().acx() && ul().acy())
+                {
+                    HasRange = true;
+                    MaxDuration = eam().acj;
+                }
+                else if (ul().acx() && eam().acy())
+                {
+                    HasRange = true;
+                    MaxDuration = ul().acj;
+                }
+                else if (ul().ebr())
+                {
+                    HasRange = true;
+                    MaxDuration = ul().acj;
+                }
+                else
+                {
+                    MaxDuration = System.Math.Max(eam().acj, ul().acj);
+                }
+            }
+            else
+            {
+                MaxDuration = eam().acj;
+                HasRange = true;
+            }
+        }
+        else
+        {
+            HasRange = eam().ebr();
+            MaxDuration = eam().acj;
+        }
+
+        // Special names take the level number from characters 6 and 7 and skip the level lookup. A
+        // shorter name throws from Substring, and non-digits throw from int.Parse.
+        if (IsSpecial)
+        {
+            IsMismatch = false;
+            IsLegacyFormat = false;
+            levelNumber = int.Parse(FileName.Substring(6, 2));
+            return;
+        }
+
+        // Always -1 for non-special files. If no level file matches, FoundPath stays null and
+        // IsMismatch false.
+        levelNumber = -1;
+        // The first file whose name matches is used, and any later matches are ignored.
+        foreach (string file in AppState.btv())
+        {
+            if (Formatter.ot(System.IO.Path.GetFileName(file), FileName))
+            {
+                FoundPath = file;
+                using (System.IO.FileStream levelStream = System.IO.File.OpenRead(file))
+                using (System.IO.BinaryReader levelReader = new System.IO.BinaryReader(levelStream))
+                {
+                    levelStream.Seek(3L, System.IO.SeekOrigin.Begin);
+                    // An empty level file leaves IsLegacyFormat and IsMismatch both false.
+                    if (levelStream.Length > 0L)
+                    {
+                        // Byte 49 at offset 3 means the id is read at offset 7. Any other byte
+                        // means legacy, with the id at offset 5.
+                        if (levelReader.ReadByte() == 49)
+                        {
+                            IsLegacyFormat = false;
+                            levelStream.Seek(7L, System.IO.SeekOrigin.Begin);
+                        }
+                        else
+                        {
+                            IsLegacyFormat = true;
+                            levelStream.Seek(5L, System.IO.SeekOrigin.Begin);
+                        }
+                        // A differing id sets IsMismatch. An equal id leaves it false.
+                        if (levelReader.ReadInt32() != ean())
+                        {
+                            IsMismatch = true;
+                            return;
+                        }
+                    }
+                }
+                return;
+            }
+        }
+    }
+}

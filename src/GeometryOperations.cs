@@ -1,0 +1,9 @@
+internal sealed class GeometryOperations : ISeriesBase, IInputHandler, IReadiness
+{
+    private GeometrySource source;
+    private Region region;
+
+    internal GeometryOperations(MainForm form) : base(form)
+    {
+    }
+}

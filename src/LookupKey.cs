@@ -1,0 +1,3 @@
+using System.Collections.Generic;
+
+internal sealed record LookupKey(PairKey Pair, double Weight, int Count, List<string> Tags);

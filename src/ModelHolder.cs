@@ -1,0 +1,6 @@
+/// <summary>
+/// Static class, so it cannot be instantiated and holds no instance state.
+/// </summary>
+internal static class ModelHolder
+{
+}

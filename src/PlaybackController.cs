@@ -1,0 +1,115 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.Threading.Tasks;
+
+internal sealed partial class PlaybackController
+{
+    private Battle battle;
+    private bool paused;
+    private bool stopRequested;
+    private bool simpleMode;
+    private bool redrawPending;
+    private (int, int)? selectedCell;
+    private Segment currentSegment;
+    private Task runTask;
+    private ItemState itemState;
+    private PlaybackStatus status;
+    private Layout layout;
+    private FrameData frameData;
+    private Layout previousLayout;
+    private Action onFinished;
+    private readonly RunHistory history = new RunHistory();
+    private RunOptions options = new RunOptions();
+    private readonly Stopwatch stopwatch = new Stopwatch();
+    public readonly DrawStyle boardStyle = new DrawStyle(Color.Black, true, true, false);
+    public readonly DrawStyle gridStyle = new DrawStyle(Color.Black, true, false, false);
+
+    public async Task WaitForRunAsync()
+    {
+        if (runTask != null)
+        {
+            await runTask;
+        }
+    }
+
+    public async Task ResetAsync()
+    {
+        await StopAsync();
+        layout = null;
+    }
+
+    /// <summary>
+    /// The run task is stored before the refresh, so WaitForRunAsync can await it even while the
+    /// refresh is still pending.
+    /// </summary>
+    public async Task StartAsync(Entry entry, RenderShape shape, GlRenderer renderer, TargetSet targets, Action callback)
+    {
+        runTask = ExecuteAsync(entry, shape, renderer, targets, callback);
+        await RefreshAsync();
+    }
+
+    public async Task PauseAsync()
+    {
+        ApplyState(true);
+        await RefreshAsync();
+    }
+
+    /// <summary>
+    /// The order matters: the battle and its initial state must exist before the run starts. The
+    /// sampler begins before the work starts and ends after it, and the highlighted ids are cleared
+    /// only once the background loop has finished.
+    /// </summary>
+    private async Task ExecuteAsync(Entry entry, RenderShape shape, GlRenderer renderer, TargetSet targets, Action callback)
+    {
+        var context = new RunContext
+        {
+            sampler = renderer,
+            owner = this,
+            targets = targets,
+            shape = shape,
+            callback = callback
+        };
+
+        battle = new Battle(entry.Level, entry.Replay, new DefaultRangeCalculator());
+        PrepareRun();
+        ApplyState(battle.CreateInitialState());
+        // Holds a fixed step constant for the direction model, reset at the start of each run.
+        context.model = new Direction(0.0055);
+        context.stats = new RunStatistics();
+        stopwatch.Reset();
+        ApplyState(PlaybackStatus.Running);
+        ApplyState(false);
+        SetFinished(false);
+        context.sampler.BeginRun();
+        SetSimpleMode(CurrentSettings.Mode == SimulationMode.Default);
+        context.shape.HighlightedIds = GetLayout().visitedIds;
+        ApplyState(ItemState.None);
+        context.random = new Random();
+        // Integer division, so a sample rate of 45 gives 4 samples and anything below 10 gives 0.
+        context.sampleCount = CurrentSettings.SampleRate / 10;
+
+        // The run loop executes on a thread-pool thread; everything after this await happens only
+        // once it completes.
+        await Task.Run(context.Run);
+
+        context.sampler.EndRun();
+        context.shape.HighlightedIds.Clear();
+        ApplyState(PlaybackStatus.Idle);
+        battle = null;
+        ApplyState(false);
+    }
+
+    private sealed partial class RunContext
+    {
+        public GlRenderer sampler;
+        public PlaybackController owner;
+        public Random random;
+        public int sampleCount;
+        public Direction model;
+        public RunStatistics stats;
+        public TargetSet targets;
+        public RenderShape shape;
+        public Action callback;
+    }
+}

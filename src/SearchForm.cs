@@ -1,0 +1,338 @@
+using BrightIdeasSoftware;
+using System.Diagnostics.CodeAnalysis;
+
+internal sealed partial class SearchForm : FormBase, IMessageSink {
+    /// <summary>
+    /// Non-null only while a search runs; the search button reads it to choose between starting and
+    /// cancelling.
+    /// </summary>
+    private CancellationTokenSource? cts;
+
+    private readonly FormHolder<MainForm2> pictureFormManager = new();
+    /// <summary>
+    /// Replaced with a fresh dictionary at the start of each search so results from an earlier run
+    /// never carry over.
+    /// </summary>
+    private Dictionary<string, List<HashGroup<FileInfoItem>>> episodeChanges = new();
+
+    private readonly FormHolder<MainForm> recordSearchFormHelper = new();
+    private readonly DuplicateStore<SearchHit> hitStore;
+
+    private System.ComponentModel.IContainer? components;
+    internal ObjectListView ResultsList;
+    internal OLVColumn FileNameColumn;
+    internal OLVColumn PathColumn;
+    internal OLVColumn SizeColumn;
+    internal OLVColumn ModifiedColumn;
+    internal OLVColumn CreatedColumn;
+    internal OLVColumn AccessedColumn;
+    internal OLVColumn AttributesColumn;
+    internal OLVColumn OwnerColumn;
+    internal OLVColumn MatchCountColumn;
+    internal TabControl MainTabs;
+    internal TabPage SearchTab;
+    private TableLayoutPanel searchLayout;
+    internal ParsedDoubleSetting MinSizeBox;
+    private DateTimePicker toDatePicker;
+    internal ParsedDoubleSetting MaxSizeBox;
+    internal Label MinSizeLabel;
+    private DateTimePicker fromDatePicker;
+    private Label toDateLabel;
+    internal Label ModifiedFromLabel;
+    internal TabPage FilterTab;
+    internal Button BrowseButton;
+    internal Label PathLabel;
+    internal StatusStrip StatusBar;
+    internal ToolStripStatusLabel StatusLabel;
+    internal ToolStripProgressBar ProgressBar;
+    private FlowLayoutPanel filterFlowPanel;
+    private FilterControl compareFilter;
+    private TableLayoutPanel patternLayout;
+    private Label patternLabel1;
+    private Label patternLabel2;
+    private Label patternLabel3;
+    private Label patternLabel4;
+    private Label patternLabel5;
+    private Label patternLabel6;
+    private TextBox patternBox1;
+    private TextBox patternBox2;
+    private TextBox patternBox3;
+    private TextBox patternBox4;
+    private TextBox patternBox5;
+    private TextBox patternBox6;
+    internal Label ContentLabel;
+    internal Label ContentPatternLabel;
+    internal TextBox ContentPatternBox;
+    private Label includeLabel;
+    private Label excludeLabel;
+    internal TextBox IncludeTextBox;
+    internal TextBox ExcludeFolderTextBox;
+    internal TextBox ReplaceTextBox;
+    private Label extraPatternLabel;
+    private TextBox extraPatternBox;
+    private Label listsLabel;
+    private TableLayoutPanel listsLayout;
+    private ObjectListView fileListView;
+    private ObjectListView folderListView;
+    private Label fileListLabel;
+    private Label folderListLabel;
+    private Button actionButton;
+    private Label rowLabel1;
+    private Label rowLabel2;
+    private Label rowLabel3;
+    private Label rowLabel4;
+    private Label rowLabel5;
+    private Label rowLabel6;
+    private Label rowLabel7;
+    private Label rowLabel8;
+    private Label rowLabel9;
+    private Label rowLabel10;
+    private Label rowLabel11;
+    private Label rowLabel12;
+    private Label rowLabel13;
+    private Label rowLabel14;
+    private Label rowLabel15;
+    private ParsedDoubleSetting minBox1;
+    private ParsedDoubleSetting minBox2;
+    private ParsedDoubleSetting minBox3;
+    private ParsedDoubleSetting minBox4;
+    private ParsedDoubleSetting minBox5;
+    private ParsedDoubleSetting minBox6;
+    private ParsedDoubleSetting minBox7;
+    private ParsedDoubleSetting minBox8;
+    private ParsedDoubleSetting minBox9;
+    private ParsedDoubleSetting minBox10;
+    private ParsedDoubleSetting minBox11;
+    private ParsedDoubleSetting minBox12;
+    private ParsedDoubleSetting minBox13;
+    private ParsedDoubleSetting minBox14;
+    private ParsedDoubleSetting minBox15;
+    private Label separatorLabel1;
+    private Label separatorLabel2;
+    private Label separatorLabel3;
+    private Label separatorLabel4;
+    private Label separatorLabel5;
+    private Label separatorLabel6;
+    private Label separatorLabel7;
+    private Label separatorLabel8;
+    private Label separatorLabel9;
+    private Label separatorLabel10;
+    private Label separatorLabel11;
+    private Label separatorLabel12;
+    private Label separatorLabel13;
+    private Label separatorLabel14;
+    private Label separatorLabel15;
+    private ParsedDoubleSetting maxBox1;
+    private ParsedDoubleSetting maxBox2;
+    private ParsedDoubleSetting maxBox3;
+    private ParsedDoubleSetting maxBox4;
+    private ParsedDoubleSetting maxBox5;
+    private ParsedDoubleSetting maxBox6;
+    private ParsedDoubleSetting maxBox7;
+    private ParsedDoubleSetting maxBox8;
+    private ParsedDoubleSetting maxBox9;
+    private ParsedDoubleSetting maxBox10;
+    private ParsedDoubleSetting maxBox11;
+    private ParsedDoubleSetting maxBox12;
+    private ParsedDoubleSetting maxBox13;
+    private ParsedDoubleSetting maxBox14;
+    private ParsedDoubleSetting maxBox15;
+    private ContextMenuStrip resultsMenu;
+    private ToolStripMenuItem resultsMenuItem1;
+    private ToolStripMenuItem resultsMenuItem2;
+    private ContextMenuStrip listMenu;
+    private ToolStripMenuItem listMenuItem1;
+    private ToolStripMenuItem listMenuItem2;
+    private ToolStripMenuItem listMenuItem3;
+    private ToolStripMenuItem listMenuItem4;
+    private ToolStripMenuItem listMenuItem5;
+    private Label rowLabel16;
+    private ParsedDoubleSetting minBox16;
+    private ParsedDoubleSetting maxBox16;
+    private Label separatorLabel16;
+    private Label rowLabel17;
+    private ParsedDoubleSetting minBox17;
+    private ParsedDoubleSetting maxBox17;
+    private Label separatorLabel17;
+    private ToolStripMenuItem extraMenuItem1;
+    private ToolStripMenuItem extraMenuItem2;
+    private Label hintLabel;
+
+    /// <summary>
+    /// The typed list wrappers and hit store must be built after InitializeComponent, since they
+    /// wrap controls it creates.
+    /// </summary>
+    public SearchForm() {
+        InitializeComponent();
+
+        hitStore = new(this);
+        typedFileList = new(fileListView);
+        typedFolderList = new(folderListView);
+
+        ListViewSetup.Configure<FileItem>(fileListView, true);
+        ListViewSetup.Configure<FolderItem>(folderListView, true);
+
+        // The tooltip getter is attached only when tooltips are enabled at construction; changing
+        // the setting later does not attach or detach it here.
+        if(AppState.session.Search.ShowTooltips) {
+            TypedResults.CellToolTipGetter = GetCellToolTip;
+            ListViewSetup.ConfigureToolTip(ResultsView.CellToolTip);
+        }
+
+        // Registers for setting changes, then calls Notify once so the form starts in step with
+        // the current settings.
+        AppState.session.Search.Register(this);
+        Notify();
+    }
+
+    protected override Size DefaultSize => new(600, 400);
+
+    protected override void Dispose(bool disposing) {
+        if(disposing && components != null) {
+            components.Dispose();
+        }
+        base.Dispose(disposing);
+    }
+
+    /// <summary>
+    /// The same button starts and cancels. A second click while cts is set cancels the token and
+    /// clears cts, so the running await ends with OperationCanceledException.
+    /// </summary>
+    private async void SearchButtonClick(object o, EventArgs e) {
+        if(cts != null) {
+            cts.Cancel();
+            cts = null;
+        } else {
+            if(!Guard.IsReady()) {
+                ListViewSetup.ShowMessage(Strings.Get(1873298827), Strings.Get(1873283907), MessageBoxIcon.Error);
+                return;
+            }
+            // A null result stops the search before any file is listed.
+            var rx = BuildPatterns();
+            if(rx == null) {
+                ListViewSetup.ShowMessage(Strings.Get(1873298895), Strings.Get(1873283907), MessageBoxIcon.Error);
+                return;
+            }
+
+            // The two file sets are gathered on the UI thread before any background work starts,
+            // so a slow disk blocks the window here.
+            var v = Directory.GetFiles(AppState.session.Folders.DefaultPath, Strings.Get(1873284976), AppState.session.Search.SubfolderOption);
+            var q = Directory.GetFiles(AppState.session.Folders.DefaultFolder, Strings.Get(1873298440), AppState.session.Search.FolderOption);
+            var w = PatternHolder.Filter(v, SearchFileFilter).ToList();
+
+            // The progress bar is sized for the first pass over q, then resized to w.Count before
+            // the second pass.
+            ProgressBar.Maximum = q.Length;
+
+            // Progress is created on the UI thread, so ReportProgress runs on that thread even
+            // when reported from Task.Run.
+            var progress = new Progress<(int, string)>(ar => ReportProgress(ar.Item1, ar.Item2));
+
+            var e1 = new List<string>();
+            episodeChanges = new();
+            cts = new();
+            var token = cts.Token;
+
+            // e1 and eps are filled by ScanFiles and e1 is then read by FindMatches, so the first
+            // pass must finish before the second starts.
+            var eps = new List<HashGroup<Entry>>();
+
+            var b = (Button)o;
+            var t = b.Text;
+            // The original caption is kept in t so FinishSearch can put it back after either pass
+            // ends or is cancelled.
+            b.Text = Strings.Get(1873289604);
+
+            try {
+                await Task.Run(() => ScanFiles(q, progress, e1, token, eps), token);
+            } catch (OperationCanceledException) {
+                FinishSearch(b, t);
+                return;
+            }
+            // Criteria are read from the controls only after the first pass, so edits made while
+            // it runs still take effect.
+            ProgressBar.Maximum = w.Count;
+
+            // Sizes are entered in kilobytes and multiplied by 1024 as int, so 2048 becomes
+            // 2097152 bytes.
+            var (re1, re2, re3, re4, re5, re6) = rx.Value;
+
+            var eOpts = new SearchCriteria {
+                CompareMode = FilterRanges.FromControl(compareFilter),
+
+                DateRange = new(fromDatePicker.Value, toDatePicker.Value),
+                SizeRange = new((int)MinSizeBox.GetValue() * 1024, (int)MaxSizeBox.GetValue() * 1024),
+
+                Pattern1 = re1,
+                Pattern2 = re2,
+                Pattern3 = re3,
+                Pattern4 = re4,
+                Pattern5 = re5,
+                Pattern6 = re6,
+                ContentFilter = PatternHolder.FromText(ContentPatternBox.Text, IncludeTextBox.Text),
+                ReplaceFilter = PatternHolder.FromText(ReplaceTextBox.Text, ExcludeFolderTextBox.Text),
+                Range1 = Range<int>.FromBoxes(minBox1, maxBox1),
+                Range3 = Range<int>.FromBoxes(minBox3, maxBox3),
+                Range2 = Range<int>.FromBoxes(minBox2, maxBox2),
+                Range4 = Range<int>.FromBoxes(minBox4, maxBox4),
+                Range5 = Range<int>.FromBoxes(minBox14, maxBox14),
+                Range6 = Range<int>.FromBoxes(minBox15, maxBox15),
+                Range7 = Range<int>.FromBoxes(minBox10, maxBox10),
+                Range8 = Range<int>.FromBoxes(minBox11, maxBox11),
+                Range9 = Range<int>.FromBoxes(minBox12, maxBox12),
+                Range10 = Range<int>.FromBoxes(minBox13, maxBox13),
+                Range11 = Range<int>.FromBoxes(minBox5, maxBox5),
+                KindRanges = new Dictionary<MatchKind, Range<int>>() {
+                    { MatchKind.Exact, Range<int>.FromBoxes(minBox17, maxBox17) },
+                    { MatchKind.StartsWith, Range<int>.FromBoxes(minBox6, maxBox6) },
+                    { MatchKind.EndsWith, Range<int>.FromBoxes(minBox7, maxBox7) },
+                    { MatchKind.Contains, Range<int>.FromBoxes(minBox8, maxBox8) },
+                    { MatchKind.Pattern, Range<int>.FromBoxes(minBox9, maxBox9) }
+                }
+            };
+
+            // Cancelling the second pass is swallowed, so hits found so far stay listed and
+            // FinishSearch still runs.
+            try {
+                await Task.Run(() => FindMatches(w, e1, progress, token, eOpts), token);
+            } catch (OperationCanceledException) {
+            }
+
+            FinishSearch(b, t);
+        }
+    }
+
+    /// <summary>
+    /// Does nothing without a selection. The same holder instance is used for Show, InitializeAsync
+    /// and Open, so initialization finishes before the file is opened.
+    /// </summary>
+    private async void OpenSelectedClick(object? o, EventArgs? e) {
+        if(TypedResults.SelectedObject == null) {
+            return;
+        }
+
+        // The wait cursor is reset only on the normal path; an exception from Open or
+        // InitializeAsync leaves it in place.
+        Cursor = Cursors.WaitCursor;
+
+        recordSearchFormHelper.GetOrCreate().Show();
+        await recordSearchFormHelper.GetOrCreate().InitializeAsync();
+        recordSearchFormHelper.GetOrCreate().Open(TypedResults.SelectedObject.GetFile());
+
+        Cursor = Cursors.Default;
+    }
+
+    /// <summary>
+    /// Shows the window before awaiting its initialization, so the window appears while it loads.
+    /// </summary>
+    private async void ShowDetails(MainForm2 resultForm) {
+        if(!HasSelection()) {
+            return;
+        }
+
+        resultForm.Show();
+        await resultForm.InitializeAsync();
+        resultForm.Open(ResolveFile(TypedResults.SelectedObject.GetFile()));
+    }
+
+}

@@ -1,0 +1,15 @@
+/// <summary>
+/// Pairs an entry with its options. Record equality compares both.
+/// </summary>
+internal sealed record SelectionRequest
+{
+    private readonly Entry entry;
+
+    private readonly SelectionOptions options;
+
+    public SelectionRequest(Entry entry, SelectionOptions options)
+    {
+        this.entry = entry;
+        this.options = options;
+    }
+}

@@ -1,0 +1,41 @@
+internal sealed partial class ShortcutMenuItem : System.Windows.Forms.ToolStripMenuItem
+{
+    private string shortcutText = string.Empty;
+
+    public ShortcutMenuItem()
+    {
+    }
+
+    /// <summary>
+    /// Draws the shortcut text after the base paint. It is right-aligned, or left-aligned in
+    /// right-to-left layout.
+    /// </summary>
+    protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
+    {
+        base.OnPaint(e);
+        // Without an owner there is no renderer, so only the base paint runs.
+        if (this.Owner != null)
+        {
+            bool flag;
+            System.Windows.Forms.ToolStripRenderer renderer = this.Owner.Renderer;
+            bool rightToLeft = this.RightToLeft == System.Windows.Forms.RightToLeft.Yes;
+            System.Drawing.Color color = System.Drawing.SystemColors.MenuText;
+            System.Drawing.Rectangle textRectangle = (System.Drawing.Rectangle)md.czc(md.czc((object)this, Strings.pv(1873315307)), Strings.pv(1873315312));
+            System.Drawing.Graphics graphics = e.Graphics;
+            // Shortcut text is drawn only when the display style includes Text.
+            if ((this.DisplayStyle & System.Windows.Forms.ToolStripItemDisplayStyle.Text) == System.Windows.Forms.ToolStripItemDisplayStyle.Text)
+            {
+                flag = this.ShowShortcutKeys;
+                // Outside design mode, items with drop-down items never draw shortcut text.
+                if (!base.DesignMode)
+                {
+                    flag = flag && !this.HasDropDownItems;
+                }
+                if (flag)
+                {
+                    renderer.DrawItemText(new System.Windows.Forms.ToolStripItemTextRenderEventArgs(graphics, this, this.dsy, textRectangle, color, this.Font, rightToLeft ? System.Drawing.ContentAlignment.MiddleLeft : System.Drawing.ContentAlignment.MiddleRight));
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,493 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+
+internal static partial class Startup
+{
+    private static bool initialized;
+
+    private static readonly SettingsStore Settings = new SettingsStore();
+
+    /// <summary>
+    /// This method is async void, so an exception after the await is not passed back to the caller.
+    /// The form is shown first and then awaited, and the pages are loaded only after that await
+    /// completes.
+    /// </summary>
+    private static async void ShowForm(HashGroup<FileInfoItem> pages)
+    {
+        MainForm2 form = new MainForm2();
+        form.Show();
+        await form.bqg();
+        form.bqg(pages);
+        bip().cmj(form);
+    }
+}
+
+internal sealed partial class ResultsForm : FormBase
+{
+    private readonly Entry entry;
+
+    private IContainer components;
+
+    internal TextBox SummaryBox;
+
+    internal Label FirstLabel;
+
+    internal Label SecondLabel;
+
+    internal Button CloseButton;
+
+    private TextBox firstTimesBox;
+
+    private TextBox secondTimesBox;
+
+    internal ResultsForm(Entry source, SelectionOptions options)
+    {
+        bjf();
+        entry = source;
+        // With no options the title uses the plain text. Otherwise the title text is followed by
+        // options.wa().
+        if (options != null)
+        {
+            base.Text = Strings.pv(1873295781) + options.wa();
+        }
+        else
+        {
+            base.Text = Strings.pv(1873295823);
+        }
+        SummaryBox.Text = Strings.pv(1873295852) + entry.bdp() + Strings.pv(1873295869) + entry.bdx() + Strings.pv(1873295368) + entry.bds() + Strings.pv(1873295378) + entry.bdt() + Strings.pv(1873295412) + entry.bdq() + Strings.pv(1873295453) + entry.bdr() + Strings.pv(1873295462) + entry.bcx.Count + Strings.pv(1873295472) + entry.bdm() + Strings.pv(1873295489) + entry.bdo() + Strings.pv(1873295507) + entry.bdn() + Strings.pv(1873295549) + entry.bdv() + Strings.pv(1873295560) + entry.egp() + Strings.pv(1873295579) + entry.efn().ToString(Strings.pv(1873284974)) + Strings.pv(1873295595) + entry.efy().ToString(Strings.pv(1873284974));
+        firstTimesBox.Text = string.Empty;
+        // The loop runs for i from 0 to 9, giving ten rows numbered 1 to 10. The prefix is added
+        // only before rows 1 to 9, and row 10 gets none.
+        for (int i = 0; i <= 9; i++)
+        {
+            if (i < 9)
+            {
+                firstTimesBox.Text += Strings.pv(1873295604);
+            }
+            firstTimesBox.Text = firstTimesBox.Text + (i + 1) + Strings.pv(1873281123) + entry.bdb.cxp(i) + Strings.pv(1873297164);
+        }
+        // The total is formatted with 3 as the second argument to Formatter.ot, after the ten
+        // rows.
+        firstTimesBox.Text += Strings.pv(1873297157) + Formatter.ot(entry.bdb.elf(), 3);
+        secondTimesBox.Text = string.Empty;
+        // This builds the same ten-row layout as the first table, using cxo and eld in place of
+        // cxp and elf.
+        for (int j = 0; j <= 9; j++)
+        {
+            if (j < 9)
+            {
+                secondTimesBox.Text += Strings.pv(1873295604);
+            }
+            secondTimesBox.Text = secondTimesBox.Text + (j + 1) + Strings.pv(1873281123) + entry.bdb.cxo(j) + Strings.pv(1873297164);
+        }
+        secondTimesBox.Text += Strings.pv(1873297157) + Formatter.ot(entry.bdb.eld(), 3);
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        try
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+        }
+        finally
+        {
+            base.Dispose(disposing);
+        }
+    }
+}
+
+internal readonly struct ViewMetrics
+{
+    public readonly double Scale;
+
+    public readonly double OffsetX;
+
+    public readonly double OffsetY;
+
+    public readonly double Width;
+
+    public readonly double Height;
+
+    public readonly double Spacing;
+
+    public readonly double Margin;
+
+    public readonly double Padding;
+
+    public readonly double Stride;
+
+    public readonly double Depth;
+
+    public readonly double Angle;
+
+    public readonly Shape Origin;
+
+    public readonly double Tolerance;
+
+    public ViewMetrics(double scale, double offsetX, double offsetY, double width, double height, double spacing, double margin, double padding, double stride, double depth, double angle, Shape origin, double tolerance)
+    {
+        Scale = scale;
+        OffsetX = offsetX;
+        OffsetY = offsetY;
+        Width = width;
+        Height = height;
+        Spacing = spacing;
+        Margin = margin;
+        Padding = padding;
+        Stride = stride;
+        Depth = depth;
+        Angle = angle;
+        Origin = origin;
+        Tolerance = tolerance;
+    }
+}
+
+internal abstract record EntryKey
+{
+    internal sealed record EmptyKey : EntryKey
+    {
+        public EmptyKey(LayerKind? kind, int? index)
+            : base(kind, index)
+        {
+        }
+    }
+
+    internal sealed record TileKey : EntryKey
+    {
+        private readonly ImageCacheKey image;
+
+        public TileKey(ImageCacheKey image, LayerKind? kind, int? index)
+            : base(kind, index)
+        {
+            this.image = image;
+        }
+    }
+
+    internal sealed record SlotKey : EntryKey
+    {
+        private readonly ImageCacheKey image;
+
+        public SlotKey(ImageCacheKey image, LayerKind? kind, int? index)
+            : base(kind, index)
+        {
+            this.image = image;
+        }
+    }
+
+    internal sealed record BlockKey : EntryKey
+    {
+        private readonly ImageCacheKey image;
+
+        public BlockKey(ImageCacheKey image, LayerKind? kind, int? index)
+            : base(kind, index)
+        {
+            this.image = image;
+        }
+    }
+
+    internal sealed record PairKey : EntryKey
+    {
+        private readonly ImageCacheKey first;
+
+        private readonly ImageCacheKey second;
+
+        public PairKey(ImageCacheKey first, ImageCacheKey second, LayerKind? kind, int? index)
+            : base(kind, index)
+        {
+            this.first = first;
+            this.second = second;
+        }
+    }
+
+    private readonly LayerKind? kind;
+
+    private readonly int? index;
+
+    protected EntryKey(LayerKind? kind, int? index)
+    {
+        this.kind = kind;
+        this.index = index;
+    }
+}
+
+internal sealed class ProjectileEvent : ArgumentBase
+{
+    public IndexedItem Payload;
+
+    public ProjectileEvent(IndexedItem payload)
+    {
+        Payload = payload;
+    }
+}
+
+internal sealed partial class Battle
+{
+    private IRangeCalculator rangeCalculator;
+
+    private Board board;
+
+    private int step;
+
+    private Bounds position;
+
+    private readonly Queue<ArgumentBase> events = new Queue<ArgumentBase>();
+
+    /// <summary>
+    /// The square root of 0.2304 is 0.48.
+    /// </summary>
+    private readonly double radius = Math.Sqrt(0.2304);
+
+    private readonly Bounds center;
+
+    private readonly Bounds offset = new Bounds(-0.35, 0.13);
+
+    private readonly Bounds direction = new Bounds(0.49, 0.23).edp().edo();
+
+    private readonly Direction heading = new Direction(0.4);
+
+    private bool finished;
+
+    public Battle(List<Region> regions, List<ChartItem> items, IRangeCalculator calculator)
+    {
+        bld(regions, items, calculator);
+    }
+
+    public Battle(IRangeCalculator calculator)
+    {
+        rangeCalculator = calculator;
+    }
+}
+
+internal sealed partial class ReportBuilder : IDisposable
+{
+    internal readonly string FilePath;
+
+    internal readonly Dictionary<string, ImageCacheKey> Images = new Dictionary<string, ImageCacheKey>();
+
+    private readonly Dictionary<string, PageLabel> Records = new Dictionary<string, PageLabel>();
+
+    public static readonly HashSet<string> ExcludedNames = new HashSet<string>(Enumerable.Range(0, 19).SelectMany<int, string>(bmc));
+
+    internal ReportBuilder(string path)
+    {
+        // The stream is closed in the finally block, so a bad header or a short file still
+        // releases the handle.
+        FileStream fileStream = File.OpenRead(path);
+        try
+        {
+            FilePath = path;
+            BinaryReader reader = new BinaryReader(fileStream, Encoding.ASCII);
+            // Only the first five header bytes are compared; any other file is rejected before the
+            // counts are read.
+            if (BinaryHelpers.oe(reader, 5) != Strings.pv(1873303228))
+            {
+                throw new Exception(Strings.pv(1873303216) + path + Strings.pv(1873303260));
+            }
+            int imageCount = reader.ReadInt32();
+            // This count is read only to move past it; the record count comes next.
+            reader.ReadInt32();
+            int recordCount = reader.ReadInt32();
+            List<string> names = new List<string>();
+            List<TextureKind> kinds = new List<TextureKind>();
+            List<int> masses = new List<int>();
+            List<LayerKind> layers = new List<LayerKind>();
+            List<TileAnchor> anchors = new List<TileAnchor>();
+            // The record table is stored column by column: all names, then all kinds, masses,
+            // layers and anchors. Records therefore has to be read as five passes of recordCount
+            // entries each, in this order.
+            for (int i = 0; i < recordCount; i++)
+            {
+                names.Add(BinaryHelpers.od(reader, 10));
+            }
+            for (int i = 0; i < recordCount; i++)
+            {
+                kinds.Add((TextureKind)reader.ReadInt32());
+            }
+            for (int i = 0; i < recordCount; i++)
+            {
+                masses.Add(reader.ReadInt32());
+            }
+            for (int i = 0; i < recordCount; i++)
+            {
+                layers.Add((LayerKind)reader.ReadInt32());
+            }
+            for (int i = 0; i < recordCount; i++)
+            {
+                anchors.Add((TileAnchor)reader.ReadInt32());
+            }
+            for (int n = 0; n < recordCount; n++)
+            {
+                // Names are lowercased here and for each image below, so lookup ignores case. A
+                // repeated name overwrites the earlier record, so the last one wins.
+                string name = names[n].ToLower();
+                Records[name] = new PageLabel(new ColorKey(name, kinds[n], layers[n], masses[n]), anchors[n]);
+            }
+            for (int i = 0; i < imageCount; i++)
+            {
+                string text = Path.GetFileNameWithoutExtension(BinaryHelpers.od(reader, 12)).ToLower();
+                // An image with no record gets defaults: mass 500 and a top-left transparency
+                // anchor. The one special name is also made a texture on layer 1, and every other
+                // name gets layer 0.
+                bool isSpecial = text == Strings.pv(1873303215);
+                TextureKind effect = (isSpecial ? TextureKind.Texture : TextureKind.Normal);
+                int mass = 500;
+                LayerKind surface = (LayerKind)(isSpecial ? 1 : 0);
+                TileAnchor tex = TileAnchor.TopLeft;
+                ColorKey accStats = new ColorKey(text, effect, surface, mass);
+                if (Records.TryGetValue(text, out var value))
+                {
+                    accStats = value.adp();
+                    // Names in ExcludedNames take their stats from the record but keep the
+                    // top-left anchor.
+                    if (!ExcludedNames.Contains(value.ecb()))
+                    {
+                        tex = value.eby();
+                    }
+                }
+                // These three ints come before each bitmap and are skipped, so the bitmap reader
+                // starts at the picture data.
+                reader.ReadInt32();
+                reader.ReadInt32();
+                reader.ReadInt32();
+                Bitmap image = new BitmapLoader(fileStream).emd();
+                // Textures keep every pixel. Other images make one colour transparent: the corner
+                // pixel that the anchor names, pure black for Palette0, or nothing for
+                // NotTransparent. Any other anchor value falls to the top-left pixel.
+                if (accStats.eff() != TextureKind.Texture)
+                {
+                    switch (tex)
+                    {
+                    case TileAnchor.BottomRight:
+                        image.MakeTransparent(image.GetPixel(image.Width - 1, image.Height - 1));
+                        break;
+                    case TileAnchor.TopRight:
+                        image.MakeTransparent(image.GetPixel(image.Width - 1, 0));
+                        break;
+                    case TileAnchor.BottomLeft:
+                        image.MakeTransparent(image.GetPixel(0, image.Height - 1));
+                        break;
+                    case TileAnchor.NotTransparent:
+                        break;
+                    case TileAnchor.Palette0:
+                        image.MakeTransparent(Color.Black);
+                        break;
+                    default:
+                        image.MakeTransparent(image.GetPixel(0, 0));
+                        break;
+                    }
+                }
+                // Images are keyed by the stat key, not the file name. If two images share a key,
+                // the later one replaces the earlier in the dictionary.
+                Images[accStats.bao()] = new ImageCacheKey(accStats, image);
+            }
+        }
+        finally
+        {
+            if (fileStream != null)
+            {
+                ((IDisposable)fileStream).Dispose();
+            }
+        }
+    }
+
+    public void Dispose()
+    {
+        // Every bitmap loaded into Images is disposed here, so none may be used after Dispose.
+        foreach (ImageCacheKey value in Images.Values)
+        {
+            value.eip().Dispose();
+        }
+    }
+}
+
+internal sealed partial class PalettePicker : FormBase
+{
+    private readonly List<FileInfoItem> files;
+
+    private readonly int[][] selections;
+
+    private IContainer components;
+
+    internal ListBox PageList;
+
+    internal Label PageLabel;
+
+    internal Label InfoLabel;
+
+    internal RadioButton SingleOption;
+
+    internal RadioButton MultiOption;
+
+    internal GroupBox ModeGroup;
+
+    internal Button ApplyButton;
+
+    internal ListBox FileList;
+
+    internal Label FileLabel;
+
+    internal Label PartLabel;
+
+    internal CheckedListBox PartList;
+
+    internal Label PartCountLabel;
+
+    private Panel panel;
+
+    internal PalettePicker(List<HashGroup<FileInfoItem>> groups)
+    {
+        bne();
+        // One file is kept per group, in group order, so index i in files, FileList and selections
+        // all refer to the same group.
+        files = groups.Select((HashGroup<FileInfoItem> o) => o.cyj()).ToList();
+        InfoLabel.Text = Strings.pv(1873308814);
+        // The info text is taken from the first group only, so groups must not be empty. When ug
+        // is set, ub must be at least 8 characters long, because the two characters at offset 6
+        // are taken.
+        if (groups[0].cyl().ug)
+        {
+            InfoLabel.Text = InfoLabel.Text + Strings.pv(1873308828) + groups[0].cyl().ub.Substring(6, 2);
+        }
+        else
+        {
+            InfoLabel.Text += groups[0].cyl().ub;
+        }
+        foreach (HashGroup<FileInfoItem> item in groups)
+        {
+            FileList.Items.Add(Path.GetFileName(item.cyj().wa()));
+        }
+        // selections gets one entry per group, and each entry starts as an empty array rather than
+        // null.
+        Array.Resize(ref selections, groups.Count);
+        for (int i = 0; i < groups.Count; i++)
+        {
+            Array.Resize(ref selections[i], 0);
+        }
+        // The first file is selected only after all items and selection arrays exist.
+        FileList.SelectedIndex = 0;
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        try
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+        }
+        finally
+        {
+            base.Dispose(disposing);
+        }
+    }
+}

@@ -1,0 +1,1 @@
+internal sealed record WeightedItem(double Weight, Profile Profile);
