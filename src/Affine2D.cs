@@ -29,6 +29,17 @@ internal partial struct Affine2D
         this.offsetY = offsetY;
     }
 
+    internal static Affine2D os() => new Affine2D(1d, 0d, 0d, 1d, 0d, 0d);
+
+    /// <summary>
+    /// The transform that applies first, then second (points are row vectors).
+    /// </summary>
+    internal static Affine2D oq(Affine2D first, Affine2D second) => new Affine2D(
+        first.m11 * second.m11 + first.m12 * second.m21, first.m11 * second.m12 + first.m12 * second.m22,
+        first.m21 * second.m11 + first.m22 * second.m21, first.m21 * second.m12 + first.m22 * second.m22,
+        first.offsetX * second.m11 + first.offsetY * second.m21 + second.offsetX,
+        first.offsetX * second.m12 + first.offsetY * second.m22 + second.offsetY);
+
     public override bool Equals(object obj)
     {
         if (!(obj is Affine2D other))

@@ -49,7 +49,7 @@ internal sealed partial class AppSettings
     {
         // FileMode.Create truncates any existing file, so a failed serialization leaves a partial
         // or empty settings file.
-        await using (var stream = new FileStream(Path.Combine(GetSettingsDirectory(), fileName), FileMode.Create))
+        using (var stream = new FileStream(Path.Combine(GetSettingsDirectory(), fileName), FileMode.Create))
         {
             await JsonSerializer.SerializeAsync(stream, this, serializerOptions);
         }

@@ -10,4 +10,13 @@ internal static class AppState
     /// Releases dated after this are announced by UpdateChecker.
     /// </summary>
     internal static DateTime cutoffDate = new DateTime(2024, 2, 25);
+
+    /// <summary>
+    /// The level files of the levels folder. Globs are case-sensitive on Linux, so the level file
+    /// pattern's extension is compared ignoring case instead.
+    /// </summary>
+    internal static IEnumerable<string> btv() => System.IO.Directory.EnumerateFiles(session.Folders.DefaultPath)
+        .Where(file => Formatter.ot(System.IO.Path.GetExtension(file), System.IO.Path.GetExtension(Strings.Get(1873284976))));
+
+    internal static IEnumerable<string> GetRecentFiles() => btv();
 }

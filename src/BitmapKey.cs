@@ -2,7 +2,7 @@ using System.Text;
 
 internal sealed partial class BitmapKey : IEquatable<BitmapKey?>
 {
-  private readonly PageSource _pieceLeft;
+  private readonly ImageCacheKey _pieceLeft;
 
   private readonly Bitmap _pieceRight;
 
@@ -21,6 +21,14 @@ internal sealed partial class BitmapKey : IEquatable<BitmapKey?>
       stringBuilder.Append(' ');
     stringBuilder.Append('}');
     return stringBuilder.ToString();
+  }
+
+  private Type __n74db4910bcb6f4df44c0bea9() => typeof(BitmapKey);
+
+  private bool __n74db4910bcb6f4df44c0bea9(StringBuilder b)
+  {
+    b.Append(string.Join(", ", _pieceLeft, _pieceRight, _rotation, _index));
+    return true;
   }
 
   public static bool operator !=(BitmapKey? left, BitmapKey? right)
@@ -43,7 +51,7 @@ internal sealed partial class BitmapKey : IEquatable<BitmapKey?>
   public override int GetHashCode()
   {
     return (((EqualityComparer<Type>.Default.GetHashCode(__n74db4910bcb6f4df44c0bea9()) * -1521134295 +
-               EqualityComparer<PageSource>.Default.GetHashCode(_pieceLeft)) * -1521134295 +
+               EqualityComparer<ImageCacheKey>.Default.GetHashCode(_pieceLeft)) * -1521134295 +
               EqualityComparer<Bitmap>.Default.GetHashCode(_pieceRight)) * -1521134295 +
              EqualityComparer<int>.Default.GetHashCode(_rotation)) * -1521134295 +
             EqualityComparer<int>.Default.GetHashCode(_index);
@@ -60,7 +68,7 @@ internal sealed partial class BitmapKey : IEquatable<BitmapKey?>
   public bool Equals(BitmapKey? other)
   {
     return (object)this == other || other is not null && __n74db4910bcb6f4df44c0bea9() == other.__n74db4910bcb6f4df44c0bea9() &&
-                                  EqualityComparer<PageSource>.Default.Equals(_pieceLeft, other._pieceLeft) &&
+                                  EqualityComparer<ImageCacheKey>.Default.Equals(_pieceLeft, other._pieceLeft) &&
                                   EqualityComparer<Bitmap>.Default.Equals(_pieceRight, other._pieceRight) &&
                                   EqualityComparer<int>.Default.Equals(_rotation, other._rotation) &&
                                   EqualityComparer<int>
@@ -68,7 +76,7 @@ internal sealed partial class BitmapKey : IEquatable<BitmapKey?>
                                     .Default.Equals(_index, other._index);
   }
 
-  public BitmapKey(PageSource pieceLeft, Bitmap? pieceRight, int rotation, int index)
+  public BitmapKey(ImageCacheKey pieceLeft, Bitmap? pieceRight, int rotation, int index)
   {
     _pieceLeft = pieceLeft;
     _pieceRight = pieceRight;

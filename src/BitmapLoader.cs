@@ -3,6 +3,7 @@ using System.IO;
 
 internal sealed partial class BitmapLoader
 {
+    private const long MaxArrayLength = 0x7FFFFFC7;
     private readonly byte bitsPerPixel;
     private readonly short bytesPerLine;
     private readonly byte encoding;
@@ -60,9 +61,9 @@ internal sealed partial class BitmapLoader
 
         int lineLength = GetPlanes() * GetBytesPerLine();
         long dataLength = (long)lineLength * GetHeight();
-        // Both the decoded buffer and the pixel array must fit within Array.MaxLength; long
+        // Both the decoded buffer and the pixel array must fit within MaxArrayLength; long
         // arithmetic keeps the products from overflowing int.
-        if (dataLength > Array.MaxLength || (long)GetWidth() * GetHeight() > Array.MaxLength)
+        if (dataLength > MaxArrayLength || (long)GetWidth() * GetHeight() > MaxArrayLength)
         {
             throw new InvalidDataException();
         }
@@ -117,9 +118,9 @@ internal sealed partial class BitmapLoader
             int red = reader.ReadByte();
             int green = reader.ReadByte();
             int blue = reader.ReadByte();
-            // Packs the colour as 0xRRGGBB with no alpha; for example, red 255, green 128, blue 0
-            // gives 0xFF8000.
-            palette[i] = (red << 16) + (green << 8) + blue;
+            // Packs the colour as opaque 0xAARRGGBB; for example, red 255, green 128, blue 0 gives
+            // 0xFFFF8000.
+            palette[i] = unchecked((int)0xFF000000) + (red << 16) + (green << 8) + blue;
         }
 
         for (int y = 0; y < GetHeight(); y++)
@@ -131,5 +132,39 @@ internal sealed partial class BitmapLoader
                 GetPixels()[y * GetWidth() + x] = palette[data[y * GetBytesPerLine() + x]];
             }
         }
+    }
+
+    internal byte GetVersion() => version;
+
+    internal int GetWidth() => width;
+
+    internal int GetHeight() => height;
+
+    internal byte GetPlanes() => planes;
+
+    internal short GetBytesPerLine() => bytesPerLine;
+
+    internal short GetXMin() => xMin;
+
+    internal short GetXMax() => xMax;
+
+    internal short GetYMin() => yMin;
+
+    internal short GetYMax() => yMax;
+
+    internal byte[] GetEgaPalette() => egaPalette;
+
+    internal int[] GetPixels() => pixels;
+
+    /// <summary>
+    /// The picture as 32-bit ARGB; Mono's MakeTransparent works only on that format.
+    /// </summary>
+    internal Bitmap emd()
+    {
+        var bitmap = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+        var data = bitmap.LockBits(new Rectangle(0, 0, width, height), System.Drawing.Imaging.ImageLockMode.WriteOnly, bitmap.PixelFormat);
+        System.Runtime.InteropServices.Marshal.Copy(pixels, 0, data.Scan0, pixels.Length);
+        bitmap.UnlockBits(data);
+        return bitmap;
     }
 }

@@ -1,5 +1,9 @@
 internal sealed partial class ChannelGroup
 {
+  internal List<FolderItem> cxm;
+
+  internal List<FileItem> cxn;
+
   /// <summary>
   /// Both lists start empty rather than null.
   /// </summary>

@@ -27,4 +27,17 @@ internal sealed partial class ChartItem : IItemView
         vt(other.__nefcd70ff47e63c493026cd62().edm());
         Writer = other.Writer;
     }
+
+    internal void vt(Bounds bounds) => currentBounds = bounds;
+
+    internal Bounds __nefcd70ff47e63c493026cd62() => currentBounds;
+
+    public double GetWeight() => throw new System.NotImplementedException();
+
+    public void SetState(ItemState state) => throw new System.NotImplementedException();
 }
+
+/// <summary>
+/// The kind of a level object, numbered as in the level file; Both (0) is ConfigurableLayer's.
+/// </summary>
+internal enum LayerMode { Both, Flower, Apple, Killer, Start }

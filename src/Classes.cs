@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -26,7 +27,7 @@ internal enum TextureKind { Picture = 100, Texture, Mask }
 #region Structs
 
 internal struct LinkPair { public LinkSource First; public Direction Second; }
-internal struct StrokeStyle { public double Width; public bool IsClosed; public bool IsFilled; public System.Windows.Media.FillRule FillRule; }
+internal partial struct StrokeStyle { public double Width; public bool IsClosed; public bool IsFilled; public System.Windows.Media.FillRule FillRule; }
 internal struct TextStyle { public System.Drawing.Font Font; public string FontName; public double OffsetX; public double OffsetY; public string Hint; }
 internal struct Insets { public required double Left; public required double Top; public required double Right; public required double Bottom; }
 
@@ -36,24 +37,46 @@ internal struct Insets { public required double Left; public required double Top
 
 internal static class NativeMethods
 {
-    [DllImport("user32.dll", EntryPoint = "IsChild", ExactSpelling = true)]
-    internal static extern int IsChild(nint parent, nint child);
+    /// <summary>
+    /// Whether child is a window inside parent, found through the controls' parent chain (there is
+    /// no user32 under Mono).
+    /// </summary>
+    internal static bool IsChild(nint parent, nint child)
+    {
+        Control control = Control.FromChildHandle(child);
+        while (control != null && control.Handle != parent)
+        {
+            control = control.Parent;
+        }
+        return control != null && child != parent;
+    }
 }
 
 internal static partial class KeyboardNative
 {
-    [LibraryImport("user32.dll")]
-    private static partial short GetAsyncKeyState(Keys key);
+    [DllImport("user32.dll")]
+    private static extern short GetAsyncKeyState(Keys key);
 }
 
 internal static class FeatureFlags
 {
     private static bool loaded;
     public static bool IsEnabled;
+
+    public static void RunWhen(Action action, bool condition)
+    {
+        if (condition)
+        {
+            action();
+        }
+    }
 }
 
 internal sealed class DoubleParser : ParserBase<double>
 {
+    public DoubleParser() : base(double.Parse)
+    {
+    }
 }
 
 #endregion

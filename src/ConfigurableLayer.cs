@@ -7,4 +7,6 @@ internal sealed class ConfigurableLayer : ISeriesBase, IInputHandler, IReadiness
     internal ConfigurableLayer(MainForm form) : base(form)
     {
     }
+
+    public override bool IsReady() => throw new System.NotImplementedException();
 }

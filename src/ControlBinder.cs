@@ -22,4 +22,10 @@ internal sealed class ControlBinder
         // form.
         this.windowState = form.WindowState;
     }
+
+    public void ToggleFullScreen() => throw new System.NotImplementedException();
+
+    public void HideToolbars() => throw new System.NotImplementedException();
+
+    public void ShowToolbars() => throw new System.NotImplementedException();
 }

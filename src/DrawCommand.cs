@@ -38,6 +38,14 @@ internal abstract partial class DrawCommand : IEquatable<DrawCommand?>
     return stringBuilder.ToString();
   }
 
+  protected virtual Type __nc2b4e408ea563edc6eda37a3() => GetType();
+
+  protected virtual bool __nc2b4e408ea563edc6eda37a3(StringBuilder b)
+  {
+    b.Append(string.Join(", ", _bounds, _order, _layer));
+    return true;
+  }
+
   public static bool operator !=(DrawCommand? left, DrawCommand? right)
   {
     return !(left == right);

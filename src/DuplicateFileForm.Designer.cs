@@ -2,7 +2,7 @@ using BrightIdeasSoftware;
 
 internal sealed partial class DuplicateFileForm
 {
-    private BrightIdeasSoftware.ObjectListView resultsView;
+    private BrightIdeasSoftware.ObjectListView ResultsList;
 
     private bool initialized;
 
@@ -235,6 +235,10 @@ internal sealed partial class DuplicateFileForm
         AppState.session.Settings.AddListener(this);
         LoadLayout();
     }
+
+    private void InitializeComponent() => throw new System.NotImplementedException();
+
+    private void LoadLayout() => throw new System.NotImplementedException();
 
     protected override System.Drawing.Size DefaultSize
     {

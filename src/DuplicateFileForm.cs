@@ -52,11 +52,15 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
         public static Func<DuplicateItem, bool> IsCheckedItem;
 
         public static readonly LinqDelegateCache Instance = new LinqDelegateCache();
+
+        public FileInfoItem SelectFirstEntry(HashGroup<FileInfoItem> group) => group.GetValue();
     }
 
     private sealed partial class FileNameCapture
     {
         public string FileName;
+
+        public bool Matches(string path) => string.Equals(Path.GetFileName(path), FileName, StringComparison.OrdinalIgnoreCase);
     }
 
     private sealed partial class ScanContext
@@ -86,7 +90,27 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
         public Button ClickedButton;
 
         public string OriginalButtonText;
+
+        public void ReportProgress((int, int, int, int) progress) => throw new NotImplementedException();
+
+        public void ScanFiles() => throw new NotImplementedException();
+
+        public void HashFiles() => throw new NotImplementedException();
+
+        public void Finish() => throw new NotImplementedException();
     }
+
+    private TypedObjectListView<DuplicateItem> TypedResults => new TypedObjectListView<DuplicateItem>(ResultsList);
+
+    private string FilePatterns => PatternTextBox.Text;
+
+    private HashGroup<FileInfoItem> GetSelectedGroup() => TypedResults.SelectedObject.Group;
+
+    private List<HashGroup<FileInfoItem>> GetSelectedGroups() => TypedResults.SelectedObjects.Select(item => item.Group).ToList();
+
+    private bool HasConflicts(List<FileInfoItem> entries) => throw new NotImplementedException();
+
+    private string GetCellToolTip(OLVColumn column, DuplicateItem item) => throw new NotImplementedException();
 
     /// <summary>
     /// The same form instance is fetched each time; the selection is shown only after the form

@@ -1,3 +1,4 @@
+using Segment = KeyedValue.Segment;
 #nullable disable
 
 using System.Collections.Generic;
@@ -59,4 +60,11 @@ internal sealed partial class EdgeWalker
             state = Walk(B, from, to, state);
         }
     }
+
+    // The edge walk (for drawing grass) belongs to the renderer's issue.
+    static double Scale() => throw new System.NotImplementedException();
+
+    static double Snap(double value, double scale) => throw new System.NotImplementedException();
+
+    int Walk(Region region, int from, int to, int state) => throw new System.NotImplementedException();
 }

@@ -22,12 +22,15 @@ internal sealed partial class FileInfoItem
 
     internal readonly System.Collections.Generic.List<CellResult> Blocks = new System.Collections.Generic.List<CellResult>(2);
 
+    private readonly string path;
+
     /// <summary>
     /// Reads a replay header and its blocks, sets the duration fields, then finds the matching
     /// level file and compares its id.
     /// </summary>
     private FileInfoItem(string path)
     {
+        this.path = path;
         using (System.IO.FileStream stream = System.IO.File.OpenRead(path))
         {
             System.IO.BinaryReader reader = new System.IO.BinaryReader(stream);
@@ -105,8 +108,8 @@ internal sealed partial class FileInfoItem
             MaxDuration = eam().acj;
         }
 
-        // Special names take the level number from characters 6 and 7 and skip the level lookup. A
-        // shorter name throws from Substring, and non-digits throw from int.Parse.
+        // Special names take the level number from characters 6 and 7 (efv makes sure they are
+        // digits) and skip the level lookup.
         if (IsSpecial)
         {
             IsMismatch = false;
@@ -124,35 +127,72 @@ internal sealed partial class FileInfoItem
             if (Formatter.ot(System.IO.Path.GetFileName(file), FileName))
             {
                 FoundPath = file;
-                using (System.IO.FileStream levelStream = System.IO.File.OpenRead(file))
-                using (System.IO.BinaryReader levelReader = new System.IO.BinaryReader(levelStream))
+                // A level file that ends early surfaces as fv too.
+                try
                 {
-                    levelStream.Seek(3L, System.IO.SeekOrigin.Begin);
-                    // An empty level file leaves IsLegacyFormat and IsMismatch both false.
-                    if (levelStream.Length > 0L)
+                    using (System.IO.FileStream levelStream = System.IO.File.OpenRead(file))
+                    using (System.IO.BinaryReader levelReader = new System.IO.BinaryReader(levelStream))
                     {
-                        // Byte 49 at offset 3 means the id is read at offset 7. Any other byte
-                        // means legacy, with the id at offset 5.
-                        if (levelReader.ReadByte() == 49)
+                        levelStream.Seek(3L, System.IO.SeekOrigin.Begin);
+                        // An empty level file leaves IsLegacyFormat and IsMismatch both false.
+                        if (levelStream.Length > 0L)
                         {
-                            IsLegacyFormat = false;
-                            levelStream.Seek(7L, System.IO.SeekOrigin.Begin);
-                        }
-                        else
-                        {
-                            IsLegacyFormat = true;
-                            levelStream.Seek(5L, System.IO.SeekOrigin.Begin);
-                        }
-                        // A differing id sets IsMismatch. An equal id leaves it false.
-                        if (levelReader.ReadInt32() != ean())
-                        {
-                            IsMismatch = true;
-                            return;
+                            // Byte 49 at offset 3 means the id is read at offset 7. Any other byte
+                            // means legacy, with the id at offset 5.
+                            if (levelReader.ReadByte() == 49)
+                            {
+                                IsLegacyFormat = false;
+                                levelStream.Seek(7L, System.IO.SeekOrigin.Begin);
+                            }
+                            else
+                            {
+                                IsLegacyFormat = true;
+                                levelStream.Seek(5L, System.IO.SeekOrigin.Begin);
+                            }
+                            // A differing id sets IsMismatch. An equal id leaves it false.
+                            if (levelReader.ReadInt32() != ean())
+                            {
+                                IsMismatch = true;
+                                return;
+                            }
                         }
                     }
+                }
+                catch (System.IO.EndOfStreamException)
+                {
+                    throw new fv(Strings.pv(1873307733) + file);
                 }
                 return;
             }
         }
     }
+
+    internal static FileInfoItem FromFile(string path) => new FileInfoItem(path);
+
+    internal bool ug => IsSpecial;
+
+    internal string ub => FileName;
+
+    /// <summary>
+    /// An internal level needs no level file.
+    /// </summary>
+    internal bool IsLoaded => IsSpecial;
+
+    /// <summary>
+    /// The internal level, from the list of internal levels.
+    /// </summary>
+    internal Entry GetKey() => AppState.entries[levelNumber - 1];
+
+    internal bool Exists() => IsSpecial || System.IO.File.Exists(FoundPath);
+
+    /// <summary>
+    /// The replay's own path.
+    /// </summary>
+    internal string wa() => path;
+
+    private CellResult eam() => Blocks[0];
+
+    private CellResult ul() => Blocks[1];
+
+    private int ean() => levelId;
 }

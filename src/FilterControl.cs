@@ -16,6 +16,21 @@ internal sealed partial class FilterControl : System.Windows.Forms.UserControl
     }
 
     /// <summary>
+    /// The index of the checked option; 2 when neither of the first two is checked.
+    /// </summary>
+    internal int State => firstOption.Checked ? 0 : secondOption.Checked ? 1 : 2;
+
+    private void dzz()
+    {
+        optionsPanel = new System.Windows.Forms.FlowLayoutPanel { Dock = System.Windows.Forms.DockStyle.Fill };
+        firstOption = new System.Windows.Forms.RadioButton { AutoSize = true };
+        secondOption = new System.Windows.Forms.RadioButton { AutoSize = true };
+        thirdOption = new System.Windows.Forms.RadioButton { AutoSize = true };
+        optionsPanel.Controls.AddRange(new System.Windows.Forms.Control[] { firstOption, secondOption, thirdOption });
+        Controls.Add(optionsPanel);
+    }
+
+    /// <summary>
     /// The container is disposed only on an explicit Dispose call, and only when it is not null.
     /// </summary>
     protected override void Dispose(bool disposing)

@@ -6,4 +6,6 @@ internal sealed class GeometryOperations : ISeriesBase, IInputHandler, IReadines
     internal GeometryOperations(MainForm form) : base(form)
     {
     }
+
+    public override bool IsReady() => throw new System.NotImplementedException();
 }

@@ -12,4 +12,6 @@ internal sealed class GroupEditor : ISeriesBase, IInputHandler, IReadiness
     internal GroupEditor(MainForm mainForm) : base(mainForm)
     {
     }
+
+    public override bool IsReady() => throw new System.NotImplementedException();
 }

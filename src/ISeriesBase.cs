@@ -6,7 +6,7 @@ internal abstract partial class ISeriesBase : IReadiness
   /// <summary>
   /// Starts as null. Derived types must assign it before any member reads it.
   /// </summary>
-  protected Bounds binding = null!;
+  protected Bounds binding = default;
 
   private readonly Control viewport;
 
@@ -47,6 +47,10 @@ internal abstract partial class ISeriesBase : IReadiness
       stringBuilder.Append('}');
       return stringBuilder.ToString();
     }
+
+    protected virtual Type __nc32a84157da610a9c97f9ca7() => GetType();
+
+    protected virtual bool __nc32a84157da610a9c97f9ca7(StringBuilder b) => false;
 
     public static bool operator !=(BindingKey? left, BindingKey? right)
     {

@@ -20,4 +20,8 @@ internal sealed record ImageCacheKey {
         key = original.key;
         bitmap = original.bitmap;
     }
+
+    internal Bitmap eip() => bitmap;
+
+    internal string ToKey() => key.bao();
 }

@@ -12,4 +12,6 @@ internal sealed class ItemEditor : ISeriesBase, IInputHandler, IReadiness
     internal ItemEditor(MainForm mainForm) : base(mainForm)
     {
     }
+
+    public override bool IsReady() => throw new System.NotImplementedException();
 }

@@ -1,6 +1,6 @@
 internal sealed partial class KeyboardSettings
 {
-    private ii firstValue;
+    private SimulationMode firstValue;
 
     private bi secondValue;
 
@@ -68,4 +68,49 @@ internal sealed partial class KeyboardSettings
         dst = other.dst;
         dsu = other.dsu;
     }
+
+    public SimulationMode dsf { get => firstValue; set => firstValue = value; }
+
+    public bi dsg { get => secondValue; set => secondValue = value; }
+
+    public bool dsh { get => firstFlag; set => firstFlag = value; }
+
+    public bool dsi { get => secondFlag; set => secondFlag = value; }
+
+    public bool dsj { get => thirdFlag; set => thirdFlag = value; }
+
+    public System.Windows.Forms.Keys dsk { get => upKey; set => upKey = value; }
+
+    public System.Windows.Forms.Keys dsl { get => downKey; set => downKey = value; }
+
+    public System.Windows.Forms.Keys dsm { get => xKey; set => xKey = value; }
+
+    public System.Windows.Forms.Keys dsn { get => leftKey; set => leftKey = value; }
+
+    public System.Windows.Forms.Keys dso { get => rightKey; set => rightKey = value; }
+
+    public System.Windows.Forms.Keys dsp { get => insertKey; set => insertKey = value; }
+
+    public System.Windows.Forms.Keys dsq { get => spaceKey; set => spaceKey = value; }
+
+    public System.Windows.Forms.Keys dsr { get => leftShiftKey; set => leftShiftKey = value; }
+
+    public System.Windows.Forms.Keys dss { get => rightShiftKey; set => rightShiftKey = value; }
+
+    public int dst { get => interval; set => interval = value; }
+
+    public double dsu { get => factor; set => factor = value; }
+
+    public SimulationMode Mode => dsf;
+
+    public bi ZoomMode => dsg;
+
+    public bool HideToolbars => dsh;
+
+    public bool HandleKeys => dsi;
+
+    public int SampleRate => dst;
+
+    [System.Text.Json.Serialization.JsonIgnore]
+    public double Zoom { get => dsu; set => dsu = value; }
 }

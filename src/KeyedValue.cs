@@ -20,9 +20,9 @@ internal abstract partial record KeyedValue : IItemView
 
     internal sealed partial record Segment : KeyedValue
     {
-        private readonly PageSource source;
+        private readonly ImageCacheKey source;
 
-        public Segment(LayerKind kind, int index, Bounds bounds, PageSource source) : base(kind, index, bounds)
+        public Segment(LayerKind kind, int index, Bounds bounds, ImageCacheKey source) : base(kind, index, bounds)
         {
             this.source = source;
         }
@@ -33,14 +33,54 @@ internal abstract partial record KeyedValue : IItemView
         /// <summary>
         /// Derived records add their sources to equality and hashing.
         /// </summary>
-        private readonly PageSource primarySource;
+        private readonly ImageCacheKey primarySource;
 
-        private readonly PageSource secondarySource;
+        private readonly ImageCacheKey secondarySource;
 
-        public DualExtraKey(LayerKind kind, int index, Bounds bounds, PageSource primarySource, PageSource secondarySource) : base(kind, index, bounds)
+        public DualExtraKey(LayerKind kind, int index, Bounds bounds, ImageCacheKey primarySource, ImageCacheKey secondarySource) : base(kind, index, bounds)
         {
             this.primarySource = primarySource;
             this.secondarySource = secondarySource;
         }
+    }
+}
+
+internal abstract partial record KeyedValue
+{
+    public double GetWeight() => index;
+
+    public void SetState(ItemState state) => throw new System.NotImplementedException();
+
+    internal Bounds Position => bounds;
+
+    /// <summary>
+    /// Writes the level file's picture record: picture, texture and mask names, position,
+    /// distance and clipping.
+    /// </summary>
+    internal abstract void Write(System.IO.BinaryWriter writer);
+
+    private void Write(System.IO.BinaryWriter writer, string picture, string texture, string mask)
+    {
+        BinaryHelpers.WriteName(writer, picture, 10);
+        BinaryHelpers.WriteName(writer, texture, 10);
+        BinaryHelpers.WriteName(writer, mask, 10);
+        writer.Write(bounds.X);
+        writer.Write(bounds.Y);
+        writer.Write(index);
+        writer.Write((int)kind);
+    }
+
+    internal sealed partial record Segment
+    {
+        internal override double ComputeKey() => index;
+
+        internal override void Write(System.IO.BinaryWriter writer) => Write(writer, source.ToKey(), "", "");
+    }
+
+    internal sealed partial record DualExtraKey
+    {
+        internal override double ComputeKey() => index;
+
+        internal override void Write(System.IO.BinaryWriter writer) => Write(writer, "", primarySource.ToKey(), secondarySource.ToKey());
     }
 }

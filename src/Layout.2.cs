@@ -1,3 +1,4 @@
+using Segment = KeyedValue.Segment;
 using System.Collections.Generic;
 
 internal sealed partial class Layout
@@ -7,4 +8,6 @@ internal sealed partial class Layout
         // Always yields exactly one segment, created only when enumeration starts.
         yield return CreateSegment();
     }
+
+    private Segment CreateSegment() => throw new System.NotImplementedException();
 }

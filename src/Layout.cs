@@ -30,6 +30,10 @@ internal sealed partial class Layout
     private bool isValidated;
     public readonly HashSet<int> visitedIds = new HashSet<int>();
 
+    public Direction Time => direction;
+
+    public ShapeKind Kind => kind;
+
     /// <summary>
     /// Places the triangle so that firstPoint lands on position; all points and the center move by
     /// the same shift.
@@ -116,4 +120,6 @@ internal sealed partial class Layout
         // isValidated is not copied and keeps its default of false.
         count = other.count;
     }
+
+    private void Recalculate() => throw new System.NotImplementedException();
 }

@@ -29,4 +29,6 @@ internal sealed class LayoutSettings {
     private bool restoreWindow;
     private FormWindowState windowState;
     private Size windowSize = new(800, 600);
+
+    public RenderSettings ResultLayout { get => renderSettings; set => renderSettings = value; }
 }

@@ -9,4 +9,6 @@ internal sealed class LevelLoader : ISeriesBase, IInputHandler, IReadiness
     internal LevelLoader(MainForm form) : base(form)
     {
     }
+
+    public override bool IsReady() => throw new System.NotImplementedException();
 }

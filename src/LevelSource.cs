@@ -8,4 +8,6 @@ internal sealed class LevelSource : ISeriesBase, IInputHandler, IReadiness
     internal LevelSource(MainForm form) : base(form)
     {
     }
+
+    public override bool IsReady() => throw new System.NotImplementedException();
 }

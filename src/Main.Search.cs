@@ -10,4 +10,6 @@ internal partial class FilterRanges
     internal Range<DateTime> DateRange = new Range<DateTime>(DateTime.MinValue, DateTime.MaxValue);
 
     internal Range<int> SizeRange = new Range<int>(0, 10000000);
+
+    internal static CompareMode ModeFrom(FilterControl control) => throw new NotImplementedException();
 }

@@ -40,6 +40,20 @@ internal sealed partial class GlRenderer : IDisposable
 		Dispose(true);
 	}
 
+	private void Dispose(bool disposing) => mainFramebufferGenerated = false;
+
+	private void InitializeGl(bool useFramebuffer) => mainFramebufferGenerated = useFramebuffer;
+
+	private void ApplySettings(RenderSettings settings) => Apply(settings);
+
+	internal void Apply(RenderSettings settings) => lvlD = settings;
+
+	internal void Apply(Entry entry) => Canvas = entry;
+
+	internal void BeginRun() => throw new NotImplementedException();
+
+	internal void EndRun() => throw new NotImplementedException();
+
 	/// <summary>
 	/// Caches delegates so repeated rendering does not allocate new ones.
 	/// </summary>

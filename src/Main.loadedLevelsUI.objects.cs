@@ -13,4 +13,6 @@ internal sealed class SeriesControl : ISeriesBase, IInputHandler, IReadiness
         : base(replay)
     {
     }
+
+    public override bool IsReady() => throw new System.NotImplementedException();
 }

@@ -237,9 +237,9 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
     /// <summary>
     /// 非同期タスク実行時に使う。
     /// </summary>
-    readonly TaskCompletionSource tcsRefreeze = new TaskCompletionSource();
+    readonly TaskCompletionSource<bool> tcsRefreeze = new TaskCompletionSource<bool>();
 
-    readonly PlaybackController playbackController = new PlaybackController() { Settings = AppState.session.Settings.PlaybackSettings };
+    readonly PlaybackController playbackController = new PlaybackController() { Settings = AppState.session.levelEditor.PlaybackSettings };
 
     #endregion フィールド
 
@@ -403,6 +403,8 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
     /// <param name="request">読込要求</param>
     private async void LoadProject(SelectionRequest request)
     {
+        // The renderer and the tools exist only once the viewport has its handle.
+        await WaitForReadyAsync();
         selectionRequest = request;
         // The cast to object forces a reference null check, so any == overload on the item type is
         // not used.

@@ -9,7 +9,7 @@ using Button = System.Windows.Forms.Button;
 
 internal sealed partial class MainForm2 : FormBase {
 
-    private readonly TaskCompletionSource Tcs = new ();
+    private readonly TaskCompletionSource<bool> Tcs = new ();
 
     private bool AllowDetailedView;
     private System.Drawing.Point EditorMousePosition;
@@ -37,7 +37,7 @@ internal sealed partial class MainForm2 : FormBase {
     internal ColorDialog colorDialog;
     internal ListBox selectionListBox;
     internal Label hintLabel;
-    internal CanvasPanel canvasPanel;
+    internal MouseWheelPanel canvasPanel;
     internal TabPage mainTab;
     internal TabPage viewTab;
     internal Button resetButton;
@@ -105,6 +105,30 @@ internal sealed partial class MainForm2 : FormBase {
     {
         await Tcs.Task;
     }
+
+    internal Task bqg() => VNW_StartConfiguration();
+
+    internal Task PrepareAsync() => VNW_StartConfiguration();
+
+    internal Task InitializeAsync() => VNW_StartConfiguration();
+
+    internal void bqg(HashGroup<FileInfoItem> pages) => LoadGroups(new List<HashGroup<FileInfoItem>> { pages });
+
+    internal void Open(List<HashGroup<FileInfoItem>> groups) => LoadGroups(groups);
+
+    internal void LoadGroups(List<HashGroup<FileInfoItem>> groups) => throw new NotImplementedException();
+
+    private void InitializeComponent() => throw new NotImplementedException();
+
+    private void OnBindingChanged(object sender, EventArgs e) => throw new NotImplementedException();
+
+    private void GlControl_HandleCreated(object sender, EventArgs e) => throw new NotImplementedException();
+
+    private void RefreshView(bool fromBar) => throw new NotImplementedException();
+
+    private void SaveState() => throw new NotImplementedException();
+
+    private void RestoreCanvasCursorUnchecked() => throw new NotImplementedException();
 
     /// <summary>
     /// Stops playback before changing the selection so the index is never switched under a running

@@ -21,4 +21,34 @@ internal sealed partial class PageLabel : IEquatable<PageLabel>
         // This is the same string id that CatalogItems looks up as an image.
         yield return Strings.Get(1873303215);
     }
+
+    private readonly ColorKey key;
+
+    private readonly TileAnchor anchor;
+
+    internal PageLabel(ColorKey key, TileAnchor anchor)
+    {
+        this.key = key;
+        this.anchor = anchor;
+    }
+
+    /// <summary>
+    /// The name part of each required picture name; the texts are hidden strings whose ids this
+    /// code does not hold, so this is left to the issue that needs the list.
+    /// </summary>
+    internal static IEnumerable<string> Suffixes => throw new NotImplementedException();
+
+    internal ColorKey adp() => key;
+
+    internal TileAnchor eby() => anchor;
+
+    internal string ecb() => key.bao();
+
+    internal bool IsEmpty() => ecb().Length == 0;
+
+    public bool Equals(PageLabel other) => other is not null && key == other.key && anchor == other.anchor;
+
+    public override bool Equals(object obj) => Equals(obj as PageLabel);
+
+    public override int GetHashCode() => key.GetHashCode() * 397 ^ (int)anchor;
 }

@@ -1,3 +1,5 @@
+using Segment = KeyedValue.Segment;
+using TargetSet = ViewController;
 using System;
 using System.Diagnostics;
 using System.Drawing;
@@ -25,6 +27,46 @@ internal sealed partial class PlaybackController
     public readonly DrawStyle boardStyle = new DrawStyle(Color.Black, true, true, false);
     public readonly DrawStyle gridStyle = new DrawStyle(Color.Black, true, false, false);
 
+    public KeyboardSettings Settings { get; set; }
+
+    private KeyboardSettings CurrentSettings => Settings;
+
+    public bool IsRunning() => status == PlaybackStatus.Running;
+
+    public bool IsPaused() => paused;
+
+    public bool IsActive() => runTask != null && !runTask.IsCompleted;
+
+    public Layout GetLayout() => layout;
+
+    public Layout GetLastResult() => GetLayout();
+
+    public void SetState(PlaybackState state) => ApplyState(state == PlaybackState.Paused);
+
+    private void ApplyState(bool value) => paused = value;
+
+    private void ApplyState(Layout value) => layout = value;
+
+    private void ApplyState(PlaybackStatus value) => status = value;
+
+    private void ApplyState(ItemState value) => itemState = value;
+
+    private void SetSimpleMode(bool value) => simpleMode = value;
+
+    public void CountUp() => throw new NotImplementedException();
+
+    private Task RefreshAsync() => throw new NotImplementedException();
+
+    private void PrepareRun() => throw new NotImplementedException();
+
+    private void SetFinished(bool value) => throw new NotImplementedException();
+
+    public async Task StopAsync()
+    {
+        stopRequested = true;
+        await WaitForRunAsync();
+    }
+
     public async Task WaitForRunAsync()
     {
         if (runTask != null)
@@ -47,6 +89,12 @@ internal sealed partial class PlaybackController
     {
         runTask = ExecuteAsync(entry, shape, renderer, targets, callback);
         await RefreshAsync();
+    }
+
+    public async Task PlayAsync(Entry entry, RenderShape shape, GlRenderer renderer, TargetSet targets, Action callback)
+    {
+        await StartAsync(entry, shape, renderer, targets, callback);
+        await WaitForRunAsync();
     }
 
     public async Task PauseAsync()
@@ -111,5 +159,7 @@ internal sealed partial class PlaybackController
         public TargetSet targets;
         public RenderShape shape;
         public Action callback;
+
+        public void Run() => throw new NotImplementedException();
     }
 }

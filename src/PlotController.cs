@@ -20,4 +20,6 @@ internal sealed class PlotController : ISeriesBase, IInputHandler, IReadiness
     internal PlotController(MainForm mainForm) : base(mainForm)
     {
     }
+
+    public override bool IsReady() => throw new System.NotImplementedException();
 }

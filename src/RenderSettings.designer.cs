@@ -164,4 +164,94 @@ internal sealed partial class RenderSettings
         Option29 = source.Option29;
         Option30 = source.Option30;
     }
+
+    public Color Color1 { get => color1; set => color1 = value; }
+
+    public Color Color2 { get => color2; set => color2 = value; }
+
+    public Color Color3 { get => color3; set => color3 = value; }
+
+    public Color Color4 { get => color4; set => color4 = value; }
+
+    public Color Color5 { get => color5; set => color5 = value; }
+
+    public Color Color6 { get => color6; set => color6 = value; }
+
+    public Color Color7 { get => color7; set => color7 = value; }
+
+    public Color Color8 { get => color8; set => color8 = value; }
+
+    public Color Color9 { get => color9; set => color9 = value; }
+
+    public Color Color10 { get => color10; set => color10 = value; }
+
+    public Color Color11 { get => color11; set => color11 = value; }
+
+    public Color Color12 { get => color12; set => color12 = value; }
+
+    public Color Color13 { get => color13; set => color13 = value; }
+
+    public Color Color14 { get => color14; set => color14 = value; }
+
+    public int Option1 { get => intSetting1; set => intSetting1 = value; }
+
+    public double Option2 { get => doubleSetting1; set => doubleSetting1 = value; }
+
+    public string Option3 { get => textSetting; set => textSetting = value; }
+
+    public float Option4 { get => floatSetting; set => floatSetting = value; }
+
+    public int Option5 { get => intSetting2; set => intSetting2 = value; }
+
+    public double Option6 { get => doubleSetting2; set => doubleSetting2 = value; }
+
+    public bool Option7 { get => flag1; set => flag1 = value; }
+
+    public double Option8 { get => doubleSetting3; set => doubleSetting3 = value; }
+
+    public bool Option9 { get => flag2; set => flag2 = value; }
+
+    public bool Option10 { get => flag3; set => flag3 = value; }
+
+    public bool Option11 { get => flag4; set => flag4 = value; }
+
+    public bool Option12 { get => flag5; set => flag5 = value; }
+
+    public bool Option13 { get => flag6; set => flag6 = value; }
+
+    public bool Option14 { get => flag7; set => flag7 = value; }
+
+    public bool Option15 { get => flag8; set => flag8 = value; }
+
+    public bool Option16 { get => flag9; set => flag9 = value; }
+
+    public bool Option17 { get => flag10; set => flag10 = value; }
+
+    public bool Option18 { get => flag11; set => flag11 = value; }
+
+    public bool Option19 { get => flag12; set => flag12 = value; }
+
+    public bool Option20 { get => flag13; set => flag13 = value; }
+
+    public bool Option21 { get => flag14; set => flag14 = value; }
+
+    public bool Option22 { get => flag15; set => flag15 = value; }
+
+    public bool Option23 { get => flag16; set => flag16 = value; }
+
+    public bool Option24 { get => flag17; set => flag17 = value; }
+
+    public bool Option25 { get => flag18; set => flag18 = value; }
+
+    public bool Option26 { get => flag19; set => flag19 = value; }
+
+    public bool Option27 { get => flag20; set => flag20 = value; }
+
+    public bool Option28 { get => flag21; set => flag21 = value; }
+
+    public bool Option29 { get => flag22; set => flag22 = value; }
+
+    public bool Option30 { get => flag23; set => flag23 = value; }
+
+    public bool Enabled => Option29;
 }

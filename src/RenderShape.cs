@@ -11,6 +11,8 @@ internal sealed class RenderShape
 
     internal System.Collections.Generic.HashSet<int> PendingIds = new System.Collections.Generic.HashSet<int>();
 
+    internal System.Collections.Generic.HashSet<int> HighlightedIds { get => PendingIds; set => PendingIds = value; }
+
     internal System.Collections.Generic.List<Region> PendingItems = new System.Collections.Generic.List<Region>();
 
     public RenderShape()

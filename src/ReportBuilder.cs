@@ -11,6 +11,13 @@ internal sealed partial class ReportBuilder : IDisposable
         yield return $"{Strings.Get(1873303194)}{value}";
     }
 
+    internal static IEnumerable<string> bmc(int value) => StatusLines(value);
+
+    /// <summary>
+    /// The image of that name, or null; names are kept lowercased.
+    /// </summary>
+    internal ImageCacheKey FindImage(string name) => Images.TryGetValue(name.ToLower(), out var image) ? image : null;
+
     internal IEnumerable<PageLabel> CatalogItems()
     {
         foreach (var label in Records.Values)

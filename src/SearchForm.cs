@@ -1,5 +1,6 @@
 using BrightIdeasSoftware;
 using System.Diagnostics.CodeAnalysis;
+using System.Text.RegularExpressions;
 
 internal sealed partial class SearchForm : FormBase, IMessageSink {
     /// <summary>
@@ -17,6 +18,9 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
 
     private readonly FormHolder<MainForm> recordSearchFormHelper = new();
     private readonly DuplicateStore<SearchHit> hitStore;
+
+    private readonly TypedObjectListView<FileItem> typedFileList;
+    private readonly TypedObjectListView<FolderItem> typedFolderList;
 
     private System.ComponentModel.IContainer? components;
     internal ObjectListView ResultsList;
@@ -176,7 +180,7 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
         // the setting later does not attach or detach it here.
         if(AppState.session.Search.ShowTooltips) {
             TypedResults.CellToolTipGetter = GetCellToolTip;
-            ListViewSetup.ConfigureToolTip(ResultsView.CellToolTip);
+            ListViewSetup.ApplyToolTipStyle(ResultsList.CellToolTip);
         }
 
         // Registers for setting changes, then calls Notify once so the form starts in step with
@@ -186,6 +190,31 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
     }
 
     protected override Size DefaultSize => new(600, 400);
+
+    private TypedObjectListView<SearchHit> TypedResults => new(ResultsList);
+
+    private string SearchFileFilter => extraPatternBox.Text;
+
+    private void InitializeComponent() => throw new NotImplementedException();
+
+    private string GetCellToolTip(OLVColumn column, SearchHit hit) => throw new NotImplementedException();
+
+    private (Regex, Regex, Regex, Regex, Regex, Regex)? BuildPatterns() => throw new NotImplementedException();
+
+    private void ReportProgress(int value, string text) {
+        ProgressBar.Value = value;
+        StatusLabel.Text = text;
+    }
+
+    private void ScanFiles(string[] replays, IProgress<(int, string)> progress, List<string> levelNames, CancellationToken token, List<HashGroup<Entry>> eps) => throw new NotImplementedException();
+
+    private void FindMatches(List<string> levels, List<string> levelNames, IProgress<(int, string)> progress, CancellationToken token, SearchCriteria criteria) => throw new NotImplementedException();
+
+    private void FinishSearch(Button button, string text) => throw new NotImplementedException();
+
+    private bool HasSelection() => TypedResults.SelectedObject != null;
+
+    private List<HashGroup<FileInfoItem>> ResolveFile(string file) => throw new NotImplementedException();
 
     protected override void Dispose(bool disposing) {
         if(disposing && components != null) {
@@ -203,7 +232,7 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
             cts.Cancel();
             cts = null;
         } else {
-            if(!Guard.IsReady()) {
+            if(!Guard.CanScan()) {
                 ListViewSetup.ShowMessage(Strings.Get(1873298827), Strings.Get(1873283907), MessageBoxIcon.Error);
                 return;
             }
@@ -258,31 +287,31 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
             var (re1, re2, re3, re4, re5, re6) = rx.Value;
 
             var eOpts = new SearchCriteria {
-                CompareMode = FilterRanges.FromControl(compareFilter),
+                CompareMode = FilterRanges.ModeFrom(compareFilter),
 
                 DateRange = new(fromDatePicker.Value, toDatePicker.Value),
                 SizeRange = new((int)MinSizeBox.GetValue() * 1024, (int)MaxSizeBox.GetValue() * 1024),
 
-                Pattern1 = re1,
-                Pattern2 = re2,
-                Pattern3 = re3,
-                Pattern4 = re4,
-                Pattern5 = re5,
-                Pattern6 = re6,
-                ContentFilter = PatternHolder.FromText(ContentPatternBox.Text, IncludeTextBox.Text),
-                ReplaceFilter = PatternHolder.FromText(ReplaceTextBox.Text, ExcludeFolderTextBox.Text),
-                Range1 = Range<int>.FromBoxes(minBox1, maxBox1),
-                Range3 = Range<int>.FromBoxes(minBox3, maxBox3),
-                Range2 = Range<int>.FromBoxes(minBox2, maxBox2),
-                Range4 = Range<int>.FromBoxes(minBox4, maxBox4),
-                Range5 = Range<int>.FromBoxes(minBox14, maxBox14),
-                Range6 = Range<int>.FromBoxes(minBox15, maxBox15),
-                Range7 = Range<int>.FromBoxes(minBox10, maxBox10),
-                Range8 = Range<int>.FromBoxes(minBox11, maxBox11),
-                Range9 = Range<int>.FromBoxes(minBox12, maxBox12),
-                Range10 = Range<int>.FromBoxes(minBox13, maxBox13),
-                Range11 = Range<int>.FromBoxes(minBox5, maxBox5),
-                KindRanges = new Dictionary<MatchKind, Range<int>>() {
+                Pattern01 = re1,
+                Pattern02 = re2,
+                Pattern03 = re3,
+                Pattern04 = re4,
+                Pattern05 = re5,
+                Pattern06 = re6,
+                DurationRange = PatternHolder.ParseRange(ContentPatternBox.Text, IncludeTextBox.Text),
+                ValueRange = PatternHolder.ParseRange(ReplaceTextBox.Text, ExcludeFolderTextBox.Text),
+                Metric01 = Range<int>.FromBoxes(minBox1, maxBox1),
+                Metric03 = Range<int>.FromBoxes(minBox3, maxBox3),
+                Metric02 = Range<int>.FromBoxes(minBox2, maxBox2),
+                Metric04 = Range<int>.FromBoxes(minBox4, maxBox4),
+                Metric05 = Range<int>.FromBoxes(minBox14, maxBox14),
+                Metric06 = Range<int>.FromBoxes(minBox15, maxBox15),
+                Metric07 = Range<int>.FromBoxes(minBox10, maxBox10),
+                Metric08 = Range<int>.FromBoxes(minBox11, maxBox11),
+                Metric09 = Range<int>.FromBoxes(minBox12, maxBox12),
+                Metric10 = Range<int>.FromBoxes(minBox13, maxBox13),
+                Metric11 = Range<int>.FromBoxes(minBox5, maxBox5),
+                MetricsByMode = new Dictionary<MatchKind, Range<int>>() {
                     { MatchKind.Exact, Range<int>.FromBoxes(minBox17, maxBox17) },
                     { MatchKind.StartsWith, Range<int>.FromBoxes(minBox6, maxBox6) },
                     { MatchKind.EndsWith, Range<int>.FromBoxes(minBox7, maxBox7) },

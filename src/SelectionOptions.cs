@@ -11,4 +11,8 @@ internal sealed record SelectionOptions
     {
         this.path = path;
     }
+
+    internal string wa() => path;
+
+    internal string GetFullPath() => System.IO.Path.GetFullPath(path);
 }

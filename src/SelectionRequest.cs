@@ -12,4 +12,8 @@ internal sealed record SelectionRequest
         this.entry = entry;
         this.options = options;
     }
+
+    internal SelectionOptions Items => options;
+
+    internal Entry GetHash() => entry;
 }

@@ -107,6 +107,24 @@ internal sealed partial class Simulation : IDisposable
     _renderer = new GlRenderer(control, settings);
   }
 
+  public Entry Scene => Canvas;
+
+  public GlRenderer eke() => _renderer;
+
+  public bool IsRunning() => _running;
+
+  public void SelectIndex(int index) => _selectedIndex = index < 0 ? null : index;
+
+  public Task StopAsync() => throw new NotImplementedException();
+
+  public void SeekTo(double seconds) => throw new NotImplementedException();
+
+  public double GetDuration() => throw new NotImplementedException();
+
+  public Task ResizeAsync(int width, int height) => throw new NotImplementedException();
+
+  public bool EditingAssets() => throw new NotImplementedException();
+
   public void Dispose()
   {
     eke().Dispose();

@@ -338,7 +338,7 @@ internal sealed partial class ReportBuilder : IDisposable
                 // anchor. The one special name is also made a texture on layer 1, and every other
                 // name gets layer 0.
                 bool isSpecial = text == Strings.pv(1873303215);
-                TextureKind effect = (isSpecial ? TextureKind.Texture : TextureKind.Normal);
+                TextureKind effect = (isSpecial ? TextureKind.Texture : TextureKind.Picture);
                 int mass = 500;
                 LayerKind surface = (LayerKind)(isSpecial ? 1 : 0);
                 TileAnchor tex = TileAnchor.TopLeft;

@@ -11,6 +11,11 @@ internal static partial class Strings
 
     private static Strings.m state;
 
+    [System.Flags]
+    private enum m
+    {
+    }
+
     private static int counter;
 
     private static int seed;
@@ -32,6 +37,19 @@ internal static partial class Strings
         Strings.cache = new System.Collections.Concurrent.ConcurrentDictionary<int, string>();
         Strings.state = (Strings.m)16 | Strings.state;
         Strings.counter += -~~-(-~-~~(812687386 + num2 + num));
+    }
+
+    /// <summary>
+    /// A placeholder for the hidden text: the id's decimal digits. Get and pv are one function.
+    /// </summary>
+    internal static string Get(int id)
+    {
+        return Strings.cache.GetOrAdd(id, i => i.ToString(System.Globalization.CultureInfo.InvariantCulture));
+    }
+
+    internal static string pv(int id)
+    {
+        return Get(id);
     }
 
     private sealed class ChunkReader

@@ -14,4 +14,6 @@ internal sealed class TextSettings
     public TextSettings()
     {
     }
+
+    public bool Enabled { get => isEnabled; set => isEnabled = value; }
 }

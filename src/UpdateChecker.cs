@@ -14,7 +14,7 @@ internal static class UpdateChecker
         client.DefaultRequestHeaders.Add(Strings.Get(1873320572), Strings.Get(1873320589));
         try
         {
-            var info = JsonSerializer.Deserialize<UpdateInfo>(await client.GetStreamAsync(Strings.Get(1873320666)));
+            var info = JsonSerializer.Deserialize<ReleaseNote>(await client.GetStreamAsync(Strings.Get(1873320666)));
             // The dialog appears only when the published date is later than AppState.cutoffDate.
             if (info != null && info.Date > AppState.cutoffDate)
                 new UpdateForm(info).ShowDialog();

@@ -1,7 +1,7 @@
 /// <summary>
 /// Both flags start false. The texts start from stored strings.
 /// </summary>
-internal sealed class DisplayOptions : ScanSettings
+internal sealed class ReplayManagerSettings : ScanSettings
 {
     private bool isEnabled;
 
@@ -11,7 +11,9 @@ internal sealed class DisplayOptions : ScanSettings
 
     private string secondaryText = Strings.pv(1873306098);
 
-    public DisplayOptions()
+    public ReplayManagerSettings()
     {
     }
+
+    public bool ShowHidden { get => isVisible; set => isVisible = value; }
 }

@@ -1,0 +1,46 @@
+using System.IO;
+
+/// <summary>
+/// One player's body of a replay: its frames and events.
+/// </summary>
+internal sealed class CellResult
+{
+    /// <summary>
+    /// The time in seconds.
+    /// </summary>
+    internal readonly double acj;
+
+    private readonly bool finished;
+
+    public CellResult(BinaryReader reader, int frameCount)
+    {
+        // The frames, 27 bytes each (2 floats, 7 shorts, 5 bytes, stored column by column), are
+        // not needed here.
+        reader.BaseStream.Seek(27L * frameCount, SeekOrigin.Current);
+        double time = 0d;
+        int type = -1;
+        // Each event: double time, short object index, byte type, byte pad, float value.
+        for (int i = reader.ReadInt32(); i > 0; i--)
+        {
+            time = reader.ReadDouble();
+            reader.ReadInt16();
+            type = reader.ReadByte();
+            reader.ReadByte();
+            reader.ReadSingle();
+        }
+        // The end marker.
+        reader.ReadInt32();
+        // The body alone cannot tell which object is the flower, so the format's usual rule is
+        // taken: a body that ends with an object touch (type 0) ended at the flower. An apple
+        // touch is followed by its apple event. So acx = ebr, and acy (the other body ended
+        // otherwise) lets FileInfoItem take the finishing body's time in a two-player replay.
+        finished = type == 0;
+        acj = finished ? new Direction(time).ToSeconds() : frameCount / 30d;
+    }
+
+    internal bool ebr() => finished;
+
+    internal bool acx() => ebr();
+
+    internal bool acy() => !ebr();
+}

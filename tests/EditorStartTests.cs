@@ -1,0 +1,55 @@
+using System.Threading;
+using System.Windows.Forms;
+
+public class EditorStartTests
+{
+    /// <summary>
+    /// Runs a test on its own UI thread, where awaits come back through the WinForms message loop.
+    /// </summary>
+    internal static void OnUiThread(System.Action body)
+    {
+        System.Exception failure = null;
+        var thread = new Thread(() =>
+        {
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            try { body(); } catch (System.Exception e) { failure = e; }
+        });
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.Start();
+        thread.Join();
+        if (failure != null) throw new System.Exception(failure.ToString());
+    }
+
+    internal static void PumpUntil(System.Func<bool> done)
+    {
+        System.DateTime deadline = System.DateTime.Now.AddSeconds(20);
+        while (!done() && System.DateTime.Now < deadline)
+        {
+            Application.DoEvents();
+            Thread.Sleep(10);
+        }
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void EditorOpensOnAnEmptyLevelAndKeepsItsWindowSizeOnClose()
+    {
+        OnUiThread(() =>
+        {
+            AppState.session = new AppSettings();
+            AppState.session.levelEditor.WindowSize = new Size(640, 480);
+            var form = new MainForm();
+            form.Show();
+            PumpUntil(() => form.Text.Length > 0);
+            Assert.Equal(new Size(640, 480), form.Size);
+            Assert.Empty(form.CurrentLevel.Level);
+            Assert.Empty(form.CurrentLevel.Replay);
+
+            form.Size = new Size(700, 500);
+            form.Close();
+            PumpUntil(() => form.IsDisposed);
+            Assert.Equal(new Size(700, 500), AppState.session.levelEditor.WindowSize);
+            Assert.Null(AppState.session.levelEditor.StartPath);
+        });
+    }
+}

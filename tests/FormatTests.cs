@@ -1,0 +1,178 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+
+public sealed class FormatTests : IDisposable
+{
+    private readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+
+    // The level files' extension as the levels folder matches it, in upper case.
+    private string LevelPath(string name) => Path.Combine(dir, name + Path.GetExtension(Strings.Get(1873284976)).ToUpper());
+
+    public void Dispose() => Directory.Delete(dir, true);
+
+    private static Entry Level(int id)
+    {
+        var entry = new Entry { Id = id, Name = "Test level", Graphics = "gfx", Ground = "ground", Sky = "sky" };
+        entry.Level.Add(new Region(new List<Bounds> { new Bounds(0, 0), new Bounds(10, 0), new Bounds(10, 5), new Bounds(0, 5) }));
+        entry.Level.Add(new Region(new List<Bounds> { new Bounds(1, 1), new Bounds(2, 1), new Bounds(2, 2) }, true));
+        entry.Replay.Add(new ChartItem(new Bounds(1, 2), LayerMode.Start, MatchKind.Exact));
+        entry.Replay.Add(new ChartItem(new Bounds(3, 4), LayerMode.Apple, MatchKind.EndsWith, 9));
+        entry.Replay.Add(new ChartItem(new Bounds(8, 4), LayerMode.Flower, MatchKind.Exact));
+        entry.bcx.Add(new KeyedValue.Segment(LayerKind.Sky, 600, new Bounds(5, 5), new ImageCacheKey(new ColorKey("tree", TextureKind.Picture, LayerKind.Sky, 600), null)));
+        entry.bdb.Single.Count = 2;
+        entry.bdb.Single.Times[0] = 6250;
+        entry.bdb.Single.Times[1] = 7000;
+        entry.bdb.Single.First[0] = "Ann";
+        entry.bdb.Multi.Count = 1;
+        entry.bdb.Multi.Times[0] = 4321;
+        entry.bdb.Multi.First[0] = "Bo";
+        entry.bdb.Multi.Second[0] = "Cy";
+        entry.UpdateBounds();
+        return entry;
+    }
+
+    [Fact]
+    public void PcxDecodesRunsToOpaquePixels()
+    {
+        var stream = new MemoryStream();
+        var w = new BinaryWriter(stream);
+        // A 3x2 picture of 4-byte lines: [1,1,1,2] from a run of three, then [0,2,1,1].
+        w.Write(new byte[] { 10, 5, 1, 8, 0, 0, 0, 0, 2, 0, 1, 0 });
+        w.Write(new byte[53]);
+        w.Write((byte)1);
+        w.Write((short)4);
+        w.Write(new byte[60]);
+        w.Write(new byte[] { 0xC3, 1, 2, 0, 2, 0xC2, 1, 12 });
+        var palette = new byte[768];
+        palette[3] = 255;
+        palette[8] = 255;
+        w.Write(palette);
+        stream.Position = 0;
+        using (var bitmap = new BitmapLoader(stream).emd())
+        {
+            Assert.Equal(new Size(3, 2), bitmap.Size);
+            Assert.Equal(new[] { Color.Red, Color.Red, Color.Red, Color.Black, Color.Blue, Color.Red }.Select(c => c.ToArgb()),
+                Enumerable.Range(0, 6).Select(i => bitmap.GetPixel(i % 3, i / 3).ToArgb()));
+        }
+    }
+
+    [Fact]
+    public void GraphicsFileIsRefusedAtItsHeader()
+    {
+        string path = Path.Combine(dir, "gfx");
+        File.WriteAllBytes(path, new byte[64]);
+        Assert.Contains(path, Assert.ThrowsAny<Exception>(() => new ReportBuilder(path)).Message);
+    }
+
+    [Fact]
+    public void LevelRoundTripsAndBadFilesAreRefused()
+    {
+        string path = LevelPath("round");
+        Level(7).Save(path);
+        var entry = Entry.Load(path);
+        Assert.Equal(new object[] { 7, "Test level", "gfx", "ground", "sky" }, new object[] { entry.Id, entry.Name, entry.Graphics, entry.Ground, entry.Sky });
+        Assert.Equal(Level(7).Level.SelectMany(r => r.Parts), entry.Level.SelectMany(r => r.Parts));
+        Assert.Equal(new[] { false, true }, entry.Level.Select(r => r.Grass));
+        Assert.Equal(new[] { (new Bounds(1, 2), LayerMode.Start, MatchKind.Exact, 1), (new Bounds(3, 4), LayerMode.Apple, MatchKind.EndsWith, 9), (new Bounds(8, 4), LayerMode.Flower, MatchKind.Exact, 1) },
+            entry.Replay.Select(o => (o.__nefcd70ff47e63c493026cd62(), o.Writer, o.Mode, o.CompressionLevel)));
+        Assert.Equal(new KeyedValue.Segment(LayerKind.Sky, 600, new Bounds(5, 5), new ImageCacheKey(new ColorKey("tree", TextureKind.Picture, LayerKind.Sky, 600), null)), entry.bcx.Single());
+        Assert.Equal(new[] { Level(7).bdb.cxp(0), Level(7).bdb.cxp(1), "" }, new[] { entry.bdb.cxp(0), entry.bdb.cxp(1), entry.bdb.cxp(2) });
+        Assert.Equal(Level(7).bdb.cxo(0), entry.bdb.cxo(0));
+        Assert.Equal(132.5, entry.bdb.elf(), 6);
+        Assert.Equal(new[] { 10d, 5d }, new[] { entry.efn(), entry.efy() });
+
+        byte[] bytes = File.ReadAllBytes(path);
+        Assert.Equal(49, bytes[3]);
+        Assert.Equal(7, BitConverter.ToInt32(bytes, 7));
+        bytes[3] = (byte)'0';
+        File.WriteAllBytes(path, bytes);
+        Assert.Throws<InvalidDataException>(() => Entry.Load(path));
+        Level(7).Save(path);
+        File.WriteAllBytes(path, File.ReadAllBytes(path).Take(300).ToArray());
+        Assert.Throws<EndOfStreamException>(() => Entry.Load(path));
+    }
+
+    private static void Body(BinaryWriter w, int frames, byte lastEvent, double lastTime)
+    {
+        w.Write(new byte[27 * frames]);
+        w.Write(2);
+        foreach (var (time, type) in new[] { (1d, (byte)1), (lastTime, lastEvent) })
+        {
+            w.Write(time);
+            w.Write((short)0);
+            w.Write(type);
+            w.Write((byte)0);
+            w.Write(0f);
+        }
+        w.Write(0x00492F75);
+    }
+
+    private string Replay(string level, int id, bool multi)
+    {
+        string path = Path.Combine(dir, level + ".rec");
+        using (var w = new BinaryWriter(File.Create(path)))
+        {
+            var header = new MemoryStream();
+            var h = new BinaryWriter(header);
+            h.Write(131);
+            h.Write(multi ? 1 : 0);
+            h.Write(0);
+            h.Write(id);
+            BinaryHelpers.WriteName(h, level.ToLower() + Path.GetExtension(Strings.Get(1873284976)), 12);
+            h.Write(0);
+            w.Write(60);
+            w.Write(header.ToArray());
+            // A single player ends on a ground touch; in two-player replays the second touches an object.
+            Body(w, 60, 1, 20);
+            if (multi)
+            {
+                w.Write(90);
+                w.Write(header.ToArray());
+                Body(w, 90, 0, 10);
+            }
+        }
+        return path;
+    }
+
+    [Fact]
+    public void ReplayFindsItsLevelAndTime()
+    {
+        AppState.session = new AppSettings();
+        AppState.session.general.DefaultPath = dir;
+        Level(42).Save(LevelPath("LVTEST"));
+        File.WriteAllBytes(LevelPath("SHORT"), new byte[5]);
+
+        var single = FileInfoItem.FromFile(Replay("lvtest", 42, false));
+        Assert.Equal("lvtest" + Path.GetExtension(Strings.Get(1873284976)), single.ub);
+        Assert.Equal(LevelPath("LVTEST"), single.FoundPath);
+        Assert.Equal(new object[] { false, false, 2d, true }, new object[] { single.IsMismatch, single.HasRange, single.MaxDuration, single.Exists() });
+        var multi = FileInfoItem.FromFile(Replay("lvtest", 42, true));
+        Assert.Equal(new object[] { true, new Direction(10).ToSeconds() }, new object[] { multi.HasRange, multi.MaxDuration });
+        Assert.Equal("0:22.894", Formatter.ot(multi.MaxDuration, 3));
+
+        Assert.True(FileInfoItem.FromFile(Replay("lvtest", 43, false)).IsMismatch);
+        var missing = FileInfoItem.FromFile(Replay("nolevel", 42, false));
+        Assert.Equal(new object[] { null, false }, new object[] { missing.FoundPath, missing.Exists() });
+        Assert.Throws<fv>(() => FileInfoItem.FromFile(Replay("short", 42, false)));
+        string cut = Replay("lvtest", 42, false);
+        File.WriteAllBytes(cut, File.ReadAllBytes(cut).Take(100).ToArray());
+        Assert.Throws<fv>(() => FileInfoItem.FromFile(cut));
+        File.WriteAllBytes(cut, new byte[8]);
+        Assert.Throws<fv>(() => FileInfoItem.FromFile(cut));
+    }
+
+    [Fact]
+    public void DialogShowsTheLevel()
+    {
+        var entry = Level(7);
+        using (var form = new ResultsForm(entry, new SelectionOptions("a.lev")))
+        {
+            Assert.EndsWith("a.lev", form.Text);
+            Assert.StartsWith(Strings.pv(1873295852) + "2" + Strings.pv(1873295869) + "7" + Strings.pv(1873295368) + "1", form.SummaryBox.Text);
+            var boxes = form.Controls.OfType<TextBox>().Select(box => box.Text).ToList();
+            Assert.Contains(boxes, text => text.Contains(entry.bdb.cxp(1)) && text.EndsWith(Formatter.ot(132.5, 3)));
+            Assert.Contains(boxes, text => text.Contains(entry.bdb.cxo(0)) && text.EndsWith(Formatter.ot(43.21, 3)));
+        }
+    }
+}
