@@ -28,7 +28,10 @@ internal sealed partial class MainForm
         return new ControlBinder(this, RefreshView, new List<Control> { MenuBar, MainToolBar, EditToolBar, viewToolBar, StatusBar });
     }
 
-    private SelectionRequest CreateRequest(string path) => throw new NotImplementedException();
+    private SelectionRequest CreateRequest(string path)
+    {
+        return new SelectionRequest(Entry.Load(path), new SelectionOptions(path));
+    }
 
     internal SelectionRequest CreateSelection(string path) => CreateRequest(path);
 
@@ -48,7 +51,13 @@ internal sealed partial class MainForm
         return new SelectionRequest(new Entry(), null);
     }
 
-    private void ApplyEntries(HashGroup<Entry> group) => throw new NotImplementedException();
+    /// <summary>
+    /// Keeps each level opened from a file.
+    /// </summary>
+    private void ApplyEntries(HashGroup<Entry> group)
+    {
+        entries.Add(group.GetValue());
+    }
 
     private void InitializeView()
     {

@@ -33,10 +33,9 @@ internal sealed partial class PageLabel : IEquatable<PageLabel>
     }
 
     /// <summary>
-    /// The name part of each required picture name; the texts are hidden strings whose ids this
-    /// code does not hold, so this is left to the issue that needs the list.
+    /// The parts of the rider and bike that each need a picture, as the graphics format names them.
     /// </summary>
-    internal static IEnumerable<string> Suffixes => throw new NotImplementedException();
+    internal static IEnumerable<string> Suffixes { get; } = new[] { "body", "thigh", "leg", "bike", "wheel", "susp1", "susp2", "forarm", "up_arm", "head" };
 
     internal ColorKey adp() => key;
 

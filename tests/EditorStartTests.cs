@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -50,6 +51,26 @@ public class EditorStartTests
             PumpUntil(() => form.IsDisposed);
             Assert.Equal(new Size(700, 500), AppState.session.levelEditor.WindowSize);
             Assert.Null(AppState.session.levelEditor.StartPath);
+        });
+    }
+
+    [Fact]
+    public void EditorOpensTheLevelFileItIsGiven()
+    {
+        var level = new Entry();
+        level.Level.Add(new Region(new System.Collections.Generic.List<Bounds> { new Bounds(0, 0), new Bounds(4, 0), new Bounds(4, 3) }));
+        string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
+        level.Save(path);
+        OnUiThread(() =>
+        {
+            AppState.session = new AppSettings();
+            var form = new MainForm(path);
+            form.Show();
+            PumpUntil(() => form.Text.Length > 0);
+            Assert.Equal(3, form.CurrentLevel.Level.Single().Vertices.Count);
+            form.Close();
+            PumpUntil(() => form.IsDisposed);
+            Assert.Equal(System.IO.Path.GetFullPath(path), AppState.session.levelEditor.StartPath);
         });
     }
 }
