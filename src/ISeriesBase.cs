@@ -4,7 +4,7 @@ using System.Text;
 internal abstract partial class ISeriesBase : IReadiness
 {
   /// <summary>
-  /// Starts as null. Derived types must assign it before any member reads it.
+  /// Starts as the zero vector until a derived type assigns it.
   /// </summary>
   protected Bounds binding = default;
 
