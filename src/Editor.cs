@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
 
 internal struct ColumnCell { public double agu; public double agv; }
 internal sealed class SourceGrid { }
@@ -75,14 +73,12 @@ internal sealed class ViewController
     }
 
     /// <summary>
-    /// Centres the view on the middle of the level's polygons; an empty level is centred on the
-    /// origin.
+    /// Centres the view on the middle of the level's bounds, as its last UpdateBounds found them.
     /// </summary>
     public void CenterView()
     {
-        List<Bounds> points = level.Level.SelectMany(region => region.Vertices).ToList();
-        coefficients.weightB = points.Count == 0 ? 0d : (points.Min(p => p.X) + points.Max(p => p.X)) / 2d;
-        coefficients.weightC = points.Count == 0 ? 0d : (points.Min(p => p.Y) + points.Max(p => p.Y)) / 2d;
+        coefficients.weightB = (level.Min.X + level.Max.X) / 2d;
+        coefficients.weightC = (level.Min.Y + level.Max.Y) / 2d;
         changed();
     }
 }
