@@ -20,6 +20,11 @@ internal sealed partial class FontPreviewDialog : FontDialog
         SetPreviewText(string.Empty);
     }
 
+    private void SetPreviewText(string text)
+    {
+        previewText = text;
+    }
+
     /// <summary>
     /// An ArgumentException from the base dialog shows an error box and then reopens the dialog, so
     /// this loops until the dialog returns normally.

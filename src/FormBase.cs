@@ -6,4 +6,29 @@ internal class FormBase : System.Windows.Forms.Form
         // constructor body.
         this.Icon = ks.ejt();
     }
+
+    /// <summary>
+    /// Opens a link's target; a target that cannot be opened is reported in a message.
+    /// </summary>
+    protected static void OpenLink(string target)
+    {
+        try
+        {
+            System.Diagnostics.Process.Start(target);
+        }
+        catch (System.ComponentModel.Win32Exception e)
+        {
+            ListViewSetup.ShowMessage(e.Message, Strings.Get(1873283907), MessageBoxIcon.Error);
+        }
+    }
+}
+
+/// <summary>
+/// The program's shared icon.
+/// </summary>
+internal static class ks
+{
+    private static Icon icon;
+
+    internal static Icon ejt() => icon ??= SystemIcons.Application;
 }

@@ -1,4 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 
 internal sealed partial class OptionsForm : FormBase {
@@ -136,6 +137,130 @@ internal sealed partial class OptionsForm : FormBase {
         // loaded values before the form shows.
         RefreshExcludeButtons(null, null);
         RefreshPreview(null, null);
+    }
+
+    /// <summary>
+    /// Writes the controls back into the settings the constructor read, tells the registered
+    /// windows, and saves.
+    /// </summary>
+    private void OkButtonClick(object sender, EventArgs e) {
+        SearchOption Option(CheckBox box) => box.Checked ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
+
+        AppState.session.Folders.DefaultPath = defaultPathBox.Text;
+        AppState.session.Folders.DefaultFolder = defaultFolderBox.Text;
+        AppState.session.Folders.ExcludePatterns = ExcludeBox.Text;
+
+        AppState.session.Browse.ShowHidden = ShowHiddenCheck.Checked;
+        AppState.session.Browse.FollowLinks = FollowLinksCheck.Checked;
+        AppState.session.Browse.SubfolderOption = Option(RecurseSubfoldersCheck);
+        AppState.session.Browse.FolderOption = Option(RecurseFoldersCheck);
+        AppState.session.Browse.IgnoreCase = IgnoreCaseCheck.Checked;
+        AppState.session.Browse.ShowTooltips = SubfolderCheck.Checked;
+
+        AppState.session.Search.FollowLinks = ShowPreviewCheck.Checked;
+        AppState.session.Search.SubfolderOption = Option(WrapLinesCheck);
+        AppState.session.Search.FolderOption = Option(SortFoldersCheck);
+        AppState.session.Search.IgnoreCase = ShowToolbarCheck.Checked;
+        AppState.session.Search.ShowTooltips = ShowStatusCheck.Checked;
+
+        AppState.session.General.ThreadCount = ThreadCountBox.Text;
+        // A timeout that is not a whole number keeps the stored one.
+        if(int.TryParse(TimeoutBox.Text, out int timeout)) {
+            AppState.session.General.Timeout = timeout;
+        }
+        AppState.session.General.ShowSizes = ShowSizesCheck.Checked;
+        AppState.session.General.ShowDates = ShowDatesCheck.Checked;
+        AppState.session.General.ShowGrid = ShowGridCheck.Checked;
+        AppState.session.General.ShowIcons = ShowIconsCheck.Checked;
+        AppState.session.General.FontName = fontNameBox.Text;
+        AppState.session.General.ExtraPath = extraPathBox.Text;
+        AppState.session.General.ExtraText = ExtraBox.Text;
+        AppState.session.General.Highlight = HighlightCheck.Checked;
+        AppState.session.Folders.ConfirmDelete = ConfirmDeleteCheck.Checked;
+
+        AppState.session.General.PanelColor = ColorPanel.BackColor;
+        AppState.session.General.HighlightColor = HighlightPanel.BackColor;
+        AppState.session.General.PreviewColor = PreviewPanel.BackColor;
+
+        AppState.session.General.AutoSave = AutoSaveCheck.Checked;
+
+        // Indeterminate stands for the flags as they were, so it writes neither.
+        if(combinedCheck.CheckState != CheckState.Indeterminate) {
+            AppState.session.General.ListLayout.Enabled = combinedCheck.Checked;
+            AppState.session.Viewer.ResultLayout.Option29 = combinedCheck.Checked;
+        }
+
+        AppState.session.General.RememberSize = RememberSizeCheck.Checked;
+        AppState.session.General.StartMaximized = StartMaximizedCheck.Checked;
+
+        AppState.session.Browse.Notify();
+        AppState.session.Search.Notify();
+        Task.Run(() => AppState.session.SaveAsync()).Wait();
+    }
+
+    /// <summary>
+    /// Remove needs a pattern to remove.
+    /// </summary>
+    private void RefreshExcludeButtons(object sender, EventArgs e) {
+        RemoveExcludeButton.Enabled = ExcludeBox.TextLength > 0;
+    }
+
+    /// <summary>
+    /// Shows the chosen font in the chosen colour, or in the highlight colour when highlighting.
+    /// </summary>
+    private void RefreshPreview(object sender, EventArgs e) {
+        PreviewLabel.Font = new Font(fontNameBox.Text, PreviewLabel.Font.Size);
+        PreviewLabel.ForeColor = HighlightCheck.Checked ? HighlightPanel.BackColor : ColorPanel.BackColor;
+    }
+
+    private void PickColor(object sender, EventArgs e) {
+        var panel = (Panel)sender;
+        ColorDialog.Color = panel.BackColor;
+        if(ColorDialog.ShowDialog(this) == DialogResult.OK) {
+            panel.BackColor = ColorDialog.Color;
+            RefreshPreview(null, null);
+        }
+    }
+
+    private void PreviewButtonClick(object sender, EventArgs e) {
+        using(var dialog = new FontPreviewDialog { Font = PreviewLabel.Font }) {
+            if(dialog.ShowDialog(this) == DialogResult.OK) {
+                fontNameBox.Text = dialog.Font.Name;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The chosen folder, or null when the dialog is cancelled.
+    /// </summary>
+    private string PickFolder(string start) {
+        FolderDialog.SelectedPath = start;
+        return FolderDialog.ShowDialog(this) == DialogResult.OK ? FolderDialog.SelectedPath : null;
+    }
+
+    /// <summary>
+    /// The chosen file, or null when the dialog is cancelled.
+    /// </summary>
+    private string PickFile() {
+        return FileDialog.ShowDialog(this) == DialogResult.OK ? FileDialog.FileName : null;
+    }
+
+    /// <summary>
+    /// Adds a pattern as a line of its own; null (a cancelled dialog) adds nothing.
+    /// </summary>
+    private void AddExclude(string pattern) {
+        if(pattern != null) {
+            ExcludeBox.Text = ExcludeBox.TextLength == 0 ? pattern : ExcludeBox.Text + Environment.NewLine + pattern;
+        }
+    }
+
+    /// <summary>
+    /// Removes the line the caret is on.
+    /// </summary>
+    private void RemoveExcludeClick(object sender, EventArgs e) {
+        var lines = ExcludeBox.Lines.ToList();
+        lines.RemoveAt(ExcludeBox.GetLineFromCharIndex(ExcludeBox.SelectionStart));
+        ExcludeBox.Lines = lines.ToArray();
     }
 
     protected override void Dispose(bool disposing) {

@@ -8,6 +8,15 @@ internal sealed partial class ReleaseNote
     {
     }
 
+    /// <summary>
+    /// The release date as published, in the pattern Date reads.
+    /// </summary>
+    public string dsw { get; set; }
+
+    public string Text { get => text; set => text = value; }
+
+    public System.Collections.Generic.List<jw> Changes { get => changes; set => changes = value; }
+
     public string Link
     {
         get
@@ -25,4 +34,12 @@ internal sealed partial class ReleaseNote
             return System.DateTime.ParseExact(this.dsw, Strings.pv(1873320270), null);
         }
     }
+}
+
+/// <summary>
+/// One change listed in a release note.
+/// </summary>
+internal sealed class jw
+{
+    public string Text { get; set; }
 }

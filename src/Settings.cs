@@ -103,6 +103,17 @@ internal class ScanSettings
     }
 
     public void AddListener(IMessageSink sink) => Register(sink);
+
+    /// <summary>
+    /// Tells each registered window that the settings changed.
+    /// </summary>
+    public void Notify()
+    {
+        foreach (IMessageSink sink in listeners)
+        {
+            sink.Notify(null);
+        }
+    }
 }
 
 internal sealed class SettingsStore { }
@@ -135,8 +146,6 @@ internal sealed class PointJsonConverter : JsonConverter<Point>
         writer.WriteStringValue(value.X + "," + value.Y);
     }
 }
-
-internal sealed class jw { }
 
 internal sealed partial class AppSettings
 {

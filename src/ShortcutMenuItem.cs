@@ -2,6 +2,8 @@ internal sealed partial class ShortcutMenuItem : System.Windows.Forms.ToolStripM
 {
     private string shortcutText = string.Empty;
 
+    public string dsy { get => shortcutText; set => shortcutText = value; }
+
     public ShortcutMenuItem()
     {
     }
@@ -20,7 +22,11 @@ internal sealed partial class ShortcutMenuItem : System.Windows.Forms.ToolStripM
             System.Windows.Forms.ToolStripRenderer renderer = this.Owner.Renderer;
             bool rightToLeft = this.RightToLeft == System.Windows.Forms.RightToLeft.Yes;
             System.Drawing.Color color = System.Drawing.SystemColors.MenuText;
-            System.Drawing.Rectangle textRectangle = (System.Drawing.Rectangle)md.czc(md.czc((object)this, Strings.pv(1873315307)), Strings.pv(1873315312));
+            // Where the runtime has no such member (Mono), the item paints as a plain item.
+            if (!(md.czc(md.czc((object)this, Strings.pv(1873315307)), Strings.pv(1873315312)) is System.Drawing.Rectangle textRectangle))
+            {
+                return;
+            }
             System.Drawing.Graphics graphics = e.Graphics;
             // Shortcut text is drawn only when the display style includes Text.
             if ((this.DisplayStyle & System.Windows.Forms.ToolStripItemDisplayStyle.Text) == System.Windows.Forms.ToolStripItemDisplayStyle.Text)
@@ -37,5 +43,16 @@ internal sealed partial class ShortcutMenuItem : System.Windows.Forms.ToolStripM
                 }
             }
         }
+    }
+}
+
+/// <summary>
+/// Reads a member of any visibility by name; null when there is none.
+/// </summary>
+internal static class md
+{
+    internal static object czc(object target, string member)
+    {
+        return target?.GetType().GetProperty(member, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)?.GetValue(target);
     }
 }

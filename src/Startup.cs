@@ -38,6 +38,7 @@ internal static partial class Startup
                 ShowEditor(new MainForm(args[0]));
             }
         }
+        UpdateChecker.CheckForUpdates();
         Application.Run(bip());
         Task.Run(() => AppState.session.SaveAsync()).Wait();
     }

@@ -33,6 +33,17 @@ internal sealed partial class ThresholdDialog : FormBase
         InitializeComponent();
     }
 
+    /// <summary>
+    /// Shows the dialog modally and returns how it was closed.
+    /// </summary>
+    internal static DialogResult Ask(IWin32Window owner)
+    {
+        using (var dialog = new ThresholdDialog())
+        {
+            return dialog.ShowDialog(owner);
+        }
+    }
+
     protected override void Dispose(bool disposing)
     {
         // Disposes designer components only when called from Dispose, not from a finalizer.

@@ -25,5 +25,9 @@ internal static class UpdateChecker
         catch (FormatException)
         {
         }
+        // A request URI that is not absolute, a reply that is not the expected JSON, and a timeout.
+        catch (Exception e) when (e is InvalidOperationException || e is JsonException || e is System.Threading.Tasks.TaskCanceledException)
+        {
+        }
     }
 }
