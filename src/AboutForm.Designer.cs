@@ -19,6 +19,7 @@ internal sealed partial class AboutForm
         AcceptButton = okButton;
         CancelButton = okButton;
         ClientSize = new Size(284, 107);
+        Text = "About";
         Controls.AddRange(new Control[] { dateLabel, creditsLink, okButton });
         FormBorderStyle = FormBorderStyle.FixedDialog;
         MaximizeBox = false;

@@ -107,7 +107,8 @@ internal sealed partial class OptionsForm
         OkButton.Click += OkButtonClick;
         AcceptButton = OkButton;
         base.CancelButton = CancelButton;
-        ClientSize = new Size(460, 300);
+        ClientSize = new Size(460, 340);
+        Text = "Options";
         Controls.AddRange(new Control[] { OptionsTabs, buttonPanel });
         FormBorderStyle = FormBorderStyle.FixedDialog;
         MaximizeBox = false;

@@ -23,6 +23,7 @@ internal sealed partial class UpdateForm
         AcceptButton = closeButton;
         CancelButton = closeButton;
         ClientSize = new Size(384, 291);
+        Text = "Update";
         Controls.AddRange(new Control[] { dateLabel, releaseLink, changesBox, closeButton });
         FormBorderStyle = FormBorderStyle.FixedDialog;
         MaximizeBox = false;
