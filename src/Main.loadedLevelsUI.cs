@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using OpenTK.WinForms;
 
 internal sealed partial class GlRenderer : IDisposable
@@ -21,6 +22,8 @@ internal sealed partial class GlRenderer : IDisposable
 
 	internal Entry Canvas = new Entry();
 
+	private ViewController view;
+
 	/// <summary>
 	/// The context is stored before InitializeGl, which receives Option29, and the settings are
 	/// applied after it.
@@ -40,7 +43,14 @@ internal sealed partial class GlRenderer : IDisposable
 		Dispose(true);
 	}
 
-	private void Dispose(bool disposing) => mainFramebufferGenerated = false;
+	/// <summary>
+	/// Frees the program, the buffer and the array, and the framebuffer with them.
+	/// </summary>
+	private void Dispose(bool disposing)
+	{
+		programId = bufferId = arrayId = 0;
+		mainFramebufferGenerated = false;
+	}
 
 	private void InitializeGl(bool useFramebuffer) => mainFramebufferGenerated = useFramebuffer;
 
@@ -49,6 +59,21 @@ internal sealed partial class GlRenderer : IDisposable
 	internal void Apply(RenderSettings settings) => lvlD = settings;
 
 	internal void Apply(Entry entry) => Canvas = entry;
+
+	/// <summary>
+	/// Draws the level as the view shows it: the polygons as triangles, then the objects, leaving
+	/// out those whose index the shape holds (apples taken during a run). The GL here is a
+	/// stand-in, so nothing reaches the screen.
+	/// </summary>
+	internal void Draw(RenderShape shape, ViewController viewController)
+	{
+		view = viewController;
+		var holder = new RenderItemHolder { Shape = shape };
+		RenderDelegateCache.IsVisible ??= region => region.Parts.Count > 2;
+		RenderDelegateCache.MapWithIndex ??= (item, index) => (item, index);
+		trianglesCountPlaceholder = Canvas.Level.Where(RenderDelegateCache.IsVisible).Sum(region => region.Parts.Count - 2)
+			+ Canvas.Replay.Select(RenderDelegateCache.MapWithIndex).Count(pair => !holder.Shape.HighlightedIds.Contains(pair.Item2)) * 2;
+	}
 
 	internal void BeginRun() => throw new NotImplementedException();
 
