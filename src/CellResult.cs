@@ -12,11 +12,18 @@ internal sealed class CellResult
 
     private readonly bool finished;
 
+    /// <summary>
+    /// The position in each frame, 30 frames a second.
+    /// </summary>
+    internal readonly List<float> X, Y;
+
     public CellResult(BinaryReader reader, int frameCount)
     {
-        // The frames, 27 bytes each (2 floats, 7 shorts, 5 bytes, stored column by column), are
-        // not needed here.
-        reader.BaseStream.Seek(27L * frameCount, SeekOrigin.Current);
+        // The frames, 27 bytes each (2 floats, 7 shorts, 5 bytes, stored column by column): only
+        // the position columns are kept.
+        X = ReadColumn(reader, frameCount);
+        Y = ReadColumn(reader, frameCount);
+        reader.BaseStream.Seek(19L * frameCount, SeekOrigin.Current);
         double time = 0d;
         int type = -1;
         // Each event: double time, short object index, byte type, byte pad, float value.
@@ -36,6 +43,20 @@ internal sealed class CellResult
         // otherwise) lets FileInfoItem take the finishing body's time in a two-player replay.
         finished = type == 0;
         acj = finished ? new Direction(time).ToSeconds() : frameCount / 30d;
+    }
+
+    /// <summary>
+    /// Grows as it reads, so a count past the end of the file ends in EndOfStreamException, not in
+    /// one large allocation.
+    /// </summary>
+    private static List<float> ReadColumn(BinaryReader reader, int frameCount)
+    {
+        var column = new List<float>();
+        for (int i = 0; i < frameCount; i++)
+        {
+            column.Add(reader.ReadSingle());
+        }
+        return column;
     }
 
     internal bool ebr() => finished;

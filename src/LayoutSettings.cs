@@ -31,4 +31,8 @@ internal sealed class LayoutSettings {
     private Size windowSize = new(800, 600);
 
     public RenderSettings ResultLayout { get => renderSettings; set => renderSettings = value; }
+
+    public Size WindowSize { get => windowSize; set => windowSize = value; }
+
+    public FormWindowState WindowState { get => windowState; set => windowState = value; }
 }

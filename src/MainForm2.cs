@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using BrightIdeasSoftware;
@@ -116,19 +117,80 @@ internal sealed partial class MainForm2 : FormBase {
 
     internal void Open(List<HashGroup<FileInfoItem>> groups) => LoadGroups(groups);
 
-    internal void LoadGroups(List<HashGroup<FileInfoItem>> groups) => throw new NotImplementedException();
+    private LayoutSettings Settings => AppState.session.Viewer;
 
-    private void InitializeComponent() => throw new NotImplementedException();
+    /// <summary>
+    /// The first replay names the level. A level that is not found is reported, and the replays
+    /// play on an empty one.
+    /// </summary>
+    internal async void LoadGroups(List<HashGroup<FileInfoItem>> groups)
+    {
+        await Viewport.StopAsync();
+        FileInfoItem first = groups[0].GetValue();
+        Entry level = first.IsLoaded ? first.GetKey() : first.Exists() ? Entry.Load(first.FoundPath) : null;
+        hintLabel.Text = level == null ? Strings.Get(1873307157) : string.Empty;
+        Viewport.Load(level ?? new Entry(), groups);
+        selectionListBox.Items.Clear();
+        selectionListBox.Items.AddRange(Viewport.GetModels().Select(model => (object)model.Name).ToArray());
+        resultsListView.SetObjects(Viewport.GetModels());
+        selectionListBox.SelectedIndex = 0;
+        RefreshView(false);
+    }
 
-    private void OnBindingChanged(object sender, EventArgs e) => throw new NotImplementedException();
+    /// <summary>
+    /// After a full-screen switch the viewport takes the control's new size.
+    /// </summary>
+    private void OnBindingChanged(object sender, EventArgs e) => GlControl_Resize(null, e);
 
-    private void GlControl_HandleCreated(object sender, EventArgs e) => throw new NotImplementedException();
+    /// <summary>
+    /// The renderer needs the control's handle; once the viewport is built the viewer is ready. A
+    /// recreated handle keeps the viewport.
+    /// </summary>
+    private void GlControl_HandleCreated(object sender, EventArgs e)
+    {
+        Viewport ??= new Simulation(glControl, Settings.ResultLayout);
+        Tcs.TrySetResult(true);
+    }
 
-    private void RefreshView(bool fromBar) => throw new NotImplementedException();
+    /// <summary>
+    /// Draws the frame and shows its time. With fromBar the bar was moved by hand and keeps its
+    /// value; otherwise it follows the time.
+    /// </summary>
+    private void RefreshView(bool fromBar)
+    {
+        double duration = Viewport.GetDuration();
+        if (!fromBar)
+            progressBar.Value = duration > 0 ? (int)(Viewport.GetTime() / duration * progressBar.Maximum) : 0;
+        statusLabel.Text = Formatter.ot(Viewport.GetTime(), 2);
+        startButton.Enabled = !Viewport.IsRunning();
+        stopButton.Enabled = Viewport.IsRunning();
+        RestoreCanvasCursorUnchecked();
+    }
 
-    private void SaveState() => throw new NotImplementedException();
+    /// <summary>
+    /// The size is stored only in the normal state, so a maximized close keeps the last restored
+    /// size.
+    /// </summary>
+    private void SaveState()
+    {
+        if (WindowState == FormWindowState.Normal)
+            Settings.WindowSize = Size;
+        Settings.WindowState = WindowState;
+    }
 
-    private void RestoreCanvasCursorUnchecked() => throw new NotImplementedException();
+    private void RestoreCanvasCursorUnchecked() => Viewport.Draw();
+
+    private void StartButton_Click(object sender, EventArgs e)
+    {
+        Viewport.PlayAsync(() => RefreshView(false));
+        RefreshView(false);
+    }
+
+    private async void StopButton_Click(object sender, EventArgs e)
+    {
+        await Viewport.StopAsync();
+        RefreshView(false);
+    }
 
     /// <summary>
     /// Stops playback before changing the selection so the index is never switched under a running
@@ -207,14 +269,14 @@ internal sealed partial class MainForm2 : FormBase {
     }
 
     /// <summary>
-    /// Viewport is disposed even when disposing is false, and base.Dispose runs even if that
-    /// throws.
+    /// Viewport, when built, is disposed even when disposing is false, and base.Dispose runs even
+    /// if that throws.
     /// </summary>
     protected override void Dispose (bool disposing) {
         try {
             if (disposing && components != null) components.Dispose();
 
-            Viewport.Dispose();
+            Viewport?.Dispose();
         }
         finally { base.Dispose(disposing); }
     }

@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using OpenTK.WinForms;
 
 internal sealed partial class Simulation : IDisposable
@@ -98,13 +100,26 @@ internal sealed partial class Simulation : IDisposable
 
   private readonly RenderShape _shape = new RenderShape();
 
+  private readonly RenderSettings _settings;
+
+  private ViewController _view;
+
+  private readonly Coefficients _camera = new Coefficients();
+
+  private TaskCompletionSource<bool> _stopped;
+
+  private Action _onTick;
+
   /// <summary>
   /// The renderer is created only here and the field is readonly, so it lasts as long as this
-  /// instance.
+  /// instance. The timer ticks on the control's thread.
   /// </summary>
   public Simulation(GLControl control, RenderSettings settings)
   {
     _renderer = new GlRenderer(control, settings);
+    _settings = settings;
+    _refreshTimer.SynchronizingObject = control;
+    _refreshTimer.Elapsed += RefreshTimer_Elapsed;
   }
 
   public Entry Scene => Canvas;
@@ -115,18 +130,112 @@ internal sealed partial class Simulation : IDisposable
 
   public void SelectIndex(int index) => _selectedIndex = index < 0 ? null : index;
 
-  public Task StopAsync() => throw new NotImplementedException();
+  internal List<ItemModel> GetModels() => _models;
 
-  public void SeekTo(double seconds) => throw new NotImplementedException();
+  /// <summary>
+  /// One track per replay body, numbered by its replay for the colour and the selection; the time
+  /// goes back to the start.
+  /// </summary>
+  public void Load(Entry level, List<HashGroup<FileInfoItem>> groups)
+  {
+    _items = groups.SelectMany((group, index) => group.GetValue().Blocks.Select(body => new ItemData(body))
+      .Select(track => new WeightedValue<ItemData>(track, track.GetDuration(), index))).ToList();
+    _models = groups.Select(group => new ItemModel(Path.GetFileName(group.GetAddress().wa()), Formatter.ot(group.GetValue().MaxDuration, 3))).ToList();
+    _startTime = 0;
+    Canvas = level;
+    _renderer.Apply(level);
+    level.UpdateBounds();
+    _view = new ViewController(_camera, level, _settings, Draw);
+    _view.CenterView();
+  }
 
-  public double GetDuration() => throw new NotImplementedException();
+  public double GetTime() => _running ? Math.Min(_startTime + _stopwatch.Elapsed.TotalSeconds * _speed, GetDuration()) : _startTime;
 
-  public Task ResizeAsync(int width, int height) => throw new NotImplementedException();
+  /// <summary>
+  /// Plays from the current time, or from the start when at the end; completes when playback
+  /// stops.
+  /// </summary>
+  public Task PlayAsync(Action onTick)
+  {
+    if (_running)
+      return _pendingTask;
+    if (_startTime >= GetDuration())
+      _startTime = 0;
+    _onTick = onTick;
+    _stopped = new TaskCompletionSource<bool>();
+    _pendingTask = _stopped.Task;
+    _stopRequested = false;
+    _running = true;
+    _stopwatch.Restart();
+    _refreshTimer.Start();
+    return _pendingTask;
+  }
 
-  public bool EditingAssets() => throw new NotImplementedException();
+  /// <summary>
+  /// Each tick hands the current time on; at the end or on request, playback stops there. A stop
+  /// on request is shown by the one who asked, once it has done its part (a seek reads the bar).
+  /// </summary>
+  private void RefreshTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
+  {
+    if (!_running)
+      return;
+    if (_stopRequested || GetTime() >= GetDuration())
+    {
+      _refreshTimer.Stop();
+      _startTime = GetTime();
+      _stopwatch.Reset();
+      _running = false;
+    }
+    if (!_stopRequested)
+      _onTick();
+    if (!_running)
+      _stopped.TrySetResult(true);
+  }
+
+  public async Task StopAsync()
+  {
+    _stopRequested = true;
+    if (_pendingTask != null)
+      await _pendingTask;
+  }
+
+  public void SeekTo(double seconds) => _startTime = Math.Max(0, Math.Min(seconds, GetDuration()));
+
+  /// <summary>
+  /// The longest track's; 0 with none.
+  /// </summary>
+  public double GetDuration() => _items.Select(item => item.weight).DefaultIfEmpty().Max();
+
+  /// <summary>
+  /// The renderer draws into the whole control, so a new size needs only the redraw that follows.
+  /// </summary>
+  public Task ResizeAsync(int width, int height) => Task.CompletedTask;
+
+  /// <summary>
+  /// A still frame of a loaded level is shown.
+  /// </summary>
+  public bool EditingAssets() => Canvas != null && !_running;
+
+  /// <summary>
+  /// Draws the level at the current time, the view centred on the selected replay's first rider.
+  /// </summary>
+  public void Draw()
+  {
+    if (_view == null)
+      return;
+    var followed = _items.FirstOrDefault(item => item.priority == _selectedIndex);
+    if (followed != null)
+    {
+      Bounds position = followed.value.At(GetTime());
+      _camera.weightB = position.X;
+      _camera.weightC = position.Y;
+    }
+    _renderer.Draw(_shape, _view);
+  }
 
   public void Dispose()
   {
+    _refreshTimer.Dispose();
     eke().Dispose();
   }
 }
