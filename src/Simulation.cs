@@ -133,8 +133,8 @@ internal sealed partial class Simulation : IDisposable
   internal List<ItemModel> GetModels() => _models;
 
   /// <summary>
-  /// One track per replay body, numbered by its replay for the colour and the selection; the time
-  /// goes back to the start.
+  /// One track per replay body, numbered by its replay for the selection; the time goes back to the
+  /// start.
   /// </summary>
   public void Load(Entry level, List<HashGroup<FileInfoItem>> groups)
   {
