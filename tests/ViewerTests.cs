@@ -89,7 +89,7 @@ public sealed class ViewerTests
             form.selectionListBox.SelectedIndex = 1;
             PumpUntil(() => form.startButton.Enabled);
             Assert.Equal(1, form.selectionListBox.SelectedIndex);
-            Assert.NotEqual(Formatter.ot(1, 2), form.statusLabel.Text);
+            Assert.True(form.progressBar.Value < form.progressBar.Maximum);
             form.Close();
         });
     }
