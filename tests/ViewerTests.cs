@@ -95,13 +95,14 @@ public sealed class ViewerTests
     }
 
     [Fact]
-    public void ClosingWhilePlayingStopsFirstAndKeepsTheWindowSize()
+    public void ResizingShowsTheSizeAndClosingWhilePlayingStopsFirst()
     {
         Viewed(formats =>
         {
             new MainForm2().Dispose();
             var form = Opened(TwoReplaysOfOneLevel(formats));
             form.Size = new Size(640, 480);
+            Assert.Equal(new[] { form.glControl.Width.ToString(), form.glControl.Height.ToString() }, new[] { form.widthTextBox.Text, form.heightTextBox.Text });
             Play(form);
             form.Close();
             Assert.False(form.IsDisposed);
