@@ -32,9 +32,14 @@ internal sealed partial class ChartItem : IItemView
 
     internal Bounds __nefcd70ff47e63c493026cd62() => currentBounds;
 
-    public double GetWeight() => throw new System.NotImplementedException();
+    /// <summary>
+    /// Objects are drawn in the order of their kind.
+    /// </summary>
+    public double GetWeight() => (int)Writer;
 
-    public void SetState(ItemState state) => throw new System.NotImplementedException();
+    public void SetState(ItemState state) => State = state;
+
+    internal ItemState State;
 }
 
 /// <summary>

@@ -1,10 +1,10 @@
 /// <summary>
-/// Holds three weights and four counters.
+/// Holds three weights and four counters; the view keeps the viewport's size in the last two.
 /// </summary>
 internal sealed class Coefficients
 {
     internal double weightA;
     internal double weightB;
     internal double weightC;
-    private readonly int[] counts = new int[4];
+    internal readonly int[] counts = new int[4];
 }

@@ -18,14 +18,35 @@ internal sealed class ControlBinder
         this.form = form;
         this.handler = handler;
         this.controls = controls;
-        // WindowState is an enum copied at construction. It does not follow later changes on the
-        // form.
+        // Entering full screen copies the state again, so the one restored is the state the
+        // form had then.
         this.windowState = form.WindowState;
     }
 
-    public void ToggleFullScreen() => throw new System.NotImplementedException();
+    /// <summary>
+    /// Full screen is a maximized window without border or bars; leaving it gives back the bars,
+    /// the border and the window state the form had on entering.
+    /// </summary>
+    public void ToggleFullScreen()
+    {
+        isActive = !isActive;
+        if (isActive)
+        {
+            windowState = form.WindowState;
+            form.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+            form.WindowState = System.Windows.Forms.FormWindowState.Maximized;
+            HideToolbars();
+        }
+        else
+        {
+            form.FormBorderStyle = System.Windows.Forms.FormBorderStyle.Sizable;
+            form.WindowState = windowState;
+            ShowToolbars();
+        }
+        handler(form, System.EventArgs.Empty);
+    }
 
-    public void HideToolbars() => throw new System.NotImplementedException();
+    public void HideToolbars() => controls.ForEach(control => control.Visible = false);
 
-    public void ShowToolbars() => throw new System.NotImplementedException();
+    public void ShowToolbars() => controls.ForEach(control => control.Visible = true);
 }

@@ -3,9 +3,15 @@ using System;
 internal struct ColumnCell { public double agu; public double agv; }
 internal sealed class SourceGrid { }
 internal sealed class GeometrySource { }
-internal sealed class LevelCache { }
-internal sealed class LevelView { }
-internal sealed class LevelWatcher { }
+/// <summary>
+/// A level as its file held it when read.
+/// </summary>
+internal sealed class LevelCache { internal Entry Level; }
+/// <summary>
+/// The level point a drag holds under the mouse.
+/// </summary>
+internal sealed class LevelView { internal Bounds Anchor; }
+internal sealed class LevelWatcher : System.IO.FileSystemWatcher { }
 internal abstract class RangeBase
 {
     public SourceGrid Source;
@@ -44,7 +50,8 @@ internal partial struct StrokeStyle
 
 /// <summary>
 /// The editor's view of the level: the zoom and the centre, kept in the coefficients as weightA,
-/// weightB and weightC. Every change is reported through the changed callback.
+/// weightB and weightC, and the viewport's size in their counts. Every change is reported through
+/// the changed callback.
 /// </summary>
 internal sealed class ViewController
 {
@@ -79,6 +86,30 @@ internal sealed class ViewController
     {
         coefficients.weightB = (level.Min.X + level.Max.X) / 2d;
         coefficients.weightC = (level.Min.Y + level.Max.Y) / 2d;
+        changed();
+    }
+
+    public void SetViewport(System.Drawing.Size size)
+    {
+        coefficients.counts[2] = size.Width;
+        coefficients.counts[3] = size.Height;
+    }
+
+    /// <summary>
+    /// The level point under a viewport point: the viewport's middle shows the centre, and one
+    /// level unit is zoom pixels wide.
+    /// </summary>
+    public Bounds ToLevel(System.Drawing.Point point) => new Bounds(
+        coefficients.weightB + (point.X - coefficients.counts[2] / 2d) / GetZoom(),
+        coefficients.weightC + (point.Y - coefficients.counts[3] / 2d) / GetZoom());
+
+    /// <summary>
+    /// Moves the centre by a distance in level units.
+    /// </summary>
+    public void Pan(Bounds distance)
+    {
+        coefficients.weightB += distance.X;
+        coefficients.weightC += distance.Y;
         changed();
     }
 }

@@ -1,3 +1,12 @@
+using NetTopologySuite.Geometries;
+using NetTopologySuite.Geometries.Utilities;
+using System.Linq;
+
+/// <summary>
+/// Joins polygons: a left press picks the polygon nearest the mouse, and a second press or Enter
+/// puts the union of it and every polygon it overlaps in their place, each outer ring and hole
+/// as a polygon of its own.
+/// </summary>
 internal sealed class GeometryOperations : ISeriesBase, IInputHandler, IReadiness
 {
     private GeometrySource source;
@@ -7,5 +16,36 @@ internal sealed class GeometryOperations : ISeriesBase, IInputHandler, IReadines
     {
     }
 
-    public override bool IsReady() => throw new System.NotImplementedException();
+    public override bool IsReady() => region == null;
+
+    public override void HandleMouse(MouseEventArgs e)
+    {
+        base.HandleMouse(e);
+        if (e.Button != MouseButtons.Left)
+            return;
+        if (region != null)
+            Commit();
+        else
+            (region, _) = NearestVertex(binding);
+    }
+
+    public override void Commit()
+    {
+        if (region != null)
+        {
+            Polygon picked = ToPolygon(region);
+            var joined = Level.Level.Where(other => other == region || ToPolygon(other).Intersects(picked)).ToList();
+            Geometry union = GeometryFactory.Default.BuildGeometry(joined.Select(ToPolygon)).Union();
+            Level.Level.RemoveAll(joined.Contains);
+            foreach (Polygon polygon in PolygonExtracter.GetPolygons(union))
+                Level.Level.AddRange(GeometryHelpers.EnumerateRegions(polygon));
+            context.OnLevelEdited();
+        }
+        Cancel();
+    }
+
+    public override void Cancel() => region = null;
+
+    private static Polygon ToPolygon(Region region) =>
+        GeometryFactory.Default.CreatePolygon(region.EnumerateClosed().Select(point => new Coordinate(point.X, point.Y)).ToArray());
 }

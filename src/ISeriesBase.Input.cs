@@ -1,32 +1,56 @@
 using System;
+using System.Linq;
 
 /// <summary>
-/// The editing tools' shared input members. A tool that keeps no state of its own does nothing on
-/// Reset, Activate and Deactivate.
+/// The editing tools' shared input members: the right button and Escape drop unfinished work,
+/// Enter commits it, and the mouse's level point is kept in binding. A tool that keeps no state
+/// of its own does nothing on Activate, Commit and Cancel; a reset or a switch drops its work.
 /// </summary>
 internal abstract partial class ISeriesBase
 {
-  public virtual void HandleMouse(MouseEventArgs e) => throw new NotImplementedException();
-
-  public virtual void HandleKey(KeyEventArgs e) => throw new NotImplementedException();
-
-  public virtual void HandleElement(Bounds bounds) => throw new NotImplementedException();
-
-  public virtual void Reset()
+  public virtual void HandleMouse(MouseEventArgs e)
   {
+    if (e.Button == MouseButtons.Right)
+      Cancel();
   }
+
+  public virtual void HandleKey(KeyEventArgs e)
+  {
+    if (e.KeyCode == Keys.Enter)
+      Commit();
+    else if (e.KeyCode == Keys.Escape)
+      Cancel();
+  }
+
+  public virtual void HandleElement(Bounds bounds) => binding = bounds;
+
+  public virtual void Reset() => Cancel();
 
   public virtual void Activate()
   {
   }
 
-  public virtual void Deactivate()
+  public virtual void Deactivate() => Cancel();
+
+  public virtual void Commit()
   {
   }
 
-  public virtual void Commit() => throw new NotImplementedException();
+  public virtual void Cancel()
+  {
+  }
 
-  public virtual void Cancel() => throw new NotImplementedException();
+  protected Entry Level => context.CurrentLevel;
+
+  /// <summary>
+  /// The polygon with the vertex nearest the point, and that vertex's index; (null, -1) in a
+  /// level without polygons.
+  /// </summary>
+  protected (Region, int) NearestVertex(Bounds point)
+  {
+    return Level.Level.SelectMany(region => region.Parts.Select((vertex, index) => (region, index, distance: (vertex - point).Length())))
+      .OrderBy(hit => hit.distance).Select(hit => (hit.region, hit.index)).DefaultIfEmpty((null, -1)).First();
+  }
 
   internal sealed class Node
   {

@@ -86,9 +86,9 @@ internal abstract partial class ISeriesBase : IReadiness
     /// </summary>
     internal sealed class RangeBindingKey : BindingKey, IEquatable<RangeBindingKey?>
     {
-      private readonly int _start;
+      internal readonly int _start;
 
-      private readonly int _end;
+      internal readonly int _end;
 
       private readonly Region _region;
 

@@ -49,7 +49,9 @@ internal abstract partial record KeyedValue
 {
     public double GetWeight() => index;
 
-    public void SetState(ItemState state) => throw new System.NotImplementedException();
+    public void SetState(ItemState state) => State = state;
+
+    internal ItemState State;
 
     internal Bounds Position => bounds;
 

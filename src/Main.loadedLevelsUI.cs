@@ -25,6 +25,11 @@ internal sealed partial class GlRenderer : IDisposable
 	private ViewController view;
 
 	/// <summary>
+	/// The graphics file's pictures; null until one is handed over.
+	/// </summary>
+	private ReportBuilder pictures;
+
+	/// <summary>
 	/// The context is stored before InitializeGl, which receives Option29, and the settings are
 	/// applied after it.
 	/// </summary>
@@ -59,6 +64,8 @@ internal sealed partial class GlRenderer : IDisposable
 	internal void Apply(RenderSettings settings) => lvlD = settings;
 
 	internal void Apply(Entry entry) => Canvas = entry;
+
+	internal void Apply(ReportBuilder graphics) => pictures = graphics;
 
 	/// <summary>
 	/// Draws the level as the view shows it: the polygons as triangles, then the objects, leaving

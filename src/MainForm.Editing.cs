@@ -16,6 +16,10 @@ internal sealed partial class MainForm
     /// </summary>
     private SelectionOptions Edi => selectionRequest.Items;
 
+    internal ViewController View => viewController;
+
+    internal string FilePath => Edi?.GetFullPath();
+
     private void SetUpControls()
     {
         Size = Settings.WindowSize;
@@ -28,9 +32,20 @@ internal sealed partial class MainForm
         return new ControlBinder(this, RefreshView, new List<Control> { MenuBar, MainToolBar, EditToolBar, viewToolBar, StatusBar });
     }
 
+    /// <summary>
+    /// Null, once the user is told, for a file that is not a level.
+    /// </summary>
     private SelectionRequest CreateRequest(string path)
     {
-        return new SelectionRequest(Entry.Load(path), new SelectionOptions(path));
+        try
+        {
+            return new SelectionRequest(Entry.Load(path), new SelectionOptions(path));
+        }
+        catch (Exception e) when (e is IOException || e is InvalidDataException)
+        {
+            MessageBox.Show(this, e.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            return null;
+        }
     }
 
     internal SelectionRequest CreateSelection(string path) => CreateRequest(path);
@@ -57,16 +72,27 @@ internal sealed partial class MainForm
     private void ApplyEntries(HashGroup<Entry> group)
     {
         entries.Add(group.GetValue());
+        runPathList ??= new List<string>();
+        runPathList.Remove(group.GetAddress().GetFullPath());
+        runPathList.Insert(0, group.GetAddress().GetFullPath());
     }
 
+    /// <summary>
+    /// Gives the viewport's size to the view; a new view starts at zoom 1.
+    /// </summary>
     private void InitializeView()
     {
-        viewController.SetZoom(1d);
+        if (viewController == null)
+            return;
+        viewController.SetViewport(GlViewport.ClientSize);
+        if (viewController.GetZoom() == 0d)
+            viewController.SetZoom(1d);
     }
 
     private void OnViewChanged()
     {
         ZoomLabel.Text = viewController.GetZoom().ToString();
+        RefreshView(null, null);
     }
 
     private void zoom_inButton_Click(object sender, EventArgs e)
@@ -89,14 +115,31 @@ internal sealed partial class MainForm
         stopButton.Enabled = Player.IsActive();
     }
 
-    private void UpdateMenus() => throw new NotImplementedException();
+    /// <summary>
+    /// Save is offered for a changed level, the current tool is checked, and a run starts only
+    /// while the tool is idle.
+    /// </summary>
+    private void UpdateMenus()
+    {
+        commandItem3.Enabled = toolButton3.Enabled = levelChanged;
+        for (int i = 0; i < _documents.Length; i++)
+            ((ToolStripButton)EditToolBar.Items[i]).Checked = _documents[i] == _document;
+        toolButton32.Enabled = _document.IsReady();
+    }
 
     private void UpdateLabels()
     {
         StatusLabel.Text = string.Empty;
     }
 
-    private void UpdateLists() => throw new NotImplementedException();
+    /// <summary>
+    /// The levels opened from files, the last first; each opens again from the drop-down.
+    /// </summary>
+    private void UpdateLists()
+    {
+        foreach (string path in runPathList ?? new List<string>())
+            dropDownButton1.DropDownItems.Add(Path.GetFileName(path), null, (sender, e) => Open(path));
+    }
 
     /// <summary>
     /// Every tool forgets the previous level, then the current tool starts again.
@@ -111,9 +154,103 @@ internal sealed partial class MainForm
     }
 
     /// <summary>
-    /// Nothing can be edited yet, so there is nothing to confirm.
+    /// A changed level is offered for saving; false when the user cancels, here or in the save
+    /// dialog.
     /// </summary>
-    private bool ConfirmClose() => true;
+    private bool ConfirmClose()
+    {
+        if (!levelChanged)
+            return true;
+        switch (MessageBox.Show(this, "Save changes?", Text, MessageBoxButtons.YesNoCancel))
+        {
+            case DialogResult.Yes:
+                return Save();
+            case DialogResult.No:
+                return true;
+            default:
+                return false;
+        }
+    }
+
+    private void NewLevel()
+    {
+        if (ConfirmClose())
+            LoadProject(CreateDefaultRequest());
+    }
+
+    private void OpenLevel()
+    {
+        if (ConfirmClose() && OpenFileDialog.ShowDialog(this) == DialogResult.OK)
+            Open(OpenFileDialog.FileName);
+    }
+
+    private bool Save() => Edi == null ? SaveAs() : Save(Edi.wa());
+
+    private bool SaveAs()
+    {
+        if (SaveFileDialog.ShowDialog(this) != DialogResult.OK)
+            return false;
+        selectionRequest = new SelectionRequest(CurrentLevel, new SelectionOptions(SaveFileDialog.FileName));
+        UpdateTitle();
+        return Save(SaveFileDialog.FileName);
+    }
+
+    private bool Save(string path)
+    {
+        CurrentLevel.Save(path);
+        levelChanged = false;
+        UpdateMenus();
+        return true;
+    }
+
+    /// <summary>
+    /// A tool wrote into the level: it is changed and redrawn.
+    /// </summary>
+    internal void OnLevelEdited()
+    {
+        levelChanged = true;
+        CurrentLevel.UpdateBounds();
+        UpdateMenus();
+        RefreshView(null, null);
+    }
+
+    private void SelectTool(IInputHandler tool)
+    {
+        _document.Deactivate();
+        _document = tool;
+        _document.Activate();
+        UpdateMenus();
+    }
+
+    /// <summary>
+    /// Viewport input goes to the current tool once a level is open.
+    /// </summary>
+    private void OnInput(Action toTool)
+    {
+        if (viewController == null)
+            return;
+        toTool();
+        UpdateMenus();
+    }
+
+    /// <summary>
+    /// The graphics file named in the rendering settings, when it exists; a refused one is told
+    /// in the status bar.
+    /// </summary>
+    private void LoadGraphics()
+    {
+        if (!File.Exists(Settings.RenderingSettings.Option3))
+            return;
+        try
+        {
+            reportBuilder = new ReportBuilder(Settings.RenderingSettings.Option3);
+            _project.Apply(reportBuilder);
+        }
+        catch (Exception e)
+        {
+            StatusLabel.Text = e.Message;
+        }
+    }
 
     private void PrepareClose()
     {
@@ -129,5 +266,5 @@ internal sealed partial class MainForm
 
     private void OnPlaybackFrame() => throw new NotImplementedException();
 
-    private void RefreshView(object sender, EventArgs e) => throw new NotImplementedException();
+    private void RefreshView(object sender, EventArgs e) => _project.Draw(renderShape, viewController);
 }

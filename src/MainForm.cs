@@ -20,7 +20,7 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
     internal GlRenderer _project;
     internal IInputHandler[] _documents;
     List<string> runPathList;
-    bool stateFlag;
+    bool levelChanged;
     ReportBuilder reportBuilder;
     int valueA;
     int valueB;
@@ -358,6 +358,15 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
     /// <param name="eArg">キャンセル機能を持つイベント引数</param>
     private async void mainForm_FormClosing(CancelEventArgs eArg)
     {
+        // The close is cancelled while the player is active and retried after it stops, so the
+        // question below is asked once, on the second pass.
+        if (Player.IsActive())
+        {
+            eArg.Cancel = true;
+            await Player.StopAsync();
+            Close();
+            return;
+        }
         // When the user cancels, the window size, state and start path below are still written to
         // settings.
         if (!ConfirmClose())
@@ -372,15 +381,6 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
         // Null when no file is open, which makes the parameterless constructor fall back to the
         // default request on the next start.
         Settings.StartPath = Edi?.GetFullPath();
-
-        // The close is cancelled while the player is active and retried after it stops; on the
-        // second pass the player is no longer active, so closing goes ahead.
-        if (Player.IsActive())
-        {
-            eArg.Cancel = true;
-            await Player.StopAsync();
-            Close();
-        }
     }
 
     #endregion 開閉
@@ -405,7 +405,12 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
     {
         // The renderer and the tools exist only once the viewport has its handle.
         await WaitForReadyAsync();
-        selectionRequest = request;
+        // A file that was not a level leaves the open level alone; with none open, a new one
+        // starts.
+        if (request == null && selectionRequest != null)
+            return;
+        selectionRequest = request ??= CreateDefaultRequest();
+        levelChanged = false;
         // The cast to object forces a reference null check, so any == overload on the item type is
         // not used.
         if ((object)request.Items != null)
