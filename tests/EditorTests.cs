@@ -1,0 +1,249 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using static EditorStartTests;
+
+public class EditorTests
+{
+    private static string SavedLevel(Entry level)
+    {
+        string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        level.Save(path);
+        return path;
+    }
+
+    private static MainForm OpenEditor(string path)
+    {
+        AppState.session = new AppSettings();
+        var form = new MainForm(path);
+        form.Show();
+        PumpUntil(() => form.Text.Length > 0);
+        return form;
+    }
+
+    /// <summary>
+    /// Acts on the next modal window once it shows, from the UI thread's own loop.
+    /// </summary>
+    private static void OnNextDialog(System.Action<Form> act)
+    {
+        var timer = new System.Windows.Forms.Timer { Interval = 20 };
+        timer.Tick += (sender, e) =>
+        {
+            Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Modal);
+            if (dialog == null)
+                return;
+            timer.Dispose();
+            act(dialog);
+        };
+        timer.Start();
+    }
+
+    private static void CloseWithout(MainForm form, DialogResult answer)
+    {
+        OnNextDialog(dialog => dialog.DialogResult = answer);
+        form.Close();
+        PumpUntil(() => form.IsDisposed);
+    }
+
+    private static ToolStripItem Button(ToolStrip bar, string text) => bar.Items.Cast<ToolStripItem>().Single(item => item.Text == text);
+
+    private static void Press(IInputHandler tool, Bounds at, MouseButtons button = MouseButtons.Left)
+    {
+        tool.HandleElement(at);
+        tool.HandleMouse(new MouseEventArgs(button, 1, 0, 0, 0));
+    }
+
+    private static void Key(IInputHandler tool, Keys key) => tool.HandleKey(new KeyEventArgs(key));
+
+    [Fact]
+    public void OpensTheFileEditsSavesAndReadsItBack()
+    {
+        string path = SavedLevel(FormatTests.Level(7));
+        OnUiThread(() =>
+        {
+            var form = OpenEditor(path);
+            Assert.Contains(Path.GetFileName(path), form.Text);
+            Assert.Equal(FormatTests.Level(7).Level.SelectMany(r => r.Parts), form.CurrentLevel.Level.SelectMany(r => r.Parts));
+            Assert.False(form.commandItem3.Enabled);
+
+            Button(form.EditToolBar, "Add polygon").PerformClick();
+            Press(form._document, new Bounds(50, 50));
+            Key(form._document, Keys.Enter);
+            Assert.True(form.commandItem3.Enabled);
+            form.commandItem3.PerformClick();
+            Assert.False(form.commandItem3.Enabled);
+            Assert.Equal(3, Entry.Load(path).Level.Count);
+            form.Close();
+            PumpUntil(() => form.IsDisposed);
+        });
+    }
+
+    [Fact]
+    public void ZoomInThenOutReturnsTheZoom()
+    {
+        OnUiThread(() =>
+        {
+            var form = OpenEditor(SavedLevel(FormatTests.Level(1)));
+            string zoom = form.ZoomLabel.Text;
+            Button(form.ZoomLabel.Owner, "Zoom in").PerformClick();
+            Assert.Equal(2 * double.Parse(zoom), form.View.GetZoom());
+            Button(form.ZoomLabel.Owner, "Zoom out").PerformClick();
+            Assert.Equal(zoom, form.ZoomLabel.Text);
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void EachToolCommitsIntoTheLevelAsItSays()
+    {
+        var file = FormatTests.Level(1);
+        file.Level.Add(new Region(new List<Bounds> { new Bounds(8, 4), new Bounds(20, 4), new Bounds(20, 8), new Bounds(8, 8) }));
+        string path = SavedLevel(file);
+        OnUiThread(() =>
+        {
+            var form = OpenEditor(path);
+            var level = form.CurrentLevel.Level;
+            IInputHandler Tool(string caption)
+            {
+                Button(form.EditToolBar, caption).PerformClick();
+                Assert.True(((ToolStripButton)Button(form.EditToolBar, caption)).Checked);
+                return form._document;
+            }
+
+            var tool = Tool("Move polygon");
+            Press(tool, new Bounds(1, 1));
+            tool.HandleElement(new Bounds(6, 2));
+            Key(tool, Keys.Left);
+            Press(tool, new Bounds(6, 2));
+            Assert.Equal(new[] { new Bounds(-4, 2), new Bounds(-3, 2), new Bounds(-3, 3) }, level[1].Parts);
+
+            tool = Tool("Delete vertices");
+            Press(tool, new Bounds(8, 4));
+            Press(tool, new Bounds(20, 4));
+            Assert.Equal(new[] { new Bounds(20, 8), new Bounds(8, 8) }, level[2].Parts);
+            level[2].Parts.InsertRange(0, new[] { new Bounds(8, 4), new Bounds(20, 4) });
+
+            tool = Tool("Scale polygon");
+            Press(tool, new Bounds(10, 5));
+            Key(tool, Keys.Add);
+            Key(tool, Keys.Enter);
+            Assert.Equal(-1, level[0].Parts[0].X, 9);
+
+            tool = Tool("Join polygons");
+            Press(tool, new Bounds(20, 8));
+            Press(tool, default);
+            Assert.Equal(new[] { 3, 8 }, level.Select(r => r.Parts.Count));
+
+            tool = Tool("Add polygon");
+            Key(tool, Keys.Add);
+            Press(tool, new Bounds(50, 50));
+            Key(tool, Keys.Enter);
+            Assert.Equal(new Bounds(60, 50), level.Last().Parts[0]);
+            Assert.Equal(4, level.Last().Parts.Count);
+
+            tool = Tool("Add object");
+            Key(tool, Keys.Tab);
+            Key(tool, Keys.Tab);
+            Key(tool, Keys.D3);
+            Press(tool, new Bounds(7, 7));
+            var item = form.CurrentLevel.Replay.Last();
+            Assert.Equal((new Bounds(7, 7), LayerMode.Apple, 3), (item.__nefcd70ff47e63c493026cd62(), item.Writer, item.CompressionLevel));
+
+            tool = Tool("Insert level");
+            Press(tool, default);
+            Assert.Equal(file.Level.SelectMany(r => r.Parts), form.CurrentLevel.Level.SelectMany(r => r.Parts));
+            Assert.Equal(3, form.CurrentLevel.Replay.Count);
+            CloseWithout(form, DialogResult.No);
+        });
+    }
+
+    [Fact]
+    public void ACancelledToolLeavesTheLevelUnchanged()
+    {
+        OnUiThread(() =>
+        {
+            var form = OpenEditor(SavedLevel(FormatTests.Level(1)));
+            var parts = form.CurrentLevel.Level.SelectMany(r => r.Parts).ToList();
+            foreach (var caption in new[] { "Move polygon", "Delete vertices", "Scale polygon", "Join polygons", "Add polygon" })
+            {
+                Button(form.EditToolBar, caption).PerformClick();
+                Press(form._document, new Bounds(10, 5));
+                Key(form._document, Keys.Add);
+                form._document.HandleElement(new Bounds(0, 0));
+                Assert.False(form._document.IsReady());
+                Press(form._document, default, MouseButtons.Right);
+                Assert.True(form._document.IsReady());
+                Key(form._document, Keys.Enter);
+            }
+            Assert.Equal(parts, form.CurrentLevel.Level.SelectMany(r => r.Parts));
+            Assert.False(form.commandItem3.Enabled);
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void InfoShowsTheTopTen()
+    {
+        OnUiThread(() =>
+        {
+            var form = OpenEditor(SavedLevel(FormatTests.Level(1)));
+            string[] texts = null;
+            OnNextDialog(dialog =>
+            {
+                texts = dialog.Controls.OfType<TextBox>().Select(box => box.Text).ToArray();
+                dialog.Close();
+            });
+            form.commandItem5.PerformClick();
+            Assert.Contains(texts, text => text.Contains(FormatTests.Level(1).bdb.cxp(0)));
+            Assert.Contains(texts, text => text.Contains(FormatTests.Level(1).bdb.cxo(0)));
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void AFileThatIsNotALevelIsToldAndTheLevelKept()
+    {
+        string path = Path.GetTempFileName();
+        File.WriteAllText(path, "not a level");
+        OnUiThread(() =>
+        {
+            var form = OpenEditor(SavedLevel(FormatTests.Level(1)));
+            var level = form.CurrentLevel;
+            string told = null;
+            OnNextDialog(dialog =>
+            {
+                told = dialog.Text;
+                dialog.DialogResult = DialogResult.OK;
+            });
+            form.Open(path);
+            Assert.NotNull(told);
+            PumpUntil(() => true);
+            Assert.Same(level, form.CurrentLevel);
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void CancelAtTheCloseQuestionKeepsTheEditorOpen()
+    {
+        OnUiThread(() =>
+        {
+            var form = OpenEditor(SavedLevel(FormatTests.Level(1)));
+            Button(form.EditToolBar, "Add object").PerformClick();
+            Key(form._document, Keys.Tab);
+            Press(form._document, default);
+            int asked = 0;
+            OnNextDialog(dialog =>
+            {
+                asked++;
+                dialog.DialogResult = DialogResult.Cancel;
+            });
+            form.Close();
+            Application.DoEvents();
+            Assert.Equal(1, asked);
+            Assert.False(form.IsDisposed);
+            Assert.Equal(4, form.CurrentLevel.Replay.Count);
+            CloseWithout(form, DialogResult.No);
+        });
+    }
+}
