@@ -71,7 +71,8 @@ internal sealed partial class MainForm
         GlViewport.HandleCreated += GlViewport_HandleCreated;
         GlViewport.Paint += RefreshView;
         GlViewport.Resize += (sender, e) => InitializeView();
-        GlViewport.PreviewKeyDown += (sender, e) => e.IsInputKey = true;
+        // The tools take Tab and the arrows, which would otherwise move the focus.
+        GlViewport.PreviewKeyDown += (sender, e) => e.IsInputKey = e.KeyCode == Keys.Tab || e.KeyCode >= Keys.Left && e.KeyCode <= Keys.Down;
         GlViewport.KeyDown += (sender, e) => OnInput(() => _document.HandleKey(e));
         GlViewport.MouseMove += (sender, e) => OnInput(() => _document.HandleElement(viewController.ToLevel(e.Location)));
         GlViewport.MouseDown += (sender, e) => OnInput(() =>
