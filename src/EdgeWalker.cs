@@ -61,10 +61,27 @@ internal sealed partial class EdgeWalker
         }
     }
 
-    // The edge walk (for drawing grass) belongs to the renderer's issue.
-    static double Scale() => throw new System.NotImplementedException();
+    /// <summary>
+    /// The grid the insets snap to: a thousandth of a level unit.
+    /// </summary>
+    static double Scale() => 1000d;
 
-    static double Snap(double value, double scale) => throw new System.NotImplementedException();
+    /// <summary>
+    /// The value rounded down to the grid of 1/scale.
+    /// </summary>
+    static double Snap(double value, double scale) => System.Math.Floor(value * scale) / scale;
 
-    int Walk(Region region, int from, int to, int state) => throw new System.NotImplementedException();
+    /// <summary>
+    /// Records the edge, by its first vertex, under each step of startBpm from the left inset
+    /// that its X span covers, and returns the last step taken, so that a step at a shared
+    /// vertex is taken by one edge only.
+    /// </summary>
+    int Walk(Region region, int from, int to, int state)
+    {
+        int first = (int)System.Math.Ceiling((region.Vertices[from].X - speed.Left) / startBpm);
+        int last = (int)System.Math.Floor((region.Vertices[to].X - speed.Left) / startBpm);
+        for (int step = System.Math.Max(first, state + 1); step <= last; step++)
+            Compare[step] = from;
+        return System.Math.Max(state, last);
+    }
 }

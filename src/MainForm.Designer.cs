@@ -14,6 +14,7 @@ internal sealed partial class MainForm
         viewToolBar = new ToolStrip();
         StatusBar = new StatusStrip();
         StatusLabel = new ToolStripStatusLabel();
+        statusLabel2 = new ToolStripStatusLabel();
         ZoomLabel = new ToolStripLabel();
         timeLabel = new ToolStripLabel();
         stopButton = new ToolStripButton("Stop") { Enabled = false };
@@ -67,7 +68,7 @@ internal sealed partial class MainForm
         stopButton.Click += (sender, e) => StopPlayback();
         toolButton33.Click += zoom_inButton_Click;
         toolButton34.Click += zoom_outButton_Click;
-        StatusBar.Items.Add(StatusLabel);
+        StatusBar.Items.AddRange(new ToolStripItem[] { StatusLabel, statusLabel2 });
         GlViewport.HandleCreated += GlViewport_HandleCreated;
         GlViewport.Paint += RefreshView;
         GlViewport.Resize += (sender, e) => InitializeView();

@@ -129,7 +129,7 @@ internal sealed partial class MainForm
 
     private void UpdateLabels()
     {
-        StatusLabel.Text = string.Empty;
+        StatusLabel.Text = CurrentLevel.Name;
     }
 
     /// <summary>
@@ -235,7 +235,7 @@ internal sealed partial class MainForm
 
     /// <summary>
     /// The graphics file named in the rendering settings, when it exists; a refused one is told
-    /// in the status bar.
+    /// in the status bar, beside the level's name.
     /// </summary>
     private void LoadGraphics()
     {
@@ -248,7 +248,7 @@ internal sealed partial class MainForm
         }
         catch (Exception e)
         {
-            StatusLabel.Text = e.Message;
+            statusLabel2.Text = e.Message;
         }
     }
 

@@ -12,9 +12,10 @@ public class EditorTests
         return path;
     }
 
-    private static MainForm OpenEditor(string path)
+    private static MainForm OpenEditor(string path, string graphics = null)
     {
         AppState.session = new AppSettings();
+        AppState.session.levelEditor.RenderingSettings.Option3 = graphics;
         var form = new MainForm(path);
         form.Show();
         PumpUntil(() => form.Text.Length > 0);
@@ -196,6 +197,34 @@ public class EditorTests
             form.commandItem5.PerformClick();
             Assert.Contains(texts, text => text.Contains(FormatTests.Level(1).bdb.cxp(0)));
             Assert.Contains(texts, text => text.Contains(FormatTests.Level(1).bdb.cxo(0)));
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void FullScreenHidesTheBarsAndLeavingGivesBackTheState()
+    {
+        OnUiThread(() =>
+        {
+            var form = OpenEditor(SavedLevel(FormatTests.Level(1)));
+            var fullScreen = (ToolStripMenuItem)form.MenuBar.Items[1];
+            fullScreen.DropDownItems[0].PerformClick();
+            Assert.Equal((FormBorderStyle.None, false), (form.FormBorderStyle, form.EditToolBar.Visible));
+            fullScreen.DropDownItems[0].PerformClick();
+            Assert.Equal((FormWindowState.Normal, FormBorderStyle.Sizable, true), (form.WindowState, form.FormBorderStyle, form.EditToolBar.Visible));
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void ARefusedGraphicsFileIsToldInTheStatusBar()
+    {
+        string graphics = Path.GetTempFileName();
+        OnUiThread(() =>
+        {
+            var form = OpenEditor(SavedLevel(FormatTests.Level(1)), graphics);
+            Assert.Contains(form.StatusBar.Items.Cast<ToolStripItem>(), label => label.Text.Contains(graphics));
+            Assert.Contains(form.StatusBar.Items.Cast<ToolStripItem>(), label => label.Text == "Test level");
             form.Close();
         });
     }
