@@ -48,7 +48,7 @@ internal sealed partial class MainForm
         MenuBar.Items.AddRange(new ToolStripItem[] { menuItem1, menuItem2, menuItem3 });
         MainToolBar.Items.AddRange(new ToolStripItem[] { toolButton1, toolButton2, toolButton3 });
         // One button per tool, in the order of _documents.
-        foreach (string caption in new[] { "Pan", "Move polygon", "Delete vertices", "Add polygon", "Scale polygon", "Join polygons", "Add object", "Insert level" })
+        foreach (string caption in new[] { "Pan", "Move polygon", "Delete vertices", "Add polygon", "Scale polygon", "Join polygons", "Add object", "Reload from file" })
             EditToolBar.Items.Add(caption, null, (sender, e) => SelectTool(_documents[EditToolBar.Items.IndexOf((ToolStripItem)sender)]));
         viewToolBar.Items.AddRange(new ToolStripItem[] { toolButton32, stopButton, toolButton33, toolButton34, ZoomLabel, timeLabel, dropDownButton1 });
         commandItem1.Click += (sender, e) => NewLevel();

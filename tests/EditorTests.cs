@@ -76,6 +76,13 @@ public class EditorTests
             Assert.Equal(3, Entry.Load(path).Level.Count);
             form.Close();
             PumpUntil(() => form.IsDisposed);
+
+            // The next start opens the last file.
+            form = new MainForm();
+            form.Show();
+            PumpUntil(() => form.Text.Length > 0);
+            Assert.Equal(3, form.CurrentLevel.Level.Count);
+            form.Close();
         });
     }
 
@@ -150,7 +157,7 @@ public class EditorTests
             var item = form.CurrentLevel.Replay.Last();
             Assert.Equal((new Bounds(7, 7), LayerMode.Apple, 3), (item.__nefcd70ff47e63c493026cd62(), item.Writer, item.CompressionLevel));
 
-            tool = Tool("Insert level");
+            tool = Tool("Reload from file");
             Press(tool, default);
             Assert.Equal(file.Level.SelectMany(r => r.Parts), form.CurrentLevel.Level.SelectMany(r => r.Parts));
             Assert.Equal(3, form.CurrentLevel.Replay.Count);
