@@ -138,7 +138,11 @@ internal sealed partial class MainForm
     private void UpdateLists()
     {
         foreach (string path in runPathList ?? new List<string>())
-            dropDownButton1.DropDownItems.Add(Path.GetFileName(path), null, (sender, e) => Open(path));
+            dropDownButton1.DropDownItems.Add(Path.GetFileName(path), null, (sender, e) =>
+            {
+                if (ConfirmClose())
+                    Open(path);
+            });
     }
 
     /// <summary>
