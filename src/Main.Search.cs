@@ -11,5 +11,8 @@ internal partial class FilterRanges
 
     internal Range<int> SizeRange = new Range<int>(0, 10000000);
 
-    internal static CompareMode ModeFrom(FilterControl control) => throw new NotImplementedException();
+    /// <summary>
+    /// The tri-state's options in order: must hold, must not hold, either.
+    /// </summary>
+    internal static CompareMode ModeFrom(FilterControl control) => new[] { CompareMode.Match, CompareMode.None, CompareMode.Any }[control.State];
 }

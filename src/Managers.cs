@@ -42,17 +42,38 @@ internal sealed class Range<T>
         Min = min;
     }
 
+    internal bool Contains(T value) => Comparer<T>.Default.Compare(Min, value) <= 0 && Comparer<T>.Default.Compare(value, Max) <= 0;
+
     internal static Range<int> FromBoxes(ParserBase<double> min, ParserBase<double> max) => new Range<int>((int)min.GetValue(), (int)max.GetValue());
 }
 internal static class PatternHolder
 {
-    internal static Range<double> ParseRange(string min, string max) => throw new NotImplementedException();
+    /// <summary>
+    /// Two times in seconds, either plain or as minutes:seconds; an empty minimum is 0 and an empty
+    /// maximum has no bound. Other text throws FormatException.
+    /// </summary>
+    internal static Range<double> ParseRange(string min, string max) => new Range<double>(ParseTime(min, 0d), ParseTime(max, double.MaxValue));
 
-    internal static IEnumerable<string> Filter(IEnumerable<string> paths, string patterns) => throw new NotImplementedException();
+    private static double ParseTime(string text, double empty) => text.Trim().Length == 0 ? empty
+        : text.Split(':').Aggregate(0d, (total, part) => total * 60 + double.Parse(part, System.Globalization.CultureInfo.InvariantCulture));
+
+    /// <summary>
+    /// Keeps the paths whose file name matches one of the ';'-separated wildcards, ignoring case
+    /// (globs are case-sensitive on Linux); no wildcard keeps every path.
+    /// </summary>
+    internal static IEnumerable<string> Filter(IEnumerable<string> paths, string patterns)
+    {
+        Regex[] wildcards = patterns.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
+            .Select(pattern => new Regex("^" + Regex.Escape(pattern.Trim()).Replace(@"\*", ".*").Replace(@"\?", ".") + "$", RegexOptions.IgnoreCase)).ToArray();
+        return paths.Where(path => wildcards.Length == 0 || wildcards.Any(wildcard => wildcard.IsMatch(System.IO.Path.GetFileName(path))));
+    }
 }
 internal static class Guard
 {
-    internal static bool CanScan() => throw new NotImplementedException();
+    /// <summary>
+    /// The levels folder and the replays folder both exist.
+    /// </summary>
+    internal static bool CanScan() => System.IO.Directory.Exists(AppState.session.Folders.DefaultPath) && System.IO.Directory.Exists(AppState.session.Folders.DefaultFolder);
 }
 internal enum CompareMode { Any, Match, None }
 internal enum MatchKind { Exact, StartsWith, EndsWith, Contains, Pattern }
