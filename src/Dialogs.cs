@@ -21,11 +21,6 @@ internal sealed partial class ThresholdDialog
     private void InitializeComponent() => throw new NotImplementedException();
 }
 
-internal sealed partial class ListEditorForm
-{
-    private void InitializeComponent() => throw new NotImplementedException();
-}
-
 internal sealed partial class OptionsForm
 {
     private void InitializeComponent() => throw new NotImplementedException();

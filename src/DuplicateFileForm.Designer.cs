@@ -236,9 +236,116 @@ internal sealed partial class DuplicateFileForm
         LoadLayout();
     }
 
-    private void InitializeComponent() => throw new System.NotImplementedException();
+    private void InitializeComponent()
+    {
+        components = new System.ComponentModel.Container();
+        ResultsList = new BrightIdeasSoftware.ObjectListView { Dock = System.Windows.Forms.DockStyle.Fill };
+        ResultsContextMenu = new System.Windows.Forms.ContextMenuStrip(components);
+        StartButton = new System.Windows.Forms.Button { Text = "Scan", AutoSize = true };
+        LoadButton = new System.Windows.Forms.Button { Text = "Find mismatched levels", AutoSize = true };
+        SaveButton = new System.Windows.Forms.Button { Text = "Find missing levels", AutoSize = true };
+        BrowseButton = new System.Windows.Forms.Button { Text = "Browse", AutoSize = true };
+        // Disabled while a scan runs; no folder list exists for them to edit, so they are not shown.
+        AddFolderButton = new System.Windows.Forms.Button();
+        RemoveFolderButton = new System.Windows.Forms.Button();
+        FolderDialog = new System.Windows.Forms.FolderBrowserDialog();
+        ScanFolderLabel = new System.Windows.Forms.Label { AutoSize = true, Text = AppState.session.Paths.ScanFolder };
+        PatternTextBox = new System.Windows.Forms.TextBox();
+        RegexTextBox = new System.Windows.Forms.TextBox();
+        MinSizeBox = new DoubleParser();
+        MaxSizeBox = new DoubleParser();
+        MinFileSizeBox = new ParsedDoubleSetting();
+        MaxFileSizeBox = new ParsedDoubleSetting { Value = 10000d };
+        dtp_startDate = new System.Windows.Forms.DateTimePicker { Value = System.Windows.Forms.DateTimePicker.MinimumDateTime };
+        dtp_endDate = new System.Windows.Forms.DateTimePicker { Value = System.Windows.Forms.DateTimePicker.MaximumDateTime };
+        betterLevelLinkLabel = new FilterControl();
+        btn_selectAll = new FilterControl();
+        btn_selectWorstLevel = new FilterControl();
+        btn_selectQuickestLevel = new FilterControl();
+        btn_selectersFrame = new FilterControl();
+        // Read into the criteria's range sets, which nothing in a replay is tested against; not shown.
+        XorMinBox = new ParsedDoubleSetting();
+        XorMaxBox = new ParsedDoubleSetting();
+        OnMinBox = new ParsedDoubleSetting();
+        OnMaxBox = new ParsedDoubleSetting();
+        OrMinBox = new ParsedDoubleSetting();
+        OrMaxBox = new ParsedDoubleSetting();
+        AddMinBox = new ParsedDoubleSetting();
+        AddMaxBox = new ParsedDoubleSetting();
+        AndMinBox = new ParsedDoubleSetting();
+        AndMaxBox = new ParsedDoubleSetting();
+        HashOffsetMinBox = new ParsedDoubleSetting();
+        HashOffsetMaxBox = new ParsedDoubleSetting();
+        Range2MinBox = new ParsedDoubleSetting();
+        Range2MaxBox = new ParsedDoubleSetting();
+        Range3MinBox = new ParsedDoubleSetting();
+        Range3MaxBox = new ParsedDoubleSetting();
+        Range4MinBox = new ParsedDoubleSetting();
+        Range4MaxBox = new ParsedDoubleSetting();
+        Span1MinBox = new ParsedDoubleSetting();
+        Span1MaxBox = new ParsedDoubleSetting();
+        Span2MinBox = new ParsedDoubleSetting();
+        Span2MaxBox = new ParsedDoubleSetting();
+        Span3MinBox = new ParsedDoubleSetting();
+        Span3MaxBox = new ParsedDoubleSetting();
+        StatusBar = new System.Windows.Forms.StatusStrip();
+        ScanProgress = new System.Windows.Forms.ToolStripProgressBar();
+        StatusText = new System.Windows.Forms.ToolStripStatusLabel();
+        tlp_mainSearch = new System.Windows.Forms.TableLayoutPanel { Dock = System.Windows.Forms.DockStyle.Top, AutoSize = true, ColumnCount = 3 };
+        System.Windows.Forms.FlowLayoutPanel buttons = new System.Windows.Forms.FlowLayoutPanel { AutoSize = true };
+        foreach ((string caption, System.Windows.Forms.Control first, System.Windows.Forms.Control second) in new (string, System.Windows.Forms.Control, System.Windows.Forms.Control)[]
+        {
+            ("Folder", BrowseButton, ScanFolderLabel),
+            ("File names", PatternTextBox, null),
+            ("Level name", RegexTextBox, null),
+            ("Time", MinSizeBox, MaxSizeBox),
+            ("Size (KB)", MinFileSizeBox, MaxFileSizeBox),
+            ("Date", dtp_startDate, dtp_endDate),
+            ("Internal level", betterLevelLinkLabel, null),
+            ("Finished", btn_selectAll, null),
+            ("Two players", btn_selectWorstLevel, null),
+            ("Old level format", btn_selectQuickestLevel, null),
+            ("Duplicates", btn_selectersFrame, null),
+            (string.Empty, buttons, null)
+        })
+        {
+            tlp_mainSearch.Controls.Add(new System.Windows.Forms.Label { Text = caption, AutoSize = true, Anchor = System.Windows.Forms.AnchorStyles.Left });
+            tlp_mainSearch.Controls.Add(first);
+            tlp_mainSearch.SetColumnSpan(first, second == null ? 2 : 1);
+            if (second != null)
+            {
+                tlp_mainSearch.Controls.Add(second);
+            }
+        }
+        buttons.Controls.AddRange(new System.Windows.Forms.Control[] { StartButton, LoadButton, SaveButton });
+        StatusBar.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { ScanProgress, StatusText });
+        ResultsContextMenu.Items.Add("Open level", null, OpenMenuItemClick);
+        ResultsContextMenu.Items.Add("Show replays", null, ShowGroupsClick);
+        ResultsContextMenu.Items.Add("Rename", null, (sender, e) => ShowDialogOnSelection(() => new ListEditorForm(TypedResults.SelectedObjects, this)));
+        ResultsContextMenu.Items.Add("Pick players", null, (sender, e) => ShowDialogOnSelection(() => new PalettePicker(GetSelectedGroups())));
+        ResultsList.ContextMenuStrip = ResultsContextMenu;
+        ResultsList.ItemActivate += ShowGroupsClick;
+        StartButton.Click += ScanButtonClick;
+        LoadButton.Click += ScanButtonClick;
+        SaveButton.Click += ScanButtonClick;
+        BrowseButton.Click += (sender, e) =>
+        {
+            if (FolderDialog.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
+            {
+                ScanFolderLabel.Text = AppState.session.Paths.DefaultFolder = FolderDialog.SelectedPath;
+            }
+        };
+        ClientSize = new System.Drawing.Size(720, 640);
+        Text = "Replays";
+        Controls.Add(ResultsList);
+        Controls.Add(tlp_mainSearch);
+        Controls.Add(StatusBar);
+    }
 
-    private void LoadLayout() => throw new System.NotImplementedException();
+    /// <summary>
+    /// The list's columns: one per property of a row.
+    /// </summary>
+    private void LoadLayout() => ListViewSetup.Configure<DuplicateItem>(ResultsList, true);
 
     protected override System.Drawing.Size DefaultSize
     {

@@ -91,13 +91,100 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
 
         public string OriginalButtonText;
 
-        public void ReportProgress((int, int, int, int) progress) => throw new NotImplementedException();
+        /// <summary>
+        /// On the UI thread: files (or groups) done, their count, rows kept and files that could
+        /// not be read.
+        /// </summary>
+        public void ReportProgress((int, int, int, int) progress)
+        {
+            Owner.ScanProgress.Value = Math.Min(progress.Item1, Owner.ScanProgress.Maximum);
+            Owner.StatusText.Text = progress.Item1 + "/" + progress.Item2 + ": " + progress.Item3 + " (" + progress.Item4 + ")";
+        }
 
-        public void ScanFiles() => throw new NotImplementedException();
+        /// <summary>
+        /// On the pool: reads each replay and keeps those the criteria accept. A file that cannot
+        /// be read is skipped and counted; it does not end the scan.
+        /// </summary>
+        public void ScanFiles()
+        {
+            int skipped = 0;
+            foreach (string path in FilePaths)
+            {
+                CancelToken.ThrowIfCancellationRequested();
+                try
+                {
+                    DuplicateItem item = new DuplicateItem(path);
+                    if (Criteria.Accepts(item))
+                    {
+                        Duplicates.Add(item);
+                        if (!IsRecursive)
+                        {
+                            // Replays can only be copies of each other when they are of the same level.
+                            if (!GroupsByHash.TryGetValue(item.Level.ToUpperInvariant(), out List<DuplicateItem> group))
+                            {
+                                GroupsByHash.Add(item.Level.ToUpperInvariant(), group = new List<DuplicateItem>());
+                            }
+                            group.Add(item);
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                    skipped++;
+                }
+                Progress.Report((++ProcessedCount, FilePaths.Count, Duplicates.Count, skipped));
+            }
+        }
 
-        public void HashFiles() => throw new NotImplementedException();
+        /// <summary>
+        /// On the pool, one level at a time: the files of the same length and the same content hash
+        /// repeat. IsExclusiveMode keeps those, otherwise the files whose content is unique stay.
+        /// </summary>
+        public void HashFiles()
+        {
+            Duplicates.Clear();
+            foreach (List<DuplicateItem> group in GroupsByHash.Values)
+            {
+                CancelToken.ThrowIfCancellationRequested();
+                HashSet<string> repeated = new HashSet<string>(group.Select(item => item.Path)
+                    .GroupBy(LinqDelegateCache.ParseLong ??= path => new FileInfo(path).Length)
+                    .Where(LinqDelegateCache.LongGroupPredicate ??= sameLength => sameLength.Count() > 1)
+                    .SelectMany(LinqDelegateCache.LongGroupValues ??= sameLength => sameLength)
+                    .GroupBy(HashOf)
+                    .Where(LinqDelegateCache.StringGroupPredicate ??= sameHash => sameHash.Count() > 1)
+                    .SelectMany(LinqDelegateCache.StringGroupValues ??= sameHash => sameHash));
+                Duplicates.AddRange(group.Where(item => repeated.Contains(item.Path) == IsExclusiveMode));
+                Progress.Report((++ProcessedCount, GroupsByHash.Count, Duplicates.Count, 0));
+            }
+        }
 
-        public void Finish() => throw new NotImplementedException();
+        private static string HashOf(string path)
+        {
+            using (System.Security.Cryptography.MD5 md5 = System.Security.Cryptography.MD5.Create())
+            using (FileStream stream = File.OpenRead(path))
+            {
+                return BitConverter.ToString(md5.ComputeHash(stream));
+            }
+        }
+
+        /// <summary>
+        /// On the UI thread, after the scan ends or is cancelled: lists what was kept, by size and
+        /// then time so copies stand together, and gives the buttons back.
+        /// </summary>
+        public void Finish()
+        {
+            Owner.ResultsList.SetObjects(Duplicates.OrderBy(LinqDelegateCache.SizeSelector ??= item => item.Size).ThenBy(LinqDelegateCache.ScoreSelector ??= item => item.Group.GetValue().MaxDuration));
+            ClickedButton.Text = OriginalButtonText;
+            Owner.RemoveFolderButton.Enabled = true;
+            Owner.AddFolderButton.Enabled = true;
+            Owner.BrowseButton.Enabled = true;
+            Owner.ScanProgress.Value = 0;
+            // A cancelled scan's source is already gone and a newer scan may have set its own.
+            if (Owner.scanCancellation != null && Owner.scanCancellation.Token == CancelToken)
+            {
+                Owner.scanCancellation = null;
+            }
+        }
     }
 
     private TypedObjectListView<DuplicateItem> TypedResults => new TypedObjectListView<DuplicateItem>(ResultsList);
@@ -108,9 +195,33 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
 
     private List<HashGroup<FileInfoItem>> GetSelectedGroups() => TypedResults.SelectedObjects.Select(item => item.Group).ToList();
 
-    private bool HasConflicts(List<FileInfoItem> entries) => throw new NotImplementedException();
+    /// <summary>
+    /// The viewer shows replays of one level: replays of different levels conflict.
+    /// </summary>
+    private bool HasConflicts(List<FileInfoItem> entries) => entries.Any(entry => !Formatter.ot(entry.FileName, entries[0].FileName));
 
-    private string GetCellToolTip(OLVColumn column, DuplicateItem item) => throw new NotImplementedException();
+    private string GetCellToolTip(OLVColumn column, DuplicateItem item) => item.Path;
+
+    /// <summary>
+    /// A dialog on the selected rows; with none selected it says so, as showing them does.
+    /// </summary>
+    private void ShowDialogOnSelection(Func<Form> create)
+    {
+        if (ResultsList.SelectedObjects.Count <= 0)
+        {
+            ListViewSetup.ShowMessage(Strings.Get(1873307586), Strings.Get(1873283907), MessageBoxIcon.Error);
+            return;
+        }
+        using (Form dialog = create())
+        {
+            dialog.ShowDialog(this);
+        }
+    }
+
+    /// <summary>
+    /// Lists the rows again, after a dialog changed them.
+    /// </summary>
+    internal void RefreshRows() => ResultsList.SetObjects(ResultsList.Items.Cast<ListViewItem>().Select(row => row.Tag).ToList());
 
     /// <summary>
     /// The same form instance is fetched each time; the selection is shown only after the form
@@ -193,12 +304,12 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
             ListViewSetup.ShowMessage(Strings.Get(1873307208), Strings.Get(1873283907), MessageBoxIcon.Error);
             return;
         }
-        Range<int> xorRange = Range<int>.FromBoxes(XorMaxBox, XorMinBox);
-        Range<int> onRange = Range<int>.FromBoxes(OnMaxBox, OnMinBox);
-        Range<int> orRange = Range<int>.FromBoxes(OrMaxBox, OrMinBox);
-        Range<int> addRange = Range<int>.FromBoxes(AddMaxBox, AddMinBox);
-        Range<int> andRange = Range<int>.FromBoxes(AndMaxBox, AndMinBox);
-        Range<int> hashOffsetRange = Range<int>.FromBoxes(HashOffsetMaxBox, HashOffsetMinBox);
+        Range<int> xorRange = Range<int>.FromBoxes(XorMinBox, XorMaxBox);
+        Range<int> onRange = Range<int>.FromBoxes(OnMinBox, OnMaxBox);
+        Range<int> orRange = Range<int>.FromBoxes(OrMinBox, OrMaxBox);
+        Range<int> addRange = Range<int>.FromBoxes(AddMinBox, AddMaxBox);
+        Range<int> andRange = Range<int>.FromBoxes(AndMinBox, AndMaxBox);
+        Range<int> hashOffsetRange = Range<int>.FromBoxes(HashOffsetMinBox, HashOffsetMaxBox);
         Range<int> range4 = Range<int>.FromBoxes(Range4MinBox, Range4MaxBox);
         Range<int> span3 = Range<int>.FromBoxes(Span3MinBox, Span3MaxBox);
         Range<int> range3 = Range<int>.FromBoxes(Range3MinBox, Range3MaxBox);
@@ -216,9 +327,8 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
             return;
         }
         // Kilobytes to bytes with int arithmetic, so 3000 becomes 3,072,000; values above about
-        // 2,097,151 overflow int. The maximum is passed first, matching the other Range
-        // constructions here.
-        Range<int> FileSizeBounds = new Range<int>((int)MaxFileSizeBox.GetValue() * 1024, (int)MinFileSizeBox.GetValue() * 1024);
+        // 2,097,151 overflow int.
+        Range<int> FileSizeBounds = new Range<int>((int)MinFileSizeBox.GetValue() * 1024, (int)MaxFileSizeBox.GetValue() * 1024);
         Regex RegularExpression;
         try
         {
@@ -234,7 +344,7 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
         {
             NameMatch = FilterRanges.ModeFrom(betterLevelLinkLabel),
             CompareMode = FilterRanges.ModeFrom(btn_selectAll),
-            DateRange = new Range<DateTime>(dtp_endDate.Value, dtp_startDate.Value),
+            DateRange = new Range<DateTime>(dtp_startDate.Value, dtp_endDate.Value),
             FolderMatch = FilterRanges.ModeFrom(btn_selectWorstLevel),
             HashMode = CompareMode.Any,
             SizeMode = CompareMode.Any,
@@ -272,7 +382,8 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
             context.Criteria.Reset();
             context.Criteria.SizeMode = CompareMode.None;
         }
-        string[] files = Directory.GetFiles(AppState.session.Paths.ScanFolder, Strings.Get(1873298440), ((ScanSettings)AppState.session.Settings).SearchOption);
+        // Globs are case-sensitive on Linux, so the replay pattern is matched ignoring case.
+        string[] files = PatternHolder.Filter(Directory.GetFiles(AppState.session.Paths.ScanFolder, "*", ((ScanSettings)AppState.session.Settings).SearchOption), Strings.Get(1873298440)).ToArray();
         // Load and Save take every file in the folder; only Start applies the name patterns.
         context.FilePaths = (isLoad || isSave) ? files.ToList() : PatternHolder.Filter(files, FilePatterns).ToList();
         ResultsList.ClearObjects();

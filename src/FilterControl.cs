@@ -20,14 +20,18 @@ internal sealed partial class FilterControl : System.Windows.Forms.UserControl
     /// </summary>
     internal int State => firstOption.Checked ? 0 : secondOption.Checked ? 1 : 2;
 
+    /// <summary>
+    /// The three options in a row; the last, "either", is checked at first.
+    /// </summary>
     private void dzz()
     {
-        optionsPanel = new System.Windows.Forms.FlowLayoutPanel { Dock = System.Windows.Forms.DockStyle.Fill };
-        firstOption = new System.Windows.Forms.RadioButton { AutoSize = true };
-        secondOption = new System.Windows.Forms.RadioButton { AutoSize = true };
-        thirdOption = new System.Windows.Forms.RadioButton { AutoSize = true };
+        optionsPanel = new System.Windows.Forms.FlowLayoutPanel { AutoSize = true };
+        firstOption = new System.Windows.Forms.RadioButton { AutoSize = true, Text = "Yes" };
+        secondOption = new System.Windows.Forms.RadioButton { AutoSize = true, Text = "No" };
+        thirdOption = new System.Windows.Forms.RadioButton { AutoSize = true, Text = "Any", Checked = true };
         optionsPanel.Controls.AddRange(new System.Windows.Forms.Control[] { firstOption, secondOption, thirdOption });
         Controls.Add(optionsPanel);
+        AutoSize = true;
     }
 
     /// <summary>

@@ -20,6 +20,27 @@ internal sealed partial class ListEditorForm : FormBase {
 
         items = list;
         owner = form;
+        CountLabel.Text = items.Count.ToString();
+    }
+
+    /// <summary>
+    /// Replaces the text of valueBox with that of nameBox in the file name of each row; each row
+    /// follows its file, and the manager lists its rows again. A failed rename is reported, and
+    /// the files renamed before it stay renamed.
+    /// </summary>
+    private void OkButtonClick(object sender, EventArgs e) {
+        try {
+            foreach(DuplicateItem item in items) {
+                string name = item.Name.Replace(valueBox.Text, nameBox.Text);
+                if(name != item.Name) {
+                    item.MoveTo(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(item.Path), name));
+                }
+            }
+        } catch(Exception ex) when(ex is System.IO.IOException || ex is ArgumentException) {
+            ListViewSetup.ShowMessage(ex.Message, Strings.Get(1873283907), MessageBoxIcon.Error);
+        }
+        owner.RefreshRows();
+        Close();
     }
 
     protected override void Dispose(bool disposing) {

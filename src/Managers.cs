@@ -2,9 +2,43 @@ using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
+/// <summary>
+/// A row of the replay manager: a replay read from its file. The public properties are the
+/// list's columns.
+/// </summary>
 internal sealed class DuplicateItem
 {
-    internal HashGroup<FileInfoItem> Group;
+    internal readonly HashGroup<FileInfoItem> Group;
+
+    private readonly System.IO.FileInfo file;
+
+    internal DuplicateItem(string path)
+    {
+        Group = HashGroup<FileInfoItem>.Create(path, FileInfoItem.FromFile(path));
+        file = new System.IO.FileInfo(path);
+    }
+
+    public string Name => file.Name;
+
+    public string Level => Group.GetValue().FileName;
+
+    public string Time => Formatter.ot(Group.GetValue().MaxDuration, 3);
+
+    public long Size => file.Length;
+
+    public DateTime Date => file.LastWriteTime;
+
+    internal string Path => file.FullName;
+
+    /// <summary>
+    /// Moves the file, and the row reads it again from there.
+    /// </summary>
+    internal void MoveTo(string path)
+    {
+        file.MoveTo(path);
+        Group.SetAddress(new SelectionOptions(path));
+        Group.SetValue(FileInfoItem.FromFile(path));
+    }
 }
 internal sealed class SearchHit
 {
@@ -25,7 +59,33 @@ internal sealed class ScanCriteria : FilterRanges
     internal Range<double> ValueRange;
     internal RangeSet PrimaryRanges, SecondaryRanges;
 
-    internal void Reset() => throw new NotImplementedException();
+    /// <summary>
+    /// Every mode back to Any and every filter to its default, so each replay passes.
+    /// </summary>
+    internal void Reset()
+    {
+        FilterRanges defaults = new FilterRanges();
+        CompareMode = NameMatch = FolderMatch = ExtensionMatch = HashMode = SizeMode = CompareMode.Any;
+        DateRange = defaults.DateRange;
+        SizeRange = defaults.SizeRange;
+        ValueRange = new Range<double>(0d, double.MaxValue);
+        Pattern = new Regex(string.Empty);
+    }
+
+    /// <summary>
+    /// Each mode tests one flag of the replay (Match keeps those that have it, None those that
+    /// lack it); the regex tests the level's file name, the ranges the file size and date and the
+    /// replay's time.
+    /// </summary>
+    internal bool Accepts(DuplicateItem item)
+    {
+        FileInfoItem replay = item.Group.GetValue();
+        return Holds(NameMatch, replay.IsSpecial) && Holds(CompareMode, replay.HasRange) && Holds(FolderMatch, replay.HasSecondaryBlock)
+            && Holds(ExtensionMatch, replay.IsLegacyFormat) && Holds(HashMode, replay.IsMismatch) && Holds(SizeMode, replay.Exists())
+            && Pattern.IsMatch(replay.FileName) && SizeRange.Contains((int)item.Size) && DateRange.Contains(item.Date) && ValueRange.Contains(replay.MaxDuration);
+    }
+
+    private static bool Holds(CompareMode mode, bool flag) => mode == CompareMode.Any || flag == (mode == CompareMode.Match);
 
     internal sealed class RangeSet
     {
@@ -83,5 +143,11 @@ internal sealed partial class SearchForm
 }
 internal sealed partial class DuplicateFileForm
 {
-    public void Notify(string message) => throw new NotImplementedException();
+    /// <summary>
+    /// Applies the settings again: the cell tool tips follow ShowToolTips.
+    /// </summary>
+    public void Notify(string message)
+    {
+        TypedResults.CellToolTipGetter = AppState.session.Settings.ShowToolTips ? GetCellToolTip : null;
+    }
 }

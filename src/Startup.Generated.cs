@@ -476,6 +476,30 @@ internal sealed partial class PalettePicker : FormBase
         FileList.SelectedIndex = 0;
     }
 
+    /// <summary>
+    /// The selected replay's players, each by its time, checked as picked for that replay.
+    /// </summary>
+    private void ShowParts(object sender, EventArgs e)
+    {
+        int[] picked = selections[FileList.SelectedIndex];
+        PartList.Items.Clear();
+        for (int i = 0; i < files[FileList.SelectedIndex].Blocks.Count; i++)
+        {
+            PartList.Items.Add(Formatter.ot(files[FileList.SelectedIndex].Blocks[i].acj, 3), picked.Contains(i));
+        }
+        selections[FileList.SelectedIndex] = picked;
+        PartCountLabel.Text = PartList.Items.Count.ToString();
+    }
+
+    /// <summary>
+    /// Keeps the picked players of the selected replay; the check changes after this event.
+    /// </summary>
+    private void PickPart(object sender, ItemCheckEventArgs e)
+    {
+        selections[FileList.SelectedIndex] = PartList.CheckedIndices.Cast<int>().Where(i => i != e.Index)
+            .Concat(e.NewValue == CheckState.Checked ? new[] { e.Index } : new int[0]).OrderBy(i => i).ToArray();
+    }
+
     protected override void Dispose(bool disposing)
     {
         try

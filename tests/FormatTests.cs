@@ -7,11 +7,11 @@ public sealed class FormatTests : IDisposable
     private readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
 
     // The level files' extension as the levels folder matches it, in upper case.
-    private string LevelPath(string name) => Path.Combine(dir, name + Path.GetExtension(Strings.Get(1873284976)).ToUpper());
+    internal string LevelPath(string name) => Path.Combine(dir, name + Path.GetExtension(Strings.Get(1873284976)).ToUpper());
 
     public void Dispose() => Directory.Delete(dir, true);
 
-    private static Entry Level(int id)
+    internal static Entry Level(int id)
     {
         var entry = new Entry { Id = id, Name = "Test level", Graphics = "gfx", Ground = "ground", Sky = "sky" };
         entry.Level.Add(new Region(new List<Bounds> { new Bounds(0, 0), new Bounds(10, 0), new Bounds(10, 5), new Bounds(0, 5) }));
@@ -108,7 +108,7 @@ public sealed class FormatTests : IDisposable
         w.Write(0x00492F75);
     }
 
-    private string Replay(string level, int id, bool multi)
+    internal string Replay(string level, int id, bool multi)
     {
         string path = Path.Combine(dir, level + ".rec");
         using (var w = new BinaryWriter(File.Create(path)))

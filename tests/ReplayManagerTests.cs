@@ -1,0 +1,221 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using BrightIdeasSoftware;
+
+public sealed class ReplayManagerTests : IDisposable
+{
+    private readonly FormatTests files = new FormatTests();
+
+    private readonly string replays = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+
+    private readonly string levels = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+
+    public void Dispose()
+    {
+        files.Dispose();
+        Directory.Delete(replays, true);
+        Directory.Delete(levels, true);
+    }
+
+    // The scan takes only files named as the hidden replay pattern's placeholder, so each stands in its own folder.
+    private string Put(string replay, string folder)
+    {
+        string path = Path.Combine(Directory.CreateDirectory(Path.Combine(replays, folder)).FullName, Strings.Get(1873298440));
+        File.Move(replay, path);
+        return path;
+    }
+
+    // Mono's WindowsFormsSynchronizationContext posts through one static control, made on the
+    // first UI thread of the process; awaits on a later test's thread need one of this thread.
+    private static void OnUiThread(System.Action body) => EditorStartTests.OnUiThread(() =>
+    {
+        var control = new Control();
+        _ = control.Handle;
+        typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, control);
+        body();
+    });
+
+    private DuplicateFileForm Manager()
+    {
+        AppState.session = new AppSettings();
+        AppState.session.general.DefaultPath = levels;
+        AppState.session.general.DefaultFolder = replays;
+        AppState.session.replayManager.FolderOption = SearchOption.AllDirectories;
+        var form = new DuplicateFileForm();
+        form.Show();
+        return form;
+    }
+
+    private static ObjectListView List(Form form) => form.Controls.OfType<ObjectListView>().Single();
+
+    private static string[] Scan(DuplicateFileForm form, Button button)
+    {
+        string caption = button.Text;
+        button.PerformClick();
+        EditorStartTests.PumpUntil(() => button.Text == caption);
+        return List(form).Items.Cast<ListViewItem>().Select(row => ((DuplicateItem)row.Tag).Path).ToArray();
+    }
+
+    private static IEnumerable<T> All<T>(Control control) => control.Controls.Cast<Control>().SelectMany(child => child is T found ? new[] { found } : All<T>(child));
+
+    // Acts on the window of the given kind once it shows; modal windows run their own loop.
+    private static void WhenShown(System.Func<Form, bool> kind, System.Action<Form> act)
+    {
+        var timer = new System.Windows.Forms.Timer { Interval = 50 };
+        timer.Tick += (sender, e) =>
+        {
+            Form shown = Application.OpenForms.Cast<Form>().FirstOrDefault(kind);
+            if (shown != null)
+            {
+                timer.Dispose();
+                act(shown);
+            }
+        };
+        timer.Start();
+    }
+
+    [Fact]
+    public void ScanListsTheReplaysInsideEachFilterAtItsBoundsAndSkipsACorruptFile()
+    {
+        FormatTests.Level(42).Save(Path.Combine(levels, "LVTEST"));
+        OnUiThread(() =>
+        {
+            var form = Manager();
+            Assert.Empty(Scan(form, form.StartButton));
+
+            string mismatched = Put(files.Replay("lvtest", 43, false), "a");
+            string single = Put(files.Replay("lvtest", 42, false), "b");
+            using (var stream = File.OpenWrite(single))
+            {
+                stream.SetLength(2048);
+            }
+            var date = new DateTime(2020, 1, 2, 3, 4, 5);
+            File.SetLastWriteTime(single, date);
+            string multi = Put(files.Replay("nolevel", 42, true), "c");
+            File.WriteAllBytes(Path.Combine(Directory.CreateDirectory(Path.Combine(replays, "d")).FullName, Strings.Get(1873298440)), new byte[8]);
+            Assert.Equal(new[] { mismatched, single, multi }, Scan(form, form.StartButton));
+
+            // Two seconds is the single-player replays' time.
+            form.MinSizeBox.Text = "2";
+            form.MaxSizeBox.Text = "0:02";
+            Assert.Equal(new[] { mismatched, single }, Scan(form, form.StartButton));
+            form.MaxSizeBox.Text = "1.999";
+            Assert.Empty(Scan(form, form.StartButton));
+            form.MinSizeBox.Text = form.MaxSizeBox.Text = "";
+
+            form.MinFileSizeBox.Text = form.MaxFileSizeBox.Text = "2";
+            Assert.Equal(new[] { single }, Scan(form, form.StartButton));
+            form.MinFileSizeBox.Text = "3";
+            Assert.Empty(Scan(form, form.StartButton));
+            form.MinFileSizeBox.Text = "0";
+            form.MaxFileSizeBox.Text = "10000";
+
+            var dates = All<DateTimePicker>(form).ToList();
+            dates[0].Value = dates[1].Value = date;
+            Assert.Equal(new[] { single }, Scan(form, form.StartButton));
+            dates[1].Value = date.AddSeconds(-1);
+            Assert.Empty(Scan(form, form.StartButton));
+            dates[1].Value = DateTimePicker.MaximumDateTime;
+
+            form.RegexTextBox.Text = "^NOLEV";
+            Assert.Equal(new[] { multi }, Scan(form, form.StartButton));
+            form.RegexTextBox.Text = "";
+            form.PatternTextBox.Text = "x*;" + Strings.Get(1873298440).Substring(0, 3) + "*";
+            Assert.Equal(3, Scan(form, form.StartButton).Length);
+            form.PatternTextBox.Text = "x*";
+            Assert.Empty(Scan(form, form.StartButton));
+            form.PatternTextBox.Text = "";
+
+            // The tri-states, in order: internal level, finished, two players, old level format, duplicates.
+            All<FilterControl>(form).ElementAt(2).firstOption.Checked = true;
+            Assert.Equal(new[] { multi }, Scan(form, form.StartButton));
+            All<FilterControl>(form).ElementAt(2).secondOption.Checked = true;
+            Assert.Equal(new[] { mismatched, single }, Scan(form, form.StartButton));
+
+            // The presets drop every filter set above.
+            Assert.Equal(new[] { mismatched }, Scan(form, form.LoadButton));
+            Assert.Equal(new[] { multi }, Scan(form, form.SaveButton));
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void DuplicatePassKeepsTheFilesWhoseContentsRepeatOrTheOthers()
+    {
+        string first = Put(files.Replay("lvtest", 42, false), "a");
+        string copy = Put(files.Replay("lvtest", 42, false), "b");
+        string other = Put(files.Replay("lvtest", 43, false), "c");
+        Put(files.Replay("nolevel", 42, false), "d");
+        OnUiThread(() =>
+        {
+            var form = Manager();
+            All<FilterControl>(form).Last().firstOption.Checked = true;
+            Assert.Equal(new[] { first, copy }, Scan(form, form.StartButton).OrderBy(path => path));
+            All<FilterControl>(form).Last().secondOption.Checked = true;
+            Assert.DoesNotContain(first, Scan(form, form.StartButton));
+            Assert.Contains(other, Scan(form, form.StartButton));
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void SecondClickCancelsKeepingWhatWasFoundAndTheNextScansAnew()
+    {
+        string first = Put(files.Replay("lvtest", 42, false), ".");
+        // The scan waits on this pipe until the test writes to it; the last replay lies past it.
+        string pipe = Path.Combine(Directory.CreateDirectory(Path.Combine(replays, "a")).FullName, Strings.Get(1873298440));
+        System.Diagnostics.Process.Start("mkfifo", pipe).WaitForExit();
+        string last = Put(files.Replay("lvtest", 42, true), "a/b");
+        System.Action release = () => System.Threading.Tasks.Task.Run(() => File.WriteAllBytes(pipe, new byte[8]));
+        OnUiThread(() =>
+        {
+            var form = Manager();
+            string caption = form.StartButton.Text;
+            form.StartButton.PerformClick();
+            EditorStartTests.PumpUntil(() => form.ScanProgress.Value == 1);
+            form.StartButton.PerformClick();
+            release();
+            EditorStartTests.PumpUntil(() => form.StartButton.Text == caption);
+            Assert.Equal(new[] { first }, List(form).Items.Cast<ListViewItem>().Select(row => ((DuplicateItem)row.Tag).Path));
+
+            form.StartButton.PerformClick();
+            release();
+            EditorStartTests.PumpUntil(() => form.StartButton.Text == caption);
+            Assert.Equal(2, List(form).Items.Count);
+            Assert.Equal(last, ((DuplicateItem)List(form).Items[1].Tag).Path);
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void OpeningAReplaysLevelReachesTheEditorAndAMissingLevelIsReported()
+    {
+        FormatTests.Level(42).Save(Path.Combine(levels, "LVTEST"));
+        Put(files.Replay("lvtest", 42, false), "a");
+        Put(files.Replay("nolevel", 42, true), "b");
+        OnUiThread(() =>
+        {
+            var form = Manager();
+            Scan(form, form.StartButton);
+            List(form).Items[0].Selected = true;
+            form.ResultsContextMenu.Items[0].PerformClick();
+            EditorStartTests.PumpUntil(() => Application.OpenForms.OfType<MainForm>().Any(editor => editor.Text.Length > 0 && editor.CurrentLevel.Id == 42));
+
+            string caption = null;
+            WhenShown(shown => shown.GetType().Name == "MessageBoxForm", box =>
+            {
+                caption = box.Text;
+                box.Close();
+            });
+            List(form).Items[0].Selected = false;
+            List(form).Items[1].Selected = true;
+            form.ResultsContextMenu.Items[0].PerformClick();
+            Assert.Equal(Strings.Get(1873283907), caption);
+            foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+            {
+                open.Close();
+            }
+        });
+    }
+}
