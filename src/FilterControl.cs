@@ -25,13 +25,13 @@ internal sealed partial class FilterControl : System.Windows.Forms.UserControl
     /// </summary>
     private void dzz()
     {
-        optionsPanel = new System.Windows.Forms.FlowLayoutPanel { AutoSize = true };
+        optionsPanel = new System.Windows.Forms.FlowLayoutPanel { Dock = System.Windows.Forms.DockStyle.Fill };
         firstOption = new System.Windows.Forms.RadioButton { AutoSize = true, Text = "Yes" };
         secondOption = new System.Windows.Forms.RadioButton { AutoSize = true, Text = "No" };
         thirdOption = new System.Windows.Forms.RadioButton { AutoSize = true, Text = "Any", Checked = true };
         optionsPanel.Controls.AddRange(new System.Windows.Forms.Control[] { firstOption, secondOption, thirdOption });
         Controls.Add(optionsPanel);
-        AutoSize = true;
+        Size = new System.Drawing.Size(240, 28);
     }
 
     /// <summary>

@@ -487,6 +487,7 @@ internal sealed partial class PalettePicker : FormBase
         {
             PartList.Items.Add(Formatter.ot(files[FileList.SelectedIndex].Blocks[i].acj, 3), picked.Contains(i));
         }
+        // Filling the list may raise ItemCheck; the picks stay as they were.
         selections[FileList.SelectedIndex] = picked;
         PartCountLabel.Text = PartList.Items.Count.ToString();
     }
