@@ -218,4 +218,49 @@ public sealed class ReplayManagerTests : IDisposable
             }
         });
     }
+
+    [Fact]
+    public void RowDialogsRenameTheSelectedReplaysAndKeepEachReplaysPickedPlayers()
+    {
+        Put(files.Replay("lvtest", 42, false), "a");
+        string multi = Put(files.Replay("lvtest", 42, true), "b");
+        string renamed = Path.Combine(Path.GetDirectoryName(multi), "x" + Strings.Get(1873298440).Substring(4));
+        OnUiThread(() =>
+        {
+            var form = Manager();
+            Scan(form, form.StartButton);
+            List(form).Items[1].Selected = true;
+            string count = null;
+            WhenShown(shown => shown is ListEditorForm, shown =>
+            {
+                var editor = (ListEditorForm)shown;
+                count = editor.CountLabel.Text;
+                editor.valueBox.Text = Strings.Get(1873298440).Substring(0, 4);
+                editor.nameBox.Text = "x";
+                editor.OkButton.PerformClick();
+            });
+            form.ResultsContextMenu.Items[2].PerformClick();
+            Assert.Equal("1", count);
+            Assert.True(File.Exists(renamed));
+            Assert.Equal(renamed, ((DuplicateItem)List(form).Items[1].Tag).Path);
+            Assert.Equal(Path.GetFileName(renamed), List(form).Items[1].Text);
+
+            List(form).Items[0].Selected = List(form).Items[1].Selected = true;
+            var parts = new List<string>();
+            WhenShown(shown => shown is PalettePicker, shown =>
+            {
+                var picker = (PalettePicker)shown;
+                picker.FileList.SelectedIndex = 1;
+                picker.PartList.SetItemChecked(1, true);
+                picker.FileList.SelectedIndex = 0;
+                parts.Add(picker.PartCountLabel.Text + picker.PartList.CheckedItems.Count);
+                picker.FileList.SelectedIndex = 1;
+                parts.Add(picker.PartCountLabel.Text + string.Join(",", picker.PartList.CheckedIndices.Cast<int>()));
+                picker.ApplyButton.PerformClick();
+            });
+            form.ResultsContextMenu.Items[3].PerformClick();
+            Assert.Equal(new[] { "10", "21" }, parts);
+            form.Close();
+        });
+    }
 }
