@@ -263,4 +263,41 @@ public sealed class ReplayManagerTests : IDisposable
             form.Close();
         });
     }
+
+    [Fact]
+    public void ShowingReplaysOfOneLevelReachesTheViewerAndOfTwoLevelsIsRefused()
+    {
+        FormatTests.Level(42).Save(Path.Combine(levels, "LVTEST"));
+        string[] oneLevel = { Put(files.Replay("lvtest", 42, false), "a"), Put(files.Replay("lvtest", 42, true), "b") };
+        string[] twoLevels = { oneLevel[0], Put(files.Replay("nolevel", 42, true), "c") };
+        OnUiThread(() =>
+        {
+            var form = Manager();
+            Scan(form, form.StartButton);
+            string caption = null;
+            WhenShown(shown => shown.GetType().Name == "MessageBoxForm", box =>
+            {
+                caption = box.Text;
+                box.Close();
+            });
+            foreach (ListViewItem row in List(form).Items)
+            {
+                row.Selected = twoLevels.Contains(((DuplicateItem)row.Tag).Path);
+            }
+            form.ResultsContextMenu.Items[1].PerformClick();
+            Assert.Equal(Strings.Get(1873283907), caption);
+            Assert.Empty(Application.OpenForms.OfType<MainForm2>());
+
+            foreach (ListViewItem row in List(form).Items)
+            {
+                row.Selected = oneLevel.Contains(((DuplicateItem)row.Tag).Path);
+            }
+            form.ResultsContextMenu.Items[1].PerformClick();
+            EditorStartTests.PumpUntil(() => Application.OpenForms.OfType<MainForm2>().Any(viewer => viewer.selectionListBox.Items.Count == 2));
+            foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+            {
+                open.Close();
+            }
+        });
+    }
 }
