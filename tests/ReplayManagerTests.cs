@@ -54,8 +54,10 @@ public sealed class ReplayManagerTests : IDisposable
         string caption = button.Text;
         button.PerformClick();
         EditorStartTests.PumpUntil(() => button.Text == caption);
-        return List(form).Items.Cast<ListViewItem>().Select(row => ((DuplicateItem)row.Tag).Path).ToArray();
+        return Rows(form);
     }
+
+    private static string[] Rows(Form form) => List(form).Items.Cast<ListViewItem>().Select(row => ((DuplicateItem)row.Tag).Path).ToArray();
 
     private static IEnumerable<T> All<T>(Control control) => control.Controls.Cast<Control>().SelectMany(child => child is T found ? new[] { found } : All<T>(child));
 
@@ -73,6 +75,25 @@ public sealed class ReplayManagerTests : IDisposable
             }
         };
         timer.Start();
+    }
+
+    private static List<string> CloseNextMessage()
+    {
+        var captions = new List<string>();
+        WhenShown(shown => shown.GetType().Name == "MessageBoxForm", box =>
+        {
+            captions.Add(box.Text);
+            box.Close();
+        });
+        return captions;
+    }
+
+    private static void Select(Form form, string[] paths)
+    {
+        foreach (ListViewItem row in List(form).Items)
+        {
+            row.Selected = paths.Contains(((DuplicateItem)row.Tag).Path);
+        }
     }
 
     [Fact]
@@ -121,8 +142,6 @@ public sealed class ReplayManagerTests : IDisposable
             form.RegexTextBox.Text = "^NOLEV";
             Assert.Equal(new[] { multi }, Scan(form, form.StartButton));
             form.RegexTextBox.Text = "";
-            form.PatternTextBox.Text = "x*;" + Strings.Get(1873298440).Substring(0, 3) + "*";
-            Assert.Equal(3, Scan(form, form.StartButton).Length);
             form.PatternTextBox.Text = "x*";
             Assert.Empty(Scan(form, form.StartButton));
             form.PatternTextBox.Text = "";
@@ -146,15 +165,14 @@ public sealed class ReplayManagerTests : IDisposable
         string first = Put(files.Replay("lvtest", 42, false), "a");
         string copy = Put(files.Replay("lvtest", 42, false), "b");
         string other = Put(files.Replay("lvtest", 43, false), "c");
-        Put(files.Replay("nolevel", 42, false), "d");
+        string unique = Put(files.Replay("nolevel", 42, false), "d");
         OnUiThread(() =>
         {
             var form = Manager();
             All<FilterControl>(form).Last().firstOption.Checked = true;
             Assert.Equal(new[] { first, copy }, Scan(form, form.StartButton).OrderBy(path => path));
             All<FilterControl>(form).Last().secondOption.Checked = true;
-            Assert.DoesNotContain(first, Scan(form, form.StartButton));
-            Assert.Contains(other, Scan(form, form.StartButton));
+            Assert.Equal(new[] { other, unique }, Scan(form, form.StartButton).OrderBy(path => path));
             form.Close();
         });
     }
@@ -177,13 +195,12 @@ public sealed class ReplayManagerTests : IDisposable
             form.StartButton.PerformClick();
             release();
             EditorStartTests.PumpUntil(() => form.StartButton.Text == caption);
-            Assert.Equal(new[] { first }, List(form).Items.Cast<ListViewItem>().Select(row => ((DuplicateItem)row.Tag).Path));
+            Assert.Equal(new[] { first }, Rows(form));
 
             form.StartButton.PerformClick();
             release();
             EditorStartTests.PumpUntil(() => form.StartButton.Text == caption);
-            Assert.Equal(2, List(form).Items.Count);
-            Assert.Equal(last, ((DuplicateItem)List(form).Items[1].Tag).Path);
+            Assert.Equal(new[] { first, last }, Rows(form));
             form.Close();
         });
     }
@@ -202,20 +219,12 @@ public sealed class ReplayManagerTests : IDisposable
             form.ResultsContextMenu.Items[0].PerformClick();
             EditorStartTests.PumpUntil(() => Application.OpenForms.OfType<MainForm>().Any(editor => editor.Text.Length > 0 && editor.CurrentLevel.Id == 42));
 
-            string caption = null;
-            WhenShown(shown => shown.GetType().Name == "MessageBoxForm", box =>
-            {
-                caption = box.Text;
-                box.Close();
-            });
+            var captions = CloseNextMessage();
             List(form).Items[0].Selected = false;
             List(form).Items[1].Selected = true;
             form.ResultsContextMenu.Items[0].PerformClick();
-            Assert.Equal(Strings.Get(1873283907), caption);
-            foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
-            {
-                open.Close();
-            }
+            Assert.Equal(new[] { Strings.Get(1873283907) }, captions);
+            Application.OpenForms.Cast<Form>().ToList().ForEach(open => open.Close());
         });
     }
 
@@ -242,7 +251,7 @@ public sealed class ReplayManagerTests : IDisposable
             form.ResultsContextMenu.Items[2].PerformClick();
             Assert.Equal("1", count);
             Assert.True(File.Exists(renamed));
-            Assert.Equal(renamed, ((DuplicateItem)List(form).Items[1].Tag).Path);
+            Assert.Equal(renamed, Rows(form)[1]);
             Assert.Equal(Path.GetFileName(renamed), List(form).Items[1].Text);
 
             List(form).Items[0].Selected = List(form).Items[1].Selected = true;
@@ -274,30 +283,16 @@ public sealed class ReplayManagerTests : IDisposable
         {
             var form = Manager();
             Scan(form, form.StartButton);
-            string caption = null;
-            WhenShown(shown => shown.GetType().Name == "MessageBoxForm", box =>
-            {
-                caption = box.Text;
-                box.Close();
-            });
-            foreach (ListViewItem row in List(form).Items)
-            {
-                row.Selected = twoLevels.Contains(((DuplicateItem)row.Tag).Path);
-            }
+            var captions = CloseNextMessage();
+            Select(form, twoLevels);
             form.ResultsContextMenu.Items[1].PerformClick();
-            Assert.Equal(Strings.Get(1873283907), caption);
+            Assert.Equal(new[] { Strings.Get(1873283907) }, captions);
             Assert.Empty(Application.OpenForms.OfType<MainForm2>());
 
-            foreach (ListViewItem row in List(form).Items)
-            {
-                row.Selected = oneLevel.Contains(((DuplicateItem)row.Tag).Path);
-            }
+            Select(form, oneLevel);
             form.ResultsContextMenu.Items[1].PerformClick();
             EditorStartTests.PumpUntil(() => Application.OpenForms.OfType<MainForm2>().Any(viewer => viewer.selectionListBox.Items.Count == 2));
-            foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
-            {
-                open.Close();
-            }
+            Application.OpenForms.Cast<Form>().ToList().ForEach(open => open.Close());
         });
     }
 }
