@@ -1,6 +1,0 @@
-using System;
-
-internal sealed partial class ListEditorForm
-{
-    private void InitializeComponent() => throw new NotImplementedException();
-}
