@@ -79,7 +79,10 @@ internal enum CompareMode { Any, Match, None }
 internal enum MatchKind { Exact, StartsWith, EndsWith, Contains, Pattern }
 internal sealed partial class SearchForm
 {
-    public void Notify(string message = null) => throw new NotImplementedException();
+    /// <summary>
+    /// Applies the settings again: the cell tool tips follow ShowTooltips.
+    /// </summary>
+    public void Notify(string message = null) => TypedResults.CellToolTipGetter = AppState.session.Search.ShowTooltips ? GetCellToolTip : null;
 }
 internal sealed partial class DuplicateFileForm
 {

@@ -55,4 +55,25 @@ internal sealed class SearchCriteria : FilterRanges
     public SearchCriteria()
     {
     }
+
+    /// <summary>
+    /// Whether a level file meets every criterion. Metric01 to Metric11 are the counts the level
+    /// information lists; MetricsByMode counts the apples of each kind.
+    /// </summary>
+    internal bool Matches(string file, Entry level, bool hasReplays)
+    {
+        var info = new System.IO.FileInfo(file);
+        var names = string.Join("\n", level.bdb.Single.First.Take(level.bdb.Single.Count)
+            .Concat(level.bdb.Multi.First.Take(level.bdb.Multi.Count)).Concat(level.bdb.Multi.Second.Take(level.bdb.Multi.Count)));
+        return (CompareMode == CompareMode.Any || hasReplays == (CompareMode == CompareMode.Match))
+            && DateRange.Contains(info.LastWriteTime) && SizeRange.Contains((int)info.Length)
+            && Pattern01.IsMatch(info.Name) && Pattern02.IsMatch(level.Name) && Pattern03.IsMatch(level.Graphics)
+            && Pattern04.IsMatch(level.Ground) && Pattern05.IsMatch(level.Sky) && Pattern06.IsMatch(names)
+            && DurationRange.Contains(level.bdb.elf()) && ValueRange.Contains(level.bdb.eld())
+            && Metric01.Contains(level.bdp()) && Metric02.Contains(level.bdx()) && Metric03.Contains(level.bds())
+            && Metric04.Contains(level.bdt()) && Metric05.Contains(level.bdq()) && Metric06.Contains(level.bdr())
+            && Metric07.Contains(level.bcx.Count) && Metric08.Contains(level.bdm()) && Metric09.Contains(level.bdn())
+            && Metric10.Contains(level.bdv()) && Metric11.Contains(level.bdo())
+            && MetricsByMode.All(kind => kind.Value.Contains(level.Replay.Count(item => item.Writer == LayerMode.Apple && item.Mode == kind.Key)));
+    }
 }

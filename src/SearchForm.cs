@@ -18,6 +18,8 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
 
     private readonly FormHolder<MainForm> recordSearchFormHelper = new();
     private readonly DuplicateStore<SearchHit> hitStore;
+    private readonly List<SearchHit> hits = new();
+    private readonly ChannelGroup channels = new();
 
     private readonly TypedObjectListView<FileItem> typedFileList;
     private readonly TypedObjectListView<FolderItem> typedFolderList;
@@ -175,6 +177,8 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
 
         ListViewSetup.Configure<FileItem>(fileListView, true);
         ListViewSetup.Configure<FolderItem>(folderListView, true);
+        fileListView.SetObjects(channels.cxn);
+        folderListView.SetObjects(channels.cxm);
 
         // The tooltip getter is attached only when tooltips are enabled at construction; changing
         // the setting later does not attach or detach it here.
@@ -195,26 +199,86 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
 
     private string SearchFileFilter => extraPatternBox.Text;
 
-    private void InitializeComponent() => throw new NotImplementedException();
+    private string GetCellToolTip(OLVColumn column, SearchHit hit) => hit.GetFile();
 
-    private string GetCellToolTip(OLVColumn column, SearchHit hit) => throw new NotImplementedException();
-
-    private (Regex, Regex, Regex, Regex, Regex, Regex)? BuildPatterns() => throw new NotImplementedException();
+    /// <summary>
+    /// The six pattern boxes as regular expressions; null when one of them is not valid.
+    /// </summary>
+    private (Regex, Regex, Regex, Regex, Regex, Regex)? BuildPatterns() {
+        var options = AppState.session.Search.IgnoreCase ? RegexOptions.IgnoreCase : RegexOptions.None;
+        try {
+            return (new Regex(patternBox1.Text, options), new Regex(patternBox2.Text, options), new Regex(patternBox3.Text, options),
+                new Regex(patternBox4.Text, options), new Regex(patternBox5.Text, options), new Regex(patternBox6.Text, options));
+        } catch (ArgumentException) {
+            return null;
+        }
+    }
 
     private void ReportProgress(int value, string text) {
         ProgressBar.Value = value;
         StatusLabel.Text = text;
     }
 
-    private void ScanFiles(string[] replays, IProgress<(int, string)> progress, List<string> levelNames, CancellationToken token, List<HashGroup<Entry>> eps) => throw new NotImplementedException();
+    /// <summary>
+    /// Reads the replays' headers: the level files that have replays go into levelNames, and each
+    /// one's replays into episodeChanges, both keyed by the lower-case file name. Unreadable
+    /// replays are skipped.
+    /// </summary>
+    private void ScanFiles(string[] replays, IProgress<(int, string)> progress, List<string> levelNames, CancellationToken token, List<HashGroup<Entry>> eps) {
+        for(int i = 0; i < replays.Length; i++) {
+            token.ThrowIfCancellationRequested();
+            progress.Report((i + 1, Path.GetFileName(replays[i])));
+            FileInfoItem replay;
+            try {
+                replay = FileInfoItem.FromFile(replays[i]);
+            } catch(Exception e) when(e is fv || e is IOException || e is UnauthorizedAccessException) {
+                continue;
+            }
+            string level = replay.FileName.ToLowerInvariant();
+            if(!episodeChanges.TryGetValue(level, out var group)) {
+                episodeChanges[level] = group = new();
+                levelNames.Add(level);
+            }
+            group.Add(HashGroup<FileInfoItem>.Create(replays[i], replay));
+        }
+    }
 
-    private void FindMatches(List<string> levels, List<string> levelNames, IProgress<(int, string)> progress, CancellationToken token, SearchCriteria criteria) => throw new NotImplementedException();
+    /// <summary>
+    /// Reads each level and keeps those that meet the criteria in hits. Levels that cannot be read
+    /// are skipped.
+    /// </summary>
+    private void FindMatches(List<string> levels, List<string> levelNames, IProgress<(int, string)> progress, CancellationToken token, SearchCriteria criteria) {
+        for(int i = 0; i < levels.Count; i++) {
+            token.ThrowIfCancellationRequested();
+            progress.Report((i + 1, Path.GetFileName(levels[i])));
+            try {
+                if(criteria.Matches(levels[i], Entry.Load(levels[i]), levelNames.Contains(Path.GetFileName(levels[i]).ToLowerInvariant()))) {
+                    hits.Add(new SearchHit { FilePath = levels[i] });
+                }
+            } catch(Exception e) when(e is IOException || e is InvalidDataException || e is UnauthorizedAccessException) {
+            }
+        }
+    }
 
-    private void FinishSearch(Button button, string text) => throw new NotImplementedException();
+    /// <summary>
+    /// Lists the hits found, including those found before a cancel, and makes the button start
+    /// a new search.
+    /// </summary>
+    private void FinishSearch(Button button, string text) {
+        button.Text = text;
+        cts = null;
+        ResultsList.SetObjects(hits);
+        hits.Clear();
+        ProgressBar.Value = 0;
+    }
 
     private bool HasSelection() => TypedResults.SelectedObject != null;
 
-    private List<HashGroup<FileInfoItem>> ResolveFile(string file) => throw new NotImplementedException();
+    /// <summary>
+    /// The replays of a level file; none when the last search found none.
+    /// </summary>
+    private List<HashGroup<FileInfoItem>> ResolveFile(string file) =>
+        episodeChanges.TryGetValue(Path.GetFileName(file).ToLowerInvariant(), out var replays) ? replays : new();
 
     protected override void Dispose(bool disposing) {
         if(disposing && components != null) {
@@ -244,9 +308,10 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
             }
 
             // The two file sets are gathered on the UI thread before any background work starts,
-            // so a slow disk blocks the window here.
-            var v = Directory.GetFiles(AppState.session.Folders.DefaultPath, Strings.Get(1873284976), AppState.session.Search.SubfolderOption);
-            var q = Directory.GetFiles(AppState.session.Folders.DefaultFolder, Strings.Get(1873298440), AppState.session.Search.FolderOption);
+            // so a slow disk blocks the window here. Globs are case-sensitive on Linux, so the hidden
+            // patterns are matched ignoring case by PatternHolder.Filter.
+            var v = PatternHolder.Filter(Directory.GetFiles(AppState.session.Folders.DefaultPath, "*", AppState.session.Search.SubfolderOption), Strings.Get(1873284976));
+            var q = PatternHolder.Filter(Directory.GetFiles(AppState.session.Folders.DefaultFolder, "*", AppState.session.Search.FolderOption), Strings.Get(1873298440)).ToArray();
             var w = PatternHolder.Filter(v, SearchFileFilter).ToList();
 
             // The progress bar is sized for the first pass over q, then resized to w.Count before

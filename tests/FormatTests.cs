@@ -11,7 +11,7 @@ public sealed class FormatTests : IDisposable
 
     public void Dispose() => Directory.Delete(dir, true);
 
-    private static Entry Level(int id)
+    internal static Entry Level(int id)
     {
         var entry = new Entry { Id = id, Name = "Test level", Graphics = "gfx", Ground = "ground", Sky = "sky" };
         entry.Level.Add(new Region(new List<Bounds> { new Bounds(0, 0), new Bounds(10, 0), new Bounds(10, 5), new Bounds(0, 5) }));
@@ -108,7 +108,7 @@ public sealed class FormatTests : IDisposable
         w.Write(0x00492F75);
     }
 
-    private string Replay(string level, int id, bool multi)
+    internal string Replay(string level, int id, bool multi)
     {
         string path = Path.Combine(dir, level + ".rec");
         using (var w = new BinaryWriter(File.Create(path)))
