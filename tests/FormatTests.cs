@@ -7,7 +7,7 @@ public sealed class FormatTests : IDisposable
     private readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
 
     // The level files' extension as the levels folder matches it, in upper case.
-    private string LevelPath(string name) => Path.Combine(dir, name + Path.GetExtension(Strings.Get(1873284976)).ToUpper());
+    internal string LevelPath(string name) => Path.Combine(dir, name + Path.GetExtension(Strings.Get(1873284976)).ToUpper());
 
     public void Dispose() => Directory.Delete(dir, true);
 
