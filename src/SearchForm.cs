@@ -275,10 +275,9 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
     private bool HasSelection() => TypedResults.SelectedObject != null;
 
     /// <summary>
-    /// The replays of a level file; none when the last search found none.
+    /// The replays of a level file that the last search found.
     /// </summary>
-    private List<HashGroup<FileInfoItem>> ResolveFile(string file) =>
-        episodeChanges.TryGetValue(Path.GetFileName(file).ToLowerInvariant(), out var replays) ? replays : new();
+    private List<HashGroup<FileInfoItem>> ResolveFile(string file) => episodeChanges[Path.GetFileName(file).ToLowerInvariant()];
 
     protected override void Dispose(bool disposing) {
         if(disposing && components != null) {

@@ -129,6 +129,27 @@ public sealed class LevelManagerTests : IDisposable
     }
 
     [Fact]
+    public void ShowingAHitsReplaysOpensThemInTheViewer()
+    {
+        Level(2).Save(LevelFile("a"));
+        Replay("x", Strings.Get(1873284976));
+        // The placeholder's 7th and 8th characters are digits, so the replay's level reads as the
+        // internal level 49.
+        AppState.entries.AddRange(Enumerable.Repeat(new Entry(), 49));
+        WithForm(form =>
+        {
+            Search(form);
+            form.ResultsList.Items[0].Selected = true;
+            Field<ToolStripMenuItem>(form, "resultsMenuItem2").PerformClick();
+            EditorStartTests.PumpUntil(() => Application.OpenForms.OfType<MainForm2>().Any(viewer => viewer.selectionListBox.Items.Count == 1));
+            var shown = Application.OpenForms.OfType<MainForm2>().Single();
+            Assert.Equal(Strings.Get(1873298440), shown.selectionListBox.Items[0]);
+            shown.Close();
+        });
+        AppState.entries.Clear();
+    }
+
+    [Fact]
     public void InvalidPatternShowsItsMessageAndDoesNotSearch()
     {
         Level(2).Save(LevelFile("a"));
