@@ -14,7 +14,10 @@ internal sealed class SearchHit
 }
 internal sealed class FileItem { }
 internal sealed class FolderItem { }
-internal sealed class DuplicateStore<T>
+/// <summary>
+/// The rows a scan has found so far, kept apart from the list until the scan ends.
+/// </summary>
+internal sealed class DuplicateStore<T> : List<T>
 {
     public DuplicateStore(IMessageSink owner) { }
 }

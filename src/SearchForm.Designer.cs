@@ -9,7 +9,8 @@ internal sealed partial class SearchForm
         SearchTab = new TabPage("Search");
         FilterTab = new TabPage("Criteria");
         ResultsList = new ObjectListView { Dock = DockStyle.Fill };
-        FileNameColumn = new OLVColumn { Text = "Level", Width = 300, AspectGetter = hit => Path.GetFileName(((SearchHit)hit).GetFile()) };
+        FileNameColumn = new OLVColumn { Text = "Level", Width = 120, AspectGetter = hit => Path.GetFileName(((SearchHit)hit).GetFile()) };
+        PathColumn = new OLVColumn { Text = "Path", Width = 300, AspectGetter = hit => ((SearchHit)hit).GetFile() };
         resultsMenu = new ContextMenuStrip(components);
         resultsMenuItem1 = new ToolStripMenuItem("Open");
         resultsMenuItem2 = new ToolStripMenuItem("Show replays");
@@ -28,7 +29,7 @@ internal sealed partial class SearchForm
         ProgressBar = new ToolStripProgressBar();
         SuspendLayout();
 
-        ResultsList.Columns.Add(FileNameColumn);
+        ResultsList.Columns.AddRange(new ColumnHeader[] { FileNameColumn, PathColumn });
         ResultsList.ContextMenuStrip = resultsMenu;
         ResultsList.ItemActivate += OpenSelectedClick;
         resultsMenu.Items.AddRange(new ToolStripItem[] { resultsMenuItem1, resultsMenuItem2 });
@@ -50,7 +51,7 @@ internal sealed partial class SearchForm
         Pattern(patternLabel6 = Caption("Best-time names"), patternBox6 = new TextBox());
         Pattern(extraPatternLabel = Caption("Files"), extraPatternBox = new TextBox());
 
-        Row(ModifiedFromLabel = Caption("Modified"), fromDatePicker = new DateTimePicker(), toDateLabel = Caption("to"), toDatePicker = new DateTimePicker());
+        Row(ModifiedFromLabel = Caption("Modified"), fromDatePicker = new DateTimePicker { Width = 220 }, toDateLabel = Caption("to"), toDatePicker = new DateTimePicker { Width = 220 });
         fromDatePicker.Value = fromDatePicker.MinDate;
         toDatePicker.Value = toDatePicker.MaxDate;
         Row(MinSizeLabel = Caption("Size (KB)"), MinSizeBox = new ParsedDoubleSetting(), Caption("to"), MaxSizeBox = Maximum());
@@ -80,6 +81,7 @@ internal sealed partial class SearchForm
         Controls.Add(MainTabs);
         Controls.Add(StatusBar);
         ClientSize = new Size(640, 480);
+        Text = "Level manager";
         ResumeLayout(false);
         PerformLayout();
 

@@ -18,7 +18,6 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
 
     private readonly FormHolder<MainForm> recordSearchFormHelper = new();
     private readonly DuplicateStore<SearchHit> hitStore;
-    private readonly List<SearchHit> hits = new();
     private readonly ChannelGroup channels = new();
 
     private readonly TypedObjectListView<FileItem> typedFileList;
@@ -244,8 +243,8 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
     }
 
     /// <summary>
-    /// Reads each level and keeps those that meet the criteria in hits. Levels that cannot be read
-    /// are skipped.
+    /// Reads each level and keeps those that meet the criteria in hitStore. Levels that cannot be
+    /// read are skipped.
     /// </summary>
     private void FindMatches(List<string> levels, List<string> levelNames, IProgress<(int, string)> progress, CancellationToken token, SearchCriteria criteria) {
         for(int i = 0; i < levels.Count; i++) {
@@ -253,7 +252,7 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
             progress.Report((i + 1, Path.GetFileName(levels[i])));
             try {
                 if(criteria.Matches(levels[i], Entry.Load(levels[i]), levelNames.Contains(Path.GetFileName(levels[i]).ToLowerInvariant()))) {
-                    hits.Add(new SearchHit { FilePath = levels[i] });
+                    hitStore.Add(new SearchHit { FilePath = levels[i] });
                 }
             } catch(Exception e) when(e is IOException || e is InvalidDataException || e is UnauthorizedAccessException) {
             }
@@ -267,8 +266,8 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
     private void FinishSearch(Button button, string text) {
         button.Text = text;
         cts = null;
-        ResultsList.SetObjects(hits);
-        hits.Clear();
+        ResultsList.SetObjects(hitStore);
+        hitStore.Clear();
         ProgressBar.Value = 0;
     }
 
