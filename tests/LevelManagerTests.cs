@@ -16,6 +16,7 @@ public sealed class LevelManagerTests : IDisposable
         format.Dispose();
         Directory.Delete(levels, true);
         Directory.Delete(replays, true);
+        AppState.entries.Clear();
     }
 
     // Each file in a folder of its own, named as the hidden file patterns' placeholders.
@@ -146,7 +147,6 @@ public sealed class LevelManagerTests : IDisposable
             Assert.Equal(Strings.Get(1873298440), shown.selectionListBox.Items[0]);
             shown.Close();
         });
-        AppState.entries.Clear();
     }
 
     [Fact]
