@@ -48,7 +48,10 @@ internal sealed class SearchHit
 }
 internal sealed class FileItem { }
 internal sealed class FolderItem { }
-internal sealed class DuplicateStore<T>
+/// <summary>
+/// The rows a scan has found so far, kept apart from the list until the scan ends.
+/// </summary>
+internal sealed class DuplicateStore<T> : List<T>
 {
     public DuplicateStore(IMessageSink owner) { }
 }
@@ -139,7 +142,10 @@ internal enum CompareMode { Any, Match, None }
 internal enum MatchKind { Exact, StartsWith, EndsWith, Contains, Pattern }
 internal sealed partial class SearchForm
 {
-    public void Notify(string message = null) => throw new NotImplementedException();
+    /// <summary>
+    /// Applies the settings again: the cell tool tips follow ShowTooltips.
+    /// </summary>
+    public void Notify(string message = null) => TypedResults.CellToolTipGetter = AppState.session.Search.ShowTooltips ? GetCellToolTip : null;
 }
 internal sealed partial class DuplicateFileForm
 {
