@@ -19,7 +19,21 @@ internal readonly struct Bounds : IEquatable<Bounds>
 
     public static Bounds operator -(Bounds left, Bounds right) => new Bounds(left.X - right.X, left.Y - right.Y);
 
+    public static Bounds operator *(Bounds vector, double factor) => new Bounds(vector.X * factor, vector.Y * factor);
+
     public double Length() => Math.Sqrt(X * X + Y * Y);
+
+    public double Dot(Bounds other) => X * other.X + Y * other.Y;
+
+    /// <summary>
+    /// The z part of the cross product: the torque of a force other at this arm.
+    /// </summary>
+    public double Cross(Bounds other) => X * other.Y - Y * other.X;
+
+    /// <summary>
+    /// The vector turned by angle radians, the way edo turns it a quarter turn.
+    /// </summary>
+    public Bounds Rotated(double angle) => new Bounds(X * Math.Cos(angle) - Y * Math.Sin(angle), X * Math.Sin(angle) + Y * Math.Cos(angle));
 
     /// <summary>
     /// The unit vector; a zero vector stays zero instead of becoming NaN.

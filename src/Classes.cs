@@ -52,10 +52,30 @@ internal static class NativeMethods
     }
 }
 
+/// <summary>
+/// Which keys are down, kept from the key messages the editor's filter sees (there is no user32
+/// under Mono); the run reads it on its own thread.
+/// </summary>
 internal static partial class KeyboardNative
 {
-    [DllImport("user32.dll")]
-    private static extern short GetAsyncKeyState(Keys key);
+    private static readonly bool[] down = new bool[256];
+
+    internal static bool IsKeyDown(Keys key) => System.Threading.Volatile.Read(ref down[(int)key]);
+
+    /// <summary>
+    /// Both Shift keys arrive as ShiftKey, so it stands for each of them.
+    /// </summary>
+    internal static void SetKey(Keys key, bool isDown)
+    {
+        if (key == Keys.ShiftKey)
+        {
+            SetKey(Keys.LShiftKey, isDown);
+            SetKey(Keys.RShiftKey, isDown);
+        }
+        System.Threading.Volatile.Write(ref down[(int)key], isDown);
+    }
+
+    internal static void Reset() => Array.Clear(down, 0, down.Length);
 }
 
 internal static class FeatureFlags

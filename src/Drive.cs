@@ -1,18 +1,42 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 internal struct Shape { }
+/// <summary>
+/// The bike's body or one of its wheels: where it is, how fast it moves, and its turn and spin.
+/// The y axis points down, as the view shows the level.
+/// </summary>
 internal sealed class Cell
 {
     public Bounds Position;
-    public static Cell CreateOrigin() => throw new NotImplementedException();
-    public static Cell CreateFirst() => throw new NotImplementedException();
-    public static Cell CreateSecond() => throw new NotImplementedException();
+    public Bounds Velocity;
+    public double Angle;
+    public double Spin;
+    public static Cell CreateOrigin() => new Cell { Position = new Bounds(2.5, 4.5) };
+    public static Cell CreateFirst() => new Cell { Position = new Bounds(1.65, 5.1) };
+    public static Cell CreateSecond() => new Cell { Position = new Bounds(3.35, 5.1) };
     public Cell Clone() => (Cell)MemberwiseClone();
 }
-internal sealed class Board { }
+/// <summary>
+/// The level's objects with their indices, and how many of them are apples.
+/// </summary>
+internal sealed class Board
+{
+    public readonly List<IndexedItem> Items;
+    public readonly int Apples;
+
+    public Board(List<IndexedItem> items)
+    {
+        Items = items;
+        Apples = items.Count(indexed => indexed.Item.Writer == LayerMode.Apple);
+    }
+}
 internal sealed class FrameData { }
-internal sealed class RunHistory { }
+/// <summary>
+/// Count: the key messages caught during runs.
+/// </summary>
+internal sealed class RunHistory { public int Count; }
 internal sealed class RunOptions { }
 internal sealed class RunStatistics { }
 internal sealed class LinkSource { }

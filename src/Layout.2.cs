@@ -9,5 +9,8 @@ internal sealed partial class Layout
         yield return CreateSegment();
     }
 
-    private Segment CreateSegment() => throw new System.NotImplementedException();
+    /// <summary>
+    /// The bike as a picture at its body; the graphics file's bike pictures are not named here.
+    /// </summary>
+    private Segment CreateSegment() => new Segment(LayerKind.Unclipped, 0, originPoint.Position, null);
 }

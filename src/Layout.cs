@@ -121,5 +121,13 @@ internal sealed partial class Layout
         count = other.count;
     }
 
-    private void Recalculate() => throw new System.NotImplementedException();
+    /// <summary>
+    /// Keeps the head's place in the body's own frame, where each step turns it with the body;
+    /// the side it lies on is the way the bike faces.
+    /// </summary>
+    private void Recalculate()
+    {
+        offset = center - originPoint.Position;
+        isValidated = true;
+    }
 }

@@ -50,9 +50,12 @@ internal sealed partial class GlRenderer : IDisposable
 
 	internal void Apply(Entry entry) => Canvas = entry;
 
-	internal void BeginRun() => throw new NotImplementedException();
+	/// <summary>
+	/// A run draws into its own buffer, from its start to its end.
+	/// </summary>
+	internal void BeginRun() => renderBuffer = new RenderBuffer();
 
-	internal void EndRun() => throw new NotImplementedException();
+	internal void EndRun() => renderBuffer = null;
 
 	/// <summary>
 	/// Caches delegates so repeated rendering does not allocate new ones.

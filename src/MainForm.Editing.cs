@@ -121,13 +121,36 @@ internal sealed partial class MainForm
         reportBuilder?.Dispose();
     }
 
-    private void UpdateUiForPlaying() => throw new NotImplementedException();
+    private void UpdateUiForPlaying()
+    {
+        stopButton.Enabled = true;
+    }
 
-    private void UpdateUiForStopped() => throw new NotImplementedException();
+    /// <summary>
+    /// A paused run can still be stopped.
+    /// </summary>
+    private void UpdateUiForStopped() => UpdateButtons();
 
-    private void UpdateTimeDisplay() => throw new NotImplementedException();
+    /// <summary>
+    /// A tick queued before the run ended finds it over and leaves the final time alone.
+    /// </summary>
+    private void UpdateTimeDisplay()
+    {
+        if (Player.IsRunning())
+            timeLabel.Text = Formatter.FormatTime(Player.GetLayout().Time.ToSeconds(), 3);
+    }
 
-    private void OnPlaybackFrame() => throw new NotImplementedException();
+    /// <summary>
+    /// Called from the run's thread; the player asks again only once this frame is drawn.
+    /// </summary>
+    private void OnPlaybackFrame()
+    {
+        BeginInvoke(new Action(() =>
+        {
+            RefreshView(null, null);
+            Player.RefreshAsync();
+        }));
+    }
 
     private void RefreshView(object sender, EventArgs e) => throw new NotImplementedException();
 }

@@ -294,15 +294,17 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
         // Only key messages aimed at this window or one of its child windows are considered; keys
         // sent to other top-level windows, such as dialogs, pass through.
         if ((m.Msg == WM_KEYDOWN || m.Msg == WM_KEYUP)
-            && NativeMethods.IsChild(Handle, m.HWnd))
+            && (m.HWnd == Handle || NativeMethods.IsChild(Handle, m.HWnd)))
         {
             // Every caught key message is counted, whether or not key handling is enabled and
             // whether it is a press or a release.
             Player.CountUp();
 
             // For WM_KEYDOWN and WM_KEYUP, WParam holds the virtual-key code, which maps directly
-            // onto the Keys enum without modifier bits.
+            // onto the Keys enum without modifier bits. The run reads the keys from the state kept
+            // here.
             var kc = (Keys)(int)m.WParam;
+            KeyboardNative.SetKey(kc, m.Msg == WM_KEYDOWN);
             if (Player.Settings.HandleKeys)
             {
                 // Actions fire on key-down only, so holding a key repeats them through auto-repeat
@@ -482,27 +484,32 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
         timer.Start();
         FeatureFlags.IsEnabled = false;
 
-        // The current zoom is saved so the editing view can get it back once the run ends.
-        double previousZoom = viewController.GetZoom();
+        // The current zoom is saved so the editing view can get it back once the run ends. The
+        // run's view is kept here, as a level loaded during the run brings a view of its own.
+        ViewController view = viewController;
+        double previousZoom = view.GetZoom();
         // In the default zoom mode the run uses its own saved zoom; after the run, the zoom the
         // user ended with is stored for the next run and the editing zoom is restored.
         if (Settings.PlaybackSettings.ZoomMode == default)
-            viewController.SetZoom(Settings.PlaybackSettings.Zoom);
-        await Player.PlayAsync(CurrentLevel, renderShape, _project, viewController, OnPlaybackFrame);
+            view.SetZoom(Settings.PlaybackSettings.Zoom);
+        await Player.PlayAsync(CurrentLevel, renderShape, _project, view, OnPlaybackFrame);
         if (Settings.PlaybackSettings.ZoomMode == default)
         {
-            Settings.PlaybackSettings.Zoom = viewController.GetZoom();
-            viewController.SetZoom(previousZoom);
+            Settings.PlaybackSettings.Zoom = view.GetZoom();
+            view.SetZoom(previousZoom);
         }
         // The timer is stopped, but a tick already queued through BeginInvoke may still run after
         // this.
         timer.Stop();
 
         // Shows the final time with three decimals; for a run that ends as Finished, an extra text
-        // is appended.
-        timeLabel.Text = Formatter.FormatTime(Player.GetLastResult().Time.ToSeconds(), 3);
-        if (Player.GetLastResult().Kind == ShapeKind.Finished)
-            timeLabel.Text += Strings.Get(1873282714);
+        // is appended. After a level load the cleared time is left to the new level.
+        if (view == viewController)
+        {
+            timeLabel.Text = Formatter.FormatTime(Player.GetLastResult().Time.ToSeconds(), 3);
+            if (Player.GetLastResult().Kind == ShapeKind.Finished)
+                timeLabel.Text += Strings.Get(1873282714);
+        }
         RefreshView(null, null);
         UpdateUiForStopped();
         // The stop button is disabled only after the UI has been switched to the stopped state,

@@ -3,6 +3,7 @@ using TargetSet = ViewController;
 using System;
 using System.Diagnostics;
 using System.Drawing;
+using System.Threading;
 using System.Threading.Tasks;
 
 internal sealed partial class PlaybackController
@@ -39,7 +40,10 @@ internal sealed partial class PlaybackController
 
     public Layout GetLayout() => layout;
 
-    public Layout GetLastResult() => GetLayout();
+    /// <summary>
+    /// The layout the last run ended with, kept when it ended, so a reset after it leaves it.
+    /// </summary>
+    public Layout GetLastResult() => previousLayout;
 
     public void SetState(PlaybackState state) => ApplyState(state == PlaybackState.Paused);
 
@@ -53,13 +57,32 @@ internal sealed partial class PlaybackController
 
     private void SetSimpleMode(bool value) => simpleMode = value;
 
-    public void CountUp() => throw new NotImplementedException();
+    public void CountUp() => Interlocked.Increment(ref history.Count);
 
-    private Task RefreshAsync() => throw new NotImplementedException();
+    /// <summary>
+    /// The last frame is drawn, so the run may ask for the next one: one redraw waits on the UI
+    /// thread at a time.
+    /// </summary>
+    internal Task RefreshAsync()
+    {
+        redrawPending = false;
+        return Task.CompletedTask;
+    }
 
-    private void PrepareRun() => throw new NotImplementedException();
+    /// <summary>
+    /// Nothing of the last run is left, keys held then included.
+    /// </summary>
+    private void PrepareRun()
+    {
+        previousLayout = null;
+        frameData = null;
+        currentSegment = null;
+        selectedCell = null;
+        redrawPending = false;
+        KeyboardNative.Reset();
+    }
 
-    private void SetFinished(bool value) => throw new NotImplementedException();
+    private void SetFinished(bool value) => stopRequested = value;
 
     public async Task StopAsync()
     {
@@ -127,25 +150,32 @@ internal sealed partial class PlaybackController
         context.stats = new RunStatistics();
         stopwatch.Reset();
         ApplyState(PlaybackStatus.Running);
-        ApplyState(false);
-        SetFinished(false);
-        context.sampler.BeginRun();
-        SetSimpleMode(CurrentSettings.Mode == SimulationMode.Default);
-        context.shape.HighlightedIds = GetLayout().visitedIds;
-        ApplyState(ItemState.None);
-        context.random = new Random();
-        // Integer division, so a sample rate of 45 gives 4 samples and anything below 10 gives 0.
-        context.sampleCount = CurrentSettings.SampleRate / 10;
+        // Whatever the run does, it ends Idle, so the editor's keys are not kept from it.
+        try
+        {
+            ApplyState(false);
+            SetFinished(false);
+            context.sampler.BeginRun();
+            SetSimpleMode(CurrentSettings.Mode == SimulationMode.Default);
+            context.shape.HighlightedIds = GetLayout().visitedIds;
+            ApplyState(ItemState.None);
+            context.random = new Random();
+            // Integer division, so a sample rate of 45 gives 4 samples and anything below 10 gives 0.
+            context.sampleCount = CurrentSettings.SampleRate / 10;
 
-        // The run loop executes on a thread-pool thread; everything after this await happens only
-        // once it completes.
-        await Task.Run(context.Run);
-
-        context.sampler.EndRun();
-        context.shape.HighlightedIds.Clear();
-        ApplyState(PlaybackStatus.Idle);
-        battle = null;
-        ApplyState(false);
+            // The run loop executes on a thread-pool thread; everything after this await happens only
+            // once it completes.
+            await Task.Run(context.Run);
+        }
+        finally
+        {
+            context.sampler.EndRun();
+            context.shape.HighlightedIds.Clear();
+            previousLayout = layout;
+            ApplyState(PlaybackStatus.Idle);
+            battle = null;
+            ApplyState(false);
+        }
     }
 
     private sealed partial class RunContext
@@ -160,6 +190,37 @@ internal sealed partial class PlaybackController
         public RenderShape shape;
         public Action callback;
 
-        public void Run() => throw new NotImplementedException();
+        /// <summary>
+        /// Steps the battle by the fixed step until it has caught up with the stopwatch, which
+        /// runs only while the run is not paused, then asks for a frame; until the battle is over
+        /// or a stop is asked for.
+        /// </summary>
+        public void Run()
+        {
+            Battle battle = owner.battle;
+            Layout layout = owner.layout;
+            while (!owner.stopRequested && !battle.IsFinished)
+            {
+                if (owner.paused)
+                {
+                    owner.stopwatch.Stop();
+                }
+                else
+                {
+                    owner.stopwatch.Start();
+                }
+                while (!battle.IsFinished && layout.Time.ToSeconds() < owner.stopwatch.Elapsed.TotalSeconds)
+                {
+                    battle.Step(layout, owner.CurrentSettings, model);
+                }
+                if (!owner.redrawPending)
+                {
+                    owner.redrawPending = true;
+                    callback();
+                }
+                Thread.Sleep(5);
+            }
+            owner.stopwatch.Stop();
+        }
     }
 }
