@@ -121,6 +121,32 @@ public class DriveTests
     }
 
     [Fact]
+    public void KeyMessagesToTheEditorDuringARunAreTheKeysTheRunReads()
+    {
+        EditorStartTests.OnUiThread(() =>
+        {
+            AppState.session = new AppSettings();
+            var form = new MainForm();
+            form.Show();
+            EditorStartTests.PumpUntil(() => form.Text.Length > 0);
+            var level = Level(new Bounds(2, 9.6));
+            var run = Task.Run(() => form.Player.PlayAsync(level, new RenderShape(), form._project,
+                new ViewController(new Coefficients(), level, new RenderSettings(), () => { }), () => form.Player.RefreshAsync()));
+            EditorStartTests.PumpUntil(form.Player.IsRunning);
+            var message = Message.Create(form.Handle, 0x100, (IntPtr)Keys.ShiftKey, IntPtr.Zero);
+            Assert.False(form.PreFilterMessage(ref message));
+            Assert.True(KeyboardNative.IsKeyDown(Keys.LShiftKey) && KeyboardNative.IsKeyDown(Keys.RShiftKey));
+            AppState.session.levelEditor.PlaybackSettings.dsi = true;
+            message = Message.Create(form.Handle, 0x101, (IntPtr)Keys.ShiftKey, IntPtr.Zero);
+            Assert.True(form.PreFilterMessage(ref message));
+            Assert.False(KeyboardNative.IsKeyDown(Keys.LShiftKey));
+            Assert.True(Task.Run(form.Player.StopAsync).Wait(15000) && run.Wait(15000));
+            Assert.False(form.PreFilterMessage(ref message));
+            form.Close();
+        });
+    }
+
+    [Fact]
     public void AWheelRestingOnFlatGroundStaysOnIt()
     {
         var player = Player();
