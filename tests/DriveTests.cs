@@ -22,7 +22,9 @@ public class DriveTests
         var settings = new RenderSettings();
         var renderer = new GlRenderer(new OpenTK.WinForms.GLControl(), settings);
         var view = new ViewController(new Coefficients(), level, settings, () => { });
-        return Task.Run(() => player.PlayAsync(level, shape ?? new RenderShape(), renderer, view, () => player.RefreshAsync()));
+        var run = Task.Run(() => player.PlayAsync(level, shape ?? new RenderShape(), renderer, view, () => player.RefreshAsync()));
+        SpinWait.SpinUntil(() => player.IsRunning() || run.IsCompleted, 15000);
+        return run;
     }
 
     private static PlaybackController Player() => new PlaybackController { Settings = new KeyboardSettings() };
@@ -89,14 +91,14 @@ public class DriveTests
         var run = Play(player, Level(new Bounds(2, 9.6)));
         Thread.Sleep(300);
         player.SetState(PlaybackState.Paused);
-        Thread.Sleep(100);
+        Thread.Sleep(250);
         double paused = player.GetLayout().Time.ToSeconds();
-        Thread.Sleep(500);
+        Thread.Sleep(600);
         Assert.True(player.IsPaused());
         Assert.Equal(paused, player.GetLayout().Time.ToSeconds());
         player.SetState(PlaybackState.Playing);
-        Thread.Sleep(100);
-        Assert.InRange(player.GetLayout().Time.ToSeconds() - paused, 0.001, 0.45);
+        Thread.Sleep(200);
+        Assert.InRange(player.GetLayout().Time.ToSeconds() - paused, 0.001, 0.55);
         var result = StopAfter(player, run, 0);
         Assert.False(player.IsActive());
         Assert.Equal(ShapeKind.Normal, result.Kind);
@@ -109,7 +111,6 @@ public class DriveTests
         {
             var player = Player();
             var run = Play(player, Level(new Bounds(2, 9.6)));
-            Thread.Sleep(100);
             KeyboardNative.SetKey(Keys.Up, throttle);
             var result = StopAfter(player, run, 700);
             KeyboardNative.SetKey(Keys.Up, false);
