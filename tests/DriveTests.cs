@@ -17,12 +17,12 @@ public class DriveTests
     private static ChartItem Item(double x, double y, LayerMode kind) => new ChartItem(new Bounds(x, y), kind, MatchKind.Exact);
 
     // The run starts off the test thread, whose sync context would take the run's continuations.
-    private static Task Play(PlaybackController player, Entry level, RenderShape shape = null)
+    private static Task Play(PlaybackController player, Entry level, RenderShape shape = null, Action frame = null)
     {
         var settings = new RenderSettings();
         var renderer = new GlRenderer(new OpenTK.WinForms.GLControl(), settings);
         var view = new ViewController(new Coefficients(), level, settings, () => { });
-        var run = Task.Run(() => player.PlayAsync(level, shape ?? new RenderShape(), renderer, view, () => player.RefreshAsync()));
+        var run = Task.Run(() => player.PlayAsync(level, shape ?? new RenderShape(), renderer, view, frame ?? (() => player.RefreshAsync())));
         SpinWait.SpinUntil(() => player.IsRunning() || run.IsCompleted, 15000);
         return run;
     }
@@ -99,9 +99,21 @@ public class DriveTests
         player.SetState(PlaybackState.Playing);
         Thread.Sleep(200);
         Assert.InRange(player.GetLayout().Time.ToSeconds() - paused, 0.001, 0.55);
-        var result = StopAfter(player, run, 0);
+        // A level load ends the run this way; its result stays.
+        Assert.True(Task.Run(player.ResetAsync).Wait(15000) && run.Wait(15000));
+        Assert.Null(player.GetLayout());
+        Assert.Equal(ShapeKind.Normal, player.GetLastResult().Kind);
         Assert.False(player.IsActive());
-        Assert.Equal(ShapeKind.Normal, result.Kind);
+    }
+
+    [Fact]
+    public void ARunThatFailsStillEndsIdle()
+    {
+        var player = Player();
+        var run = Play(player, Level(new Bounds(2, 9.6)), frame: () => throw new InvalidOperationException());
+        Assert.Throws<AggregateException>(() => run.Wait(15000));
+        Assert.False(player.IsRunning());
+        Assert.NotNull(player.GetLastResult());
     }
 
     [Fact]
