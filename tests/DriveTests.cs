@@ -16,7 +16,8 @@ public class DriveTests
 
     private static ChartItem Item(double x, double y, LayerMode kind) => new ChartItem(new Bounds(x, y), kind, MatchKind.Exact);
 
-    // The run starts off the test thread, whose sync context would take the run's continuations.
+    // The run starts off the test thread: the controls made on it give it a WinForms sync context
+    // that nothing pumps, which would hold the run's continuations.
     private static Task Play(PlaybackController player, Entry level, RenderShape shape = null, Action frame = null)
     {
         var settings = new RenderSettings();
@@ -50,7 +51,7 @@ public class DriveTests
         var player = Player();
         var result = Finish(player, Play(player, Level(new Bounds(2, 7), Item(2, 9.6, LayerMode.Flower))));
         Assert.Equal(ShapeKind.Finished, result.Kind);
-        // About 0.55 s to fall 2.2 under gravity 10.
+        // About 0.65 s to fall 2.1 under gravity 10.
         Assert.InRange(result.Time.ToSeconds(), 0.4, 0.8);
     }
 
