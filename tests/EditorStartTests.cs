@@ -13,6 +13,11 @@ public class EditorStartTests
         var thread = new Thread(() =>
         {
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            // Mono's WindowsFormsSynchronizationContext posts through one static control, made on the
+            // first UI thread of the process; awaits on this thread need one of its own.
+            var control = new Control();
+            _ = control.Handle;
+            typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, control);
             try { body(); } catch (System.Exception e) { failure = e; }
         });
         thread.SetApartmentState(ApartmentState.STA);

@@ -39,11 +39,6 @@ public sealed class LevelManagerTests : IDisposable
 
     private void WithForm(Action<SearchForm> body) => EditorStartTests.OnUiThread(() =>
     {
-        // Mono's WindowsFormsSynchronizationContext posts through one control, made on the first
-        // UI thread of the run: point it at this test's thread, where awaits and progress return.
-        var control = new Control();
-        control.CreateControl();
-        typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, control);
         AppState.session = new AppSettings();
         AppState.session.general.DefaultPath = levels;
         AppState.session.general.DefaultFolder = replays;

@@ -26,16 +26,6 @@ public sealed class ReplayManagerTests : IDisposable
         return path;
     }
 
-    // Mono's WindowsFormsSynchronizationContext posts through one static control, made on the
-    // first UI thread of the process; awaits on a later test's thread need one of this thread.
-    private static void OnUiThread(System.Action body) => EditorStartTests.OnUiThread(() =>
-    {
-        var control = new Control();
-        _ = control.Handle;
-        typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)?.SetValue(null, control);
-        body();
-    });
-
     private DuplicateFileForm Manager()
     {
         AppState.session = new AppSettings();
@@ -100,7 +90,7 @@ public sealed class ReplayManagerTests : IDisposable
     public void ScanListsTheReplaysInsideEachFilterAtItsBoundsAndSkipsACorruptFile()
     {
         FormatTests.Level(42).Save(Path.Combine(levels, "LVTEST"));
-        OnUiThread(() =>
+        EditorStartTests.OnUiThread(() =>
         {
             var form = Manager();
             Assert.Empty(Scan(form, form.StartButton));
@@ -166,7 +156,7 @@ public sealed class ReplayManagerTests : IDisposable
         string copy = Put(files.Replay("lvtest", 42, false), "b");
         string other = Put(files.Replay("lvtest", 43, false), "c");
         string unique = Put(files.Replay("nolevel", 42, false), "d");
-        OnUiThread(() =>
+        EditorStartTests.OnUiThread(() =>
         {
             var form = Manager();
             All<FilterControl>(form).Last().firstOption.Checked = true;
@@ -186,7 +176,7 @@ public sealed class ReplayManagerTests : IDisposable
         System.Diagnostics.Process.Start("mkfifo", pipe).WaitForExit();
         string last = Put(files.Replay("lvtest", 42, true), "a/b");
         System.Action release = () => System.Threading.Tasks.Task.Run(() => File.WriteAllBytes(pipe, new byte[8]));
-        OnUiThread(() =>
+        EditorStartTests.OnUiThread(() =>
         {
             var form = Manager();
             string caption = form.StartButton.Text;
@@ -211,7 +201,7 @@ public sealed class ReplayManagerTests : IDisposable
         FormatTests.Level(42).Save(Path.Combine(levels, "LVTEST"));
         Put(files.Replay("lvtest", 42, false), "a");
         Put(files.Replay("nolevel", 42, true), "b");
-        OnUiThread(() =>
+        EditorStartTests.OnUiThread(() =>
         {
             var form = Manager();
             Scan(form, form.StartButton);
@@ -234,7 +224,7 @@ public sealed class ReplayManagerTests : IDisposable
         Put(files.Replay("lvtest", 42, false), "a");
         string multi = Put(files.Replay("lvtest", 42, true), "b");
         string renamed = Path.Combine(Path.GetDirectoryName(multi), "x" + Strings.Get(1873298440).Substring(4));
-        OnUiThread(() =>
+        EditorStartTests.OnUiThread(() =>
         {
             var form = Manager();
             Scan(form, form.StartButton);
@@ -279,7 +269,7 @@ public sealed class ReplayManagerTests : IDisposable
         FormatTests.Level(42).Save(Path.Combine(levels, "LVTEST"));
         string[] oneLevel = { Put(files.Replay("lvtest", 42, false), "a"), Put(files.Replay("lvtest", 42, true), "b") };
         string[] twoLevels = { oneLevel[0], Put(files.Replay("nolevel", 42, true), "c") };
-        OnUiThread(() =>
+        EditorStartTests.OnUiThread(() =>
         {
             var form = Manager();
             Scan(form, form.StartButton);
