@@ -69,17 +69,18 @@ internal sealed partial class GlRenderer : IDisposable
 
 	/// <summary>
 	/// Draws the level as the view shows it: the polygons as triangles, then the objects, leaving
-	/// out those whose index the shape holds (apples taken during a run). The GL here is a
-	/// stand-in, so nothing reaches the screen.
+	/// out those whose index the shape holds (apples taken during a run), then the riders, each at
+	/// its position in its colour. The GL here is a stand-in, so nothing reaches the screen.
 	/// </summary>
-	internal void Draw(RenderShape shape, ViewController viewController)
+	internal void Draw(RenderShape shape, ViewController viewController, IEnumerable<(Bounds Position, Color Colour)> riders = null)
 	{
 		view = viewController;
 		var holder = new RenderItemHolder { Shape = shape };
 		RenderDelegateCache.IsVisible ??= region => region.Parts.Count > 2;
 		RenderDelegateCache.MapWithIndex ??= (item, index) => (item, index);
 		trianglesCountPlaceholder = Canvas.Level.Where(RenderDelegateCache.IsVisible).Sum(region => region.Parts.Count - 2)
-			+ Canvas.Replay.Select(RenderDelegateCache.MapWithIndex).Count(pair => !holder.Shape.HighlightedIds.Contains(pair.Item2)) * 2;
+			+ Canvas.Replay.Select(RenderDelegateCache.MapWithIndex).Count(pair => !holder.Shape.HighlightedIds.Contains(pair.Item2)) * 2
+			+ (riders?.Count() ?? 0) * 2;
 	}
 
 	/// <summary>

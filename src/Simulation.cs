@@ -217,7 +217,8 @@ internal sealed partial class Simulation : IDisposable
   public bool EditingAssets() => Canvas != null && !_running;
 
   /// <summary>
-  /// Draws the level at the current time, the view centred on the selected replay's first rider.
+  /// Draws the level and every rider at the current time, each replay in its colour, the view
+  /// centred on the selected replay's first rider.
   /// </summary>
   public void Draw()
   {
@@ -230,7 +231,7 @@ internal sealed partial class Simulation : IDisposable
       _camera.weightB = position.X;
       _camera.weightC = position.Y;
     }
-    _renderer.Draw(_shape, _view);
+    _renderer.Draw(_shape, _view, _items.Select(item => (item.value.At(GetTime()), Color.FromArgb((int)_palette[item.priority % _palette.Length]))));
   }
 
   public void Dispose()
