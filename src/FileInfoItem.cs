@@ -179,9 +179,10 @@ internal sealed partial class FileInfoItem
     internal bool IsLoaded => IsSpecial;
 
     /// <summary>
-    /// The internal level, from the list of internal levels.
+    /// The internal level, from the list of internal levels; null when that list lacks it, as a
+    /// missing level file reads.
     /// </summary>
-    internal Entry GetKey() => AppState.entries[levelNumber - 1];
+    internal Entry GetKey() => AppState.entries.ElementAtOrDefault(levelNumber - 1);
 
     internal bool Exists() => IsSpecial || System.IO.File.Exists(FoundPath);
 

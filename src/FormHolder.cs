@@ -12,8 +12,13 @@ internal sealed class FormHolder<T> where T : Form, new()
     /// </summary>
     public T Instance => form != null && !form.IsDisposed ? form : null;
 
+    /// <summary>
+    /// A new form keeps the program running while it is open, as every window does.
+    /// </summary>
     public T GetOrCreate()
     {
-        return Instance ?? (form = new T());
+        if (Instance == null)
+            Startup.bip().cmj(form = new T());
+        return form;
     }
 }

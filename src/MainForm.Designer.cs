@@ -60,8 +60,8 @@ internal sealed partial class MainForm
         commandItem4.Click += (sender, e) => SaveAs();
         commandItem5.Click += (sender, e) => new ResultsForm(CurrentLevel, Edi).ShowDialog(this);
         commandItem6.Click += (sender, e) => binder.ToggleFullScreen();
-        commandItem7.Click += (sender, e) => new DuplicateFileForm().Show();
-        commandItem8.Click += (sender, e) => new SearchForm().Show();
+        commandItem7.Click += (sender, e) => Startup.ShowWindow(new DuplicateFileForm());
+        commandItem8.Click += (sender, e) => Startup.ShowWindow(new SearchForm());
         commandItem9.Click += (sender, e) => new OptionsForm().ShowDialog(this);
         commandItem10.Click += (sender, e) => new AboutForm().ShowDialog(this);
         toolButton32.Click += (sender, e) => TogglePlayback();

@@ -50,9 +50,16 @@ internal sealed partial class MainForm
 
     internal SelectionRequest CreateSelection(string path) => CreateRequest(path);
 
-    internal void ShowSelection(SelectionRequest request) => LoadProject(request);
+    /// <summary>
+    /// From the other windows; a changed level is offered for saving first, as Open does.
+    /// </summary>
+    internal void ShowSelection(SelectionRequest request)
+    {
+        if (ConfirmClose())
+            LoadProject(request);
+    }
 
-    internal void Open(string path) => LoadProject(CreateRequest(path));
+    internal void Open(string path) => ShowSelection(CreateRequest(path));
 
     internal Task WaitUntilReadyAsync() => WaitForReadyAsync();
 
@@ -117,14 +124,14 @@ internal sealed partial class MainForm
 
     /// <summary>
     /// Save is offered for a changed level, the current tool is checked, and a run starts only
-    /// while the tool is idle.
+    /// while the tool is idle (a running one can always be paused).
     /// </summary>
     private void UpdateMenus()
     {
         commandItem3.Enabled = toolButton3.Enabled = levelChanged;
         for (int i = 0; i < _documents.Length; i++)
             ((ToolStripButton)EditToolBar.Items[i]).Checked = _documents[i] == _document;
-        toolButton32.Enabled = _document.IsReady();
+        toolButton32.Enabled = Player.IsActive() || _document.IsReady();
     }
 
     private void UpdateLabels()

@@ -16,7 +16,7 @@ internal static partial class Startup
         AppState.session = AppSettings.Load();
         if (args.Length == 0)
         {
-            ShowEditor(new MainForm());
+            ShowWindow(new MainForm());
         }
         else
         {
@@ -35,7 +35,7 @@ internal static partial class Startup
             }
             else
             {
-                ShowEditor(new MainForm(args[0]));
+                ShowWindow(new MainForm(args[0]));
             }
         }
         UpdateChecker.CheckForUpdates();
@@ -43,7 +43,7 @@ internal static partial class Startup
         Task.Run(() => AppState.session.SaveAsync()).Wait();
     }
 
-    private static void ShowEditor(MainForm form)
+    internal static void ShowWindow(Form form)
     {
         form.Show();
         bip().cmj(form);

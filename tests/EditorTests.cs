@@ -260,7 +260,7 @@ public class EditorTests
     }
 
     [Fact]
-    public void CancelAtTheCloseQuestionKeepsTheEditorOpen()
+    public void CancelAtTheSaveQuestionKeepsTheEditorAndItsChangedLevel()
     {
         OnUiThread(() =>
         {
@@ -279,6 +279,13 @@ public class EditorTests
             Assert.Equal(1, asked);
             Assert.False(form.IsDisposed);
             Assert.Equal(4, form.CurrentLevel.Replay.Count);
+
+            // Another window's open asks the same question first.
+            Entry changed = form.CurrentLevel;
+            OnNextDialog(dialog => dialog.DialogResult = DialogResult.Cancel);
+            form.Open(SavedLevel(FormatTests.Level(2)));
+            Application.DoEvents();
+            Assert.Same(changed, form.CurrentLevel);
             CloseWithout(form, DialogResult.No);
         });
     }

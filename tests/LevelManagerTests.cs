@@ -16,7 +16,6 @@ public sealed class LevelManagerTests : IDisposable
         format.Dispose();
         Directory.Delete(levels, true);
         Directory.Delete(replays, true);
-        AppState.entries.Clear();
     }
 
     // Each file in a folder of its own, named as the hidden file patterns' placeholders.
@@ -104,7 +103,8 @@ public sealed class LevelManagerTests : IDisposable
             form.BrowseButton.PerformClick();
             EditorStartTests.PumpUntil(() => form.ProgressBar.Maximum == 3 && form.ProgressBar.Value == 2);
             form.BrowseButton.PerformClick();
-            File.OpenWrite(pipe).Dispose();
+            // Another process opens it: Mono's own share check would race the reading thread.
+            System.Diagnostics.Process.Start("sh", $"-c \": > '{pipe}'\"").WaitForExit();
             EditorStartTests.PumpUntil(() => form.BrowseButton.Text == caption);
             Assert.Equal(new[] { LevelFile("") }, Hits(form));
         });
@@ -129,9 +129,6 @@ public sealed class LevelManagerTests : IDisposable
     {
         Level(2).Save(LevelFile("a"));
         Replay("x", Strings.Get(1873284976));
-        // The placeholder's 7th and 8th characters are digits, so the replay's level reads as the
-        // internal level 49.
-        AppState.entries.AddRange(Enumerable.Repeat(new Entry(), 49));
         WithForm(form =>
         {
             Search(form);

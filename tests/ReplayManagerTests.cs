@@ -175,7 +175,8 @@ public sealed class ReplayManagerTests : IDisposable
         string pipe = Path.Combine(Directory.CreateDirectory(Path.Combine(replays, "a")).FullName, Strings.Get(1873298440));
         System.Diagnostics.Process.Start("mkfifo", pipe).WaitForExit();
         string last = Put(files.Replay("lvtest", 42, true), "a/b");
-        System.Action release = () => System.Threading.Tasks.Task.Run(() => File.WriteAllBytes(pipe, new byte[8]));
+        // Another process writes it: Mono's own share check would race the reading thread.
+        System.Action release = () => System.Diagnostics.Process.Start("sh", $"-c \"head -c 8 /dev/zero > '{pipe}'\"");
         EditorStartTests.OnUiThread(() =>
         {
             var form = Manager();
