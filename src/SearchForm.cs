@@ -213,8 +213,12 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
         }
     }
 
+    /// <summary>
+    /// Reports are posted, so one of the first pass may arrive after the second set a smaller
+    /// maximum.
+    /// </summary>
     private void ReportProgress(int value, string text) {
-        ProgressBar.Value = value;
+        ProgressBar.Value = Math.Min(value, ProgressBar.Maximum);
         StatusLabel.Text = text;
     }
 

@@ -31,8 +31,7 @@ public class DialogTests
     [Fact]
     public void OptionsOkWritesBackNotifiesAndSavesWhileCancelWritesNothing()
     {
-        string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-        System.Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
+        string folder = SettingsTests.UseFreshSettingsFolder();
         EditorStartTests.OnUiThread(() =>
         {
             AppState.session = new AppSettings();
@@ -68,7 +67,7 @@ public class DialogTests
     }
 
     [Fact]
-    public void AboutBoxLinksLieWithinTheirText()
+    public void AboutLinkWhoseTargetCannotOpenIsToldInAMessage()
     {
         EditorStartTests.OnUiThread(() =>
         {
@@ -77,8 +76,15 @@ public class DialogTests
             {
                 form.Show();
                 LinkLabel links = form.Controls.OfType<LinkLabel>().Single();
-                Assert.Equal(2, links.Links.Count);
-                Assert.All(links.Links.Cast<LinkLabel.Link>(), link => Assert.True(link.Start + link.Length <= links.Text.Length));
+                string caption = null;
+                EditorStartTests.OnNextDialog(box =>
+                {
+                    caption = box.Text;
+                    box.Close();
+                });
+                typeof(LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(links, new object[] { new LinkLabelLinkClickedEventArgs(links.Links[0]) });
+                Assert.Equal(Strings.Get(1873283907), caption);
             }
         });
     }

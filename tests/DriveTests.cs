@@ -118,20 +118,23 @@ public class DriveTests
     }
 
     [Fact]
-    public void HeldThrottleDrivesTheBikeFurtherThanNoKey()
+    public void HeldThrottleDrivesTheBikeFurtherThanNoKeyWhichLeavesItsWheelsOnTheGround()
     {
-        double Driven(bool throttle)
+        Layout Driven(bool throttle)
         {
             var player = Player();
             var run = Play(player, Level(new Bounds(2, 9.6)));
             KeyboardNative.SetKey(Keys.Up, throttle);
             var result = StopAfter(player, run, 700);
             KeyboardNative.SetKey(Keys.Up, false);
-            return result.firstPoint.Position.X - 2;
+            return result;
         }
-        double still = Driven(false);
-        Assert.InRange(still, -0.05, 0.05);
-        Assert.True(Driven(true) > still + 0.3);
+        var still = Driven(false);
+        Assert.InRange(still.firstPoint.Position.X - 2, -0.05, 0.05);
+        // Resting on flat ground, neither wheel sinks through it.
+        Assert.InRange(still.firstPoint.Position.Y, 9.58, 9.6);
+        Assert.InRange(still.secondPoint.Position.Y, 9.58, 9.6);
+        Assert.True(Driven(true).firstPoint.Position.X > still.firstPoint.Position.X + 0.3);
     }
 
     [Fact]
@@ -158,14 +161,5 @@ public class DriveTests
             Assert.False(form.PreFilterMessage(ref message));
             form.Close();
         });
-    }
-
-    [Fact]
-    public void AWheelRestingOnFlatGroundStaysOnIt()
-    {
-        var player = Player();
-        var result = StopAfter(player, Play(player, Level(new Bounds(2, 9.6))), 800);
-        Assert.InRange(result.firstPoint.Position.Y, 9.58, 9.6);
-        Assert.InRange(result.secondPoint.Position.Y, 9.58, 9.6);
     }
 }

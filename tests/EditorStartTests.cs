@@ -26,6 +26,23 @@ public class EditorStartTests
         if (failure != null) throw new System.Exception(failure.ToString());
     }
 
+    /// <summary>
+    /// Acts on the next modal window once it shows, from the UI thread's own loop.
+    /// </summary>
+    internal static void OnNextDialog(System.Action<Form> act)
+    {
+        var timer = new System.Windows.Forms.Timer { Interval = 20 };
+        timer.Tick += (sender, e) =>
+        {
+            Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Modal);
+            if (dialog == null)
+                return;
+            timer.Dispose();
+            act(dialog);
+        };
+        timer.Start();
+    }
+
     internal static void PumpUntil(System.Func<bool> done)
     {
         System.DateTime deadline = System.DateTime.Now.AddSeconds(20);
@@ -77,5 +94,6 @@ public class EditorStartTests
             PumpUntil(() => form.IsDisposed);
             Assert.Equal(System.IO.Path.GetFullPath(path), AppState.session.levelEditor.StartPath);
         });
+        System.IO.File.Delete(path);
     }
 }

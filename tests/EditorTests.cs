@@ -3,11 +3,15 @@ using System.Linq;
 using System.Windows.Forms;
 using static EditorStartTests;
 
-public class EditorTests
+public sealed class EditorTests : System.IDisposable
 {
-    private static string SavedLevel(Entry level)
+    private readonly FormatTests files = new FormatTests();
+
+    public void Dispose() => files.Dispose();
+
+    private string SavedLevel(Entry level)
     {
-        string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        string path = files.LevelPath(Path.GetRandomFileName());
         level.Save(path);
         return path;
     }
@@ -20,23 +24,6 @@ public class EditorTests
         form.Show();
         PumpUntil(() => form.Text.Length > 0);
         return form;
-    }
-
-    /// <summary>
-    /// Acts on the next modal window once it shows, from the UI thread's own loop.
-    /// </summary>
-    private static void OnNextDialog(System.Action<Form> act)
-    {
-        var timer = new System.Windows.Forms.Timer { Interval = 20 };
-        timer.Tick += (sender, e) =>
-        {
-            Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Modal);
-            if (dialog == null)
-                return;
-            timer.Dispose();
-            act(dialog);
-        };
-        timer.Start();
     }
 
     private static void CloseWithout(MainForm form, DialogResult answer)
@@ -226,7 +213,8 @@ public class EditorTests
     [Fact]
     public void ARefusedGraphicsFileIsToldInTheStatusBar()
     {
-        string graphics = Path.GetTempFileName();
+        string graphics = files.LevelPath("graphics");
+        File.WriteAllText(graphics, string.Empty);
         OnUiThread(() =>
         {
             var form = OpenEditor(SavedLevel(FormatTests.Level(1)), graphics);
@@ -239,7 +227,7 @@ public class EditorTests
     [Fact]
     public void AFileThatIsNotALevelIsToldAndTheLevelKept()
     {
-        string path = Path.GetTempFileName();
+        string path = files.LevelPath("text");
         File.WriteAllText(path, "not a level");
         OnUiThread(() =>
         {
@@ -253,7 +241,6 @@ public class EditorTests
             });
             form.Open(path);
             Assert.NotNull(told);
-            PumpUntil(() => true);
             Assert.Same(level, form.CurrentLevel);
             form.Close();
         });

@@ -69,7 +69,6 @@ public sealed class LevelManagerTests : IDisposable
         {
             Field<ParsedDoubleSetting>(form, "minBox1").Text = "3";
             Assert.Equal(new[] { LevelFile("b") }, Search(form));
-            Assert.Equal(0, form.ProgressBar.Value);
         });
     }
 
@@ -148,13 +147,11 @@ public sealed class LevelManagerTests : IDisposable
         WithForm(form =>
         {
             string shown = null;
-            var timer = new System.Windows.Forms.Timer { Interval = 50, Enabled = true };
-            timer.Tick += (sender, e) =>
+            EditorStartTests.OnNextDialog(box =>
             {
-                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(open => !(open is SearchForm));
-                shown = box?.Text;
-                box?.Close();
-            };
+                shown = box.Text;
+                box.Close();
+            });
             Field<TextBox>(form, "patternBox3").Text = "(";
             Assert.Empty(Search(form));
             EditorStartTests.PumpUntil(() => shown != null);

@@ -51,26 +51,10 @@ public sealed class ReplayManagerTests : IDisposable
 
     private static IEnumerable<T> All<T>(Control control) => control.Controls.Cast<Control>().SelectMany(child => child is T found ? new[] { found } : All<T>(child));
 
-    // Acts on the window of the given kind once it shows; modal windows run their own loop.
-    private static void WhenShown(System.Func<Form, bool> kind, System.Action<Form> act)
-    {
-        var timer = new System.Windows.Forms.Timer { Interval = 50 };
-        timer.Tick += (sender, e) =>
-        {
-            Form shown = Application.OpenForms.Cast<Form>().FirstOrDefault(kind);
-            if (shown != null)
-            {
-                timer.Dispose();
-                act(shown);
-            }
-        };
-        timer.Start();
-    }
-
     private static List<string> CloseNextMessage()
     {
         var captions = new List<string>();
-        WhenShown(shown => shown.GetType().Name == "MessageBoxForm", box =>
+        EditorStartTests.OnNextDialog(box =>
         {
             captions.Add(box.Text);
             box.Close();
@@ -231,7 +215,7 @@ public sealed class ReplayManagerTests : IDisposable
             Scan(form, form.StartButton);
             List(form).Items[1].Selected = true;
             string count = null;
-            WhenShown(shown => shown is ListEditorForm, shown =>
+            EditorStartTests.OnNextDialog(shown =>
             {
                 var editor = (ListEditorForm)shown;
                 count = editor.CountLabel.Text;
@@ -247,7 +231,7 @@ public sealed class ReplayManagerTests : IDisposable
 
             List(form).Items[0].Selected = List(form).Items[1].Selected = true;
             var parts = new List<string>();
-            WhenShown(shown => shown is PalettePicker, shown =>
+            EditorStartTests.OnNextDialog(shown =>
             {
                 var picker = (PalettePicker)shown;
                 picker.FileList.SelectedIndex = 1;

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 
 public class SettingsTests
 {
-    private static string UseFreshSettingsFolder()
+    internal static string UseFreshSettingsFolder()
     {
         string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         System.Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
