@@ -4,8 +4,9 @@ using System.Linq;
 
 /// <summary>
 /// Joins polygons: a left press picks the polygon nearest the mouse, and a second press or Enter
-/// puts the union of it and every polygon it overlaps in their place, each outer ring and hole
-/// as a polygon of its own.
+/// puts the union of it and every polygon of its kind (ground or grass) that it overlaps in their
+/// place, each outer ring and hole as a polygon of that kind. A polygon inside another does not
+/// overlap it, so islands stay.
 /// </summary>
 internal sealed class GeometryOperations : ISeriesBase, IInputHandler, IReadiness
 {
@@ -34,11 +35,15 @@ internal sealed class GeometryOperations : ISeriesBase, IInputHandler, IReadines
         if (region != null)
         {
             Polygon picked = ToPolygon(region);
-            var joined = Level.Level.Where(other => other == region || ToPolygon(other).Intersects(picked)).ToList();
+            var joined = Level.Level.Where(other => other == region || other.Grass == region.Grass && ToPolygon(other).Overlaps(picked)).ToList();
             Geometry union = GeometryFactory.Default.BuildGeometry(joined.Select(ToPolygon)).Union();
             Level.Level.RemoveAll(joined.Contains);
             foreach (Polygon polygon in PolygonExtracter.GetPolygons(union))
-                Level.Level.AddRange(GeometryHelpers.EnumerateRegions(polygon));
+                foreach (Region part in GeometryHelpers.EnumerateRegions(polygon))
+                {
+                    part.Grass = region.Grass;
+                    Level.Level.Add(part);
+                }
             context.OnLevelEdited();
         }
         Cancel();

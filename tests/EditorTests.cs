@@ -124,10 +124,14 @@ public sealed class EditorTests : System.IDisposable
             Key(tool, Keys.Enter);
             Assert.Equal(-1, level[0].Parts[0].X, 9);
 
+            // Picked on the outer polygon: grass over its edge and an island inside it are not joined.
+            level[1].Parts.Clear();
+            level[1].Parts.AddRange(new[] { new Bounds(-2, 1), new Bounds(0, 1), new Bounds(0, 2) });
+            level.Insert(2, new Region(new List<Bounds> { new Bounds(2, 1), new Bounds(3, 1), new Bounds(3, 2) }));
             tool = Tool("Join polygons");
-            Press(tool, new Bounds(20, 8));
+            Press(tool, level[0].Parts[0]);
             Press(tool, default);
-            Assert.Equal(new[] { 3, 8 }, level.Select(r => r.Parts.Count));
+            Assert.Equal(new[] { (3, true), (3, false), (8, false) }, level.Select(r => (r.Parts.Count, r.Grass)));
 
             tool = Tool("Add polygon");
             Key(tool, Keys.Add);
