@@ -179,7 +179,7 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
             Owner.AddFolderButton.Enabled = true;
             Owner.BrowseButton.Enabled = true;
             Owner.ScanProgress.Value = 0;
-            // A cancelled scan's source is already gone and a newer scan may have set its own.
+            // Only this scan's own source is cleared.
             if (Owner.scanCancellation != null && Owner.scanCancellation.Token == CancelToken)
             {
                 Owner.scanCancellation = null;
@@ -272,11 +272,10 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
         ScanContext context = new ScanContext();
         context.Owner = this;
         // A second click while a scan runs cancels it and returns without starting a new one; the
-        // running handler sees the cancellation and calls Finish.
+        // running handler sees the cancellation and calls Finish, which clears scanCancellation.
         if (scanCancellation != null)
         {
             scanCancellation.Cancel();
-            scanCancellation = null;
             return;
         }
         // The regex text is read before any check so later validation cannot change which pattern
@@ -326,9 +325,8 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
             ListViewSetup.ShowMessage(Strings.Get(1873307277), Strings.Get(1873283907), MessageBoxIcon.Error);
             return;
         }
-        // Kilobytes to bytes with int arithmetic, so 3000 becomes 3,072,000; values above about
-        // 2,097,151 overflow int.
-        Range<int> FileSizeBounds = new Range<int>((int)MinFileSizeBox.GetValue() * 1024, (int)MaxFileSizeBox.GetValue() * 1024);
+        // Kilobytes to bytes with long arithmetic, so 3000 becomes 3,072,000.
+        Range<long> FileSizeBounds = new Range<long>((long)MinFileSizeBox.GetValue() * 1024, (long)MaxFileSizeBox.GetValue() * 1024);
         Regex RegularExpression;
         try
         {

@@ -9,7 +9,7 @@ internal partial class FilterRanges
     /// </summary>
     internal Range<DateTime> DateRange = new Range<DateTime>(DateTime.MinValue, DateTime.MaxValue);
 
-    internal Range<int> SizeRange = new Range<int>(0, 10000000);
+    internal Range<long> SizeRange = new Range<long>(0, 10000000);
 
     /// <summary>
     /// The tri-state's options in order: must hold, must not hold, either.

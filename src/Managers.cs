@@ -85,7 +85,7 @@ internal sealed class ScanCriteria : FilterRanges
         FileInfoItem replay = item.Group.GetValue();
         return Holds(NameMatch, replay.IsSpecial) && Holds(CompareMode, replay.HasRange) && Holds(FolderMatch, replay.HasSecondaryBlock)
             && Holds(ExtensionMatch, replay.IsLegacyFormat) && Holds(HashMode, replay.IsMismatch) && Holds(SizeMode, replay.Exists())
-            && Pattern.IsMatch(replay.FileName) && SizeRange.Contains((int)item.Size) && DateRange.Contains(item.Date) && ValueRange.Contains(replay.MaxDuration);
+            && Pattern.IsMatch(replay.FileName) && SizeRange.Contains(item.Size) && DateRange.Contains(item.Date) && ValueRange.Contains(replay.MaxDuration);
     }
 
     private static bool Holds(CompareMode mode, bool flag) => mode == CompareMode.Any || flag == (mode == CompareMode.Match);

@@ -66,7 +66,7 @@ internal sealed class SearchCriteria : FilterRanges
         var names = string.Join("\n", level.bdb.Single.First.Take(level.bdb.Single.Count)
             .Concat(level.bdb.Multi.First.Take(level.bdb.Multi.Count)).Concat(level.bdb.Multi.Second.Take(level.bdb.Multi.Count)));
         return (CompareMode == CompareMode.Any || hasReplays == (CompareMode == CompareMode.Match))
-            && DateRange.Contains(info.LastWriteTime) && SizeRange.Contains((int)info.Length)
+            && DateRange.Contains(info.LastWriteTime) && SizeRange.Contains(info.Length)
             && Pattern01.IsMatch(info.Name) && Pattern02.IsMatch(level.Name) && Pattern03.IsMatch(level.Graphics)
             && Pattern04.IsMatch(level.Ground) && Pattern05.IsMatch(level.Sky) && Pattern06.IsMatch(names)
             && DurationRange.Contains(level.bdb.elf()) && ValueRange.Contains(level.bdb.eld())

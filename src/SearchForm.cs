@@ -290,13 +290,12 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
     }
 
     /// <summary>
-    /// The same button starts and cancels. A second click while cts is set cancels the token and
-    /// clears cts, so the running await ends with OperationCanceledException.
+    /// The same button starts and cancels. A second click while cts is set cancels the token, so
+    /// the running await ends with OperationCanceledException; FinishSearch clears cts.
     /// </summary>
     private async void SearchButtonClick(object o, EventArgs e) {
         if(cts != null) {
             cts.Cancel();
-            cts = null;
         } else {
             if(!Guard.CanScan()) {
                 ListViewSetup.ShowMessage(Strings.Get(1873298827), Strings.Get(1873283907), MessageBoxIcon.Error);
@@ -349,7 +348,7 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
             // it runs still take effect.
             ProgressBar.Maximum = w.Count;
 
-            // Sizes are entered in kilobytes and multiplied by 1024 as int, so 2048 becomes
+            // Sizes are entered in kilobytes and multiplied by 1024 as long, so 2048 becomes
             // 2097152 bytes.
             var (re1, re2, re3, re4, re5, re6) = rx.Value;
 
@@ -357,7 +356,7 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
                 CompareMode = FilterRanges.ModeFrom(compareFilter),
 
                 DateRange = new(fromDatePicker.Value, toDatePicker.Value),
-                SizeRange = new((int)MinSizeBox.GetValue() * 1024, (int)MaxSizeBox.GetValue() * 1024),
+                SizeRange = new((long)MinSizeBox.GetValue() * 1024, (long)MaxSizeBox.GetValue() * 1024),
 
                 Pattern01 = re1,
                 Pattern02 = re2,
@@ -403,7 +402,8 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
     /// and Open, so initialization finishes before the file is opened.
     /// </summary>
     private async void OpenSelectedClick(object? o, EventArgs? e) {
-        if(TypedResults.SelectedObject == null) {
+        var selected = TypedResults.SelectedObject;
+        if(selected == null) {
             return;
         }
 
@@ -413,7 +413,7 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
 
         recordSearchFormHelper.GetOrCreate().Show();
         await recordSearchFormHelper.GetOrCreate().InitializeAsync();
-        recordSearchFormHelper.GetOrCreate().Open(TypedResults.SelectedObject.GetFile());
+        recordSearchFormHelper.GetOrCreate().Open(selected.GetFile());
 
         Cursor = Cursors.Default;
     }
@@ -426,9 +426,10 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
             return;
         }
 
+        var file = TypedResults.SelectedObject.GetFile();
         resultForm.Show();
         await resultForm.InitializeAsync();
-        resultForm.Open(ResolveFile(TypedResults.SelectedObject.GetFile()));
+        resultForm.Open(ResolveFile(file));
     }
 
 }

@@ -17,7 +17,8 @@ internal static class UpdateChecker
             var info = JsonSerializer.Deserialize<ReleaseNote>(await client.GetStreamAsync(Strings.Get(1873320666)));
             // The dialog appears only when the published date is later than AppState.cutoffDate.
             if (info != null && info.Date > AppState.cutoffDate)
-                new UpdateForm(info).ShowDialog();
+                using (var form = new UpdateForm(info))
+                    form.ShowDialog();
         }
         catch (HttpRequestException)
         {

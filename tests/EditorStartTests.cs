@@ -29,7 +29,7 @@ public class EditorStartTests
     /// <summary>
     /// Acts on the next modal window once it shows, from the UI thread's own loop.
     /// </summary>
-    internal static void OnNextDialog(System.Action<Form> act)
+    internal static System.Windows.Forms.Timer OnNextDialog(System.Action<Form> act)
     {
         var timer = new System.Windows.Forms.Timer { Interval = 20 };
         timer.Tick += (sender, e) =>
@@ -41,6 +41,7 @@ public class EditorStartTests
             act(dialog);
         };
         timer.Start();
+        return timer;
     }
 
     internal static void PumpUntil(System.Func<bool> done)

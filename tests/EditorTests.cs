@@ -277,6 +277,21 @@ public sealed class EditorTests : System.IDisposable
             form.Open(SavedLevel(FormatTests.Level(2)));
             Application.DoEvents();
             Assert.Same(changed, form.CurrentLevel);
+
+            // Closing during a test-drive stops the run first and asks once.
+            form.Controls.OfType<ToolStrip>().SelectMany(bar => bar.Items.Cast<ToolStripItem>()).Single(item => item.Text == "Play").PerformClick();
+            PumpUntil(form.Player.IsRunning);
+            asked = 0;
+            using (OnNextDialog(dialog => { asked++; dialog.DialogResult = DialogResult.Cancel; }))
+            using (OnNextDialog(dialog => { asked++; dialog.DialogResult = DialogResult.Cancel; }))
+            {
+                form.Close();
+                PumpUntil(() => asked > 0);
+                System.Threading.Thread.Sleep(200);
+                Application.DoEvents();
+            }
+            Assert.Equal(1, asked);
+            Assert.False(form.IsDisposed || form.Player.IsActive());
             CloseWithout(form, DialogResult.No);
         });
     }

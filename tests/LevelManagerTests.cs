@@ -68,6 +68,8 @@ public sealed class LevelManagerTests : IDisposable
         WithForm(form =>
         {
             Field<ParsedDoubleSetting>(form, "minBox1").Text = "3";
+            // A size bound above 2 GB keeps every file.
+            form.MaxSizeBox.Text = "3000000";
             Assert.Equal(new[] { LevelFile("b") }, Search(form));
         });
     }
@@ -210,7 +212,7 @@ public sealed class LevelManagerTests : IDisposable
                 KeepsWith(c => c.MetricsByMode[MatchKind.Exact] = new Range<int>(0, 0)), KeepsWith(c => c.MetricsByMode[MatchKind.Exact] = new Range<int>(1, 5)),
                 KeepsWith(c => c.DurationRange = new Range<double>(132.5, 132.5)), KeepsWith(c => c.DurationRange = new Range<double>(0, 132.4)),
                 KeepsWith(c => c.ValueRange = new Range<double>(43.21, 43.21)), KeepsWith(c => c.ValueRange = new Range<double>(43.22, 50)),
-                KeepsWith(c => c.SizeRange = new Range<int>((int)info.Length, (int)info.Length)), KeepsWith(c => c.SizeRange = new Range<int>(0, (int)info.Length - 1)),
+                KeepsWith(c => c.SizeRange = new Range<long>(info.Length, info.Length)), KeepsWith(c => c.SizeRange = new Range<long>(0, info.Length - 1)),
                 KeepsWith(c => c.DateRange = new Range<DateTime>(info.LastWriteTime, info.LastWriteTime)), KeepsWith(c => c.DateRange = new Range<DateTime>(info.LastWriteTime.AddSeconds(1), DateTime.MaxValue)),
             });
         Assert.Equal(new[] { true, false }, new[] { KeepsWith(c => c.CompareMode = CompareMode.None), KeepsWith(c => c.CompareMode = CompareMode.Match) });

@@ -104,7 +104,7 @@ public sealed class ReplayManagerTests : IDisposable
             form.MinFileSizeBox.Text = "3";
             Assert.Empty(Scan(form, form.StartButton));
             form.MinFileSizeBox.Text = "0";
-            form.MaxFileSizeBox.Text = "10000";
+            form.MaxFileSizeBox.Text = "3000000";
 
             var dates = All<DateTimePicker>(form).ToList();
             dates[0].Value = dates[1].Value = date;
