@@ -13,12 +13,13 @@ internal sealed class FormHolder<T> where T : Form, new()
     public T Instance => form != null && !form.IsDisposed ? form : null;
 
     /// <summary>
-    /// A new form keeps the program running while it is open, as every window does.
+    /// A new form keeps the program running from its first showing until it closes, as every
+    /// window does; one that is never shown keeps nothing running.
     /// </summary>
     public T GetOrCreate()
     {
         if (Instance == null)
-            Startup.bip().cmj(form = new T());
+            (form = new T()).Load += (sender, e) => Startup.bip().cmj((Form)sender);
         return form;
     }
 }

@@ -427,6 +427,11 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
         }
 
         var file = TypedResults.SelectedObject.GetFile();
+        // A level without replays has none to show.
+        if(!episodeChanges.ContainsKey(Path.GetFileName(file).ToLowerInvariant())) {
+            return;
+        }
+
         resultForm.Show();
         await resultForm.InitializeAsync();
         resultForm.Open(ResolveFile(file));

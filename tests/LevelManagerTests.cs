@@ -129,9 +129,20 @@ public sealed class LevelManagerTests : IDisposable
     public void ShowingAHitsReplaysOpensThemInTheViewer()
     {
         Level(2).Save(LevelFile("a"));
-        Replay("x", Strings.Get(1873284976));
         WithForm(form =>
         {
+            // With nothing selected, or a level without replays, no viewer shows or keeps the program running.
+            int OpenWindows() => (int)typeof(WindowContext).GetField("openWindows", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Startup.bip());
+            int open = OpenWindows();
+            Field<ToolStripMenuItem>(form, "resultsMenuItem2").PerformClick();
+            Search(form);
+            form.ResultsList.Items[0].Selected = true;
+            Field<ToolStripMenuItem>(form, "resultsMenuItem2").PerformClick();
+            Application.DoEvents();
+            Assert.Empty(Application.OpenForms.OfType<MainForm2>());
+            Assert.Equal(open, OpenWindows());
+
+            Replay("x", Strings.Get(1873284976));
             Search(form);
             form.ResultsList.Items[0].Selected = true;
             Field<ToolStripMenuItem>(form, "resultsMenuItem2").PerformClick();
