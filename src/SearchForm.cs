@@ -352,39 +352,47 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
             // 2097152 bytes.
             var (re1, re2, re3, re4, re5, re6) = rx.Value;
 
-            var eOpts = new SearchCriteria {
-                CompareMode = FilterRanges.ModeFrom(compareFilter),
+            // A number or time that does not parse is told, and the search ends.
+            SearchCriteria eOpts;
+            try {
+                eOpts = new SearchCriteria {
+                    CompareMode = FilterRanges.ModeFrom(compareFilter),
 
-                DateRange = new(fromDatePicker.Value, toDatePicker.Value),
-                SizeRange = new((long)MinSizeBox.GetValue() * 1024, (long)MaxSizeBox.GetValue() * 1024),
+                    DateRange = new(fromDatePicker.Value, toDatePicker.Value),
+                    SizeRange = new((long)MinSizeBox.GetValue() * 1024, (long)MaxSizeBox.GetValue() * 1024),
 
-                Pattern01 = re1,
-                Pattern02 = re2,
-                Pattern03 = re3,
-                Pattern04 = re4,
-                Pattern05 = re5,
-                Pattern06 = re6,
-                DurationRange = PatternHolder.ParseRange(ContentPatternBox.Text, IncludeTextBox.Text),
-                ValueRange = PatternHolder.ParseRange(ReplaceTextBox.Text, ExcludeFolderTextBox.Text),
-                Metric01 = Range<int>.FromBoxes(minBox1, maxBox1),
-                Metric03 = Range<int>.FromBoxes(minBox3, maxBox3),
-                Metric02 = Range<int>.FromBoxes(minBox2, maxBox2),
-                Metric04 = Range<int>.FromBoxes(minBox4, maxBox4),
-                Metric05 = Range<int>.FromBoxes(minBox14, maxBox14),
-                Metric06 = Range<int>.FromBoxes(minBox15, maxBox15),
-                Metric07 = Range<int>.FromBoxes(minBox10, maxBox10),
-                Metric08 = Range<int>.FromBoxes(minBox11, maxBox11),
-                Metric09 = Range<int>.FromBoxes(minBox12, maxBox12),
-                Metric10 = Range<int>.FromBoxes(minBox13, maxBox13),
-                Metric11 = Range<int>.FromBoxes(minBox5, maxBox5),
-                MetricsByMode = new Dictionary<MatchKind, Range<int>>() {
-                    { MatchKind.Exact, Range<int>.FromBoxes(minBox17, maxBox17) },
-                    { MatchKind.StartsWith, Range<int>.FromBoxes(minBox6, maxBox6) },
-                    { MatchKind.EndsWith, Range<int>.FromBoxes(minBox7, maxBox7) },
-                    { MatchKind.Contains, Range<int>.FromBoxes(minBox8, maxBox8) },
-                    { MatchKind.Pattern, Range<int>.FromBoxes(minBox9, maxBox9) }
-                }
-            };
+                    Pattern01 = re1,
+                    Pattern02 = re2,
+                    Pattern03 = re3,
+                    Pattern04 = re4,
+                    Pattern05 = re5,
+                    Pattern06 = re6,
+                    DurationRange = PatternHolder.ParseRange(ContentPatternBox.Text, IncludeTextBox.Text),
+                    ValueRange = PatternHolder.ParseRange(ReplaceTextBox.Text, ExcludeFolderTextBox.Text),
+                    Metric01 = Range<int>.FromBoxes(minBox1, maxBox1),
+                    Metric03 = Range<int>.FromBoxes(minBox3, maxBox3),
+                    Metric02 = Range<int>.FromBoxes(minBox2, maxBox2),
+                    Metric04 = Range<int>.FromBoxes(minBox4, maxBox4),
+                    Metric05 = Range<int>.FromBoxes(minBox14, maxBox14),
+                    Metric06 = Range<int>.FromBoxes(minBox15, maxBox15),
+                    Metric07 = Range<int>.FromBoxes(minBox10, maxBox10),
+                    Metric08 = Range<int>.FromBoxes(minBox11, maxBox11),
+                    Metric09 = Range<int>.FromBoxes(minBox12, maxBox12),
+                    Metric10 = Range<int>.FromBoxes(minBox13, maxBox13),
+                    Metric11 = Range<int>.FromBoxes(minBox5, maxBox5),
+                    MetricsByMode = new Dictionary<MatchKind, Range<int>>() {
+                        { MatchKind.Exact, Range<int>.FromBoxes(minBox17, maxBox17) },
+                        { MatchKind.StartsWith, Range<int>.FromBoxes(minBox6, maxBox6) },
+                        { MatchKind.EndsWith, Range<int>.FromBoxes(minBox7, maxBox7) },
+                        { MatchKind.Contains, Range<int>.FromBoxes(minBox8, maxBox8) },
+                        { MatchKind.Pattern, Range<int>.FromBoxes(minBox9, maxBox9) }
+                    }
+                };
+            } catch(FormatException) {
+                ListViewSetup.ShowMessage(Strings.Get(1873307277), Strings.Get(1873283907), MessageBoxIcon.Error);
+                FinishSearch(b, t);
+                return;
+            }
 
             // Cancelling the second pass is swallowed, so hits found so far stay listed and
             // FinishSearch still runs.

@@ -169,6 +169,20 @@ public sealed class LevelManagerTests : IDisposable
             Assert.Empty(Search(form));
             EditorStartTests.PumpUntil(() => shown != null);
             Assert.Equal(Strings.Get(1873283907), shown);
+
+            // So does a number that does not parse, and the next search runs.
+            Field<TextBox>(form, "patternBox3").Text = "";
+            shown = null;
+            EditorStartTests.OnNextDialog(box =>
+            {
+                shown = box.Text;
+                box.Close();
+            });
+            form.MaxSizeBox.Text = "x";
+            Assert.Empty(Search(form));
+            EditorStartTests.PumpUntil(() => shown != null);
+            form.MaxSizeBox.Text = "10";
+            Assert.Single(Search(form));
         });
     }
 
