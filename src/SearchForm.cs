@@ -278,9 +278,9 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
     private bool HasSelection() => TypedResults.SelectedObject != null;
 
     /// <summary>
-    /// The replays of a level file that the last search found.
+    /// The replays of a level file that the last search found; null when it found none.
     /// </summary>
-    private List<HashGroup<FileInfoItem>> ResolveFile(string file) => episodeChanges[Path.GetFileName(file).ToLowerInvariant()];
+    private List<HashGroup<FileInfoItem>> ResolveFile(string file) => episodeChanges.TryGetValue(Path.GetFileName(file).ToLowerInvariant(), out var groups) ? groups : null;
 
     protected override void Dispose(bool disposing) {
         if(disposing && components != null) {
@@ -434,15 +434,15 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
             return;
         }
 
-        var file = TypedResults.SelectedObject.GetFile();
         // A level without replays has none to show.
-        if(!episodeChanges.ContainsKey(Path.GetFileName(file).ToLowerInvariant())) {
+        var groups = ResolveFile(TypedResults.SelectedObject.GetFile());
+        if(groups == null) {
             return;
         }
 
         resultForm.Show();
         await resultForm.InitializeAsync();
-        resultForm.Open(ResolveFile(file));
+        resultForm.Open(groups);
     }
 
 }
