@@ -15,8 +15,6 @@ internal static class AppState
     /// The level files of the levels folder. Globs are case-sensitive on Linux, so the level file
     /// pattern's extension is compared ignoring case instead.
     /// </summary>
-    internal static IEnumerable<string> btv() => System.IO.Directory.EnumerateFiles(session.Folders.DefaultPath)
-        .Where(file => Formatter.ot(System.IO.Path.GetExtension(file), System.IO.Path.GetExtension(Strings.Get(1873284976))));
-
-    internal static IEnumerable<string> GetRecentFiles() => btv();
+    internal static IEnumerable<string> LevelFiles() => System.IO.Directory.EnumerateFiles(session.Folders.DefaultPath)
+        .Where(file => Formatter.SameName(System.IO.Path.GetExtension(file), System.IO.Path.GetExtension(Strings.Get(1873284976))));
 }

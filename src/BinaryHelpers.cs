@@ -2,7 +2,7 @@ using System.IO;
 using System.Text;
 
 /// <summary>
-/// Static helper class; FileInfoItem takes its FileName from this class's od.
+/// Static helper class; FileInfoItem takes its FileName from this class's ReadName.
 /// </summary>
 internal static class BinaryHelpers
 {
@@ -10,9 +10,9 @@ internal static class BinaryHelpers
     /// Reads a fixed-length ASCII field and cuts it at its first NUL (Path methods refuse NULs on
     /// net48 and Mono).
     /// </summary>
-    internal static string od(BinaryReader reader, int length) => oe(reader, length).Split('\0')[0];
+    internal static string ReadName(BinaryReader reader, int length) => ReadText(reader, length).Split('\0')[0];
 
-    internal static string oe(BinaryReader reader, int length) => Encoding.ASCII.GetString(reader.ReadBytes(length));
+    internal static string ReadText(BinaryReader reader, int length) => Encoding.ASCII.GetString(reader.ReadBytes(length));
 
     /// <summary>
     /// Writes text as a NUL-padded field of length bytes; longer text throws.

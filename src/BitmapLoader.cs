@@ -159,7 +159,7 @@ internal sealed partial class BitmapLoader
     /// <summary>
     /// The picture as 32-bit ARGB; Mono's MakeTransparent works only on that format.
     /// </summary>
-    internal Bitmap emd()
+    internal Bitmap ToBitmap()
     {
         var bitmap = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
         var data = bitmap.LockBits(new Rectangle(0, 0, width, height), System.Drawing.Imaging.ImageLockMode.WriteOnly, bitmap.PixelFormat);

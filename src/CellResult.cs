@@ -8,7 +8,7 @@ internal sealed class CellResult
     /// <summary>
     /// The time in seconds.
     /// </summary>
-    internal readonly double acj;
+    internal readonly double Time;
 
     private readonly bool finished;
 
@@ -39,10 +39,10 @@ internal sealed class CellResult
         reader.ReadInt32();
         // The body alone cannot tell which object is the flower, so the format's usual rule is
         // taken: a body that ends with an object touch (type 0) ended at the flower. An apple
-        // touch is followed by its apple event. So acx = ebr, and acy (the other body ended
+        // touch is followed by its apple event. So IsUnfinished (the other body ended
         // otherwise) lets FileInfoItem take the finishing body's time in a two-player replay.
         finished = type == 0;
-        acj = finished ? new Direction(time).ToSeconds() : frameCount / 30d;
+        Time = finished ? new Direction(time).ToSeconds() : frameCount / 30d;
     }
 
     /// <summary>
@@ -59,9 +59,7 @@ internal sealed class CellResult
         return column;
     }
 
-    internal bool ebr() => finished;
+    internal bool IsFinished() => finished;
 
-    internal bool acx() => ebr();
-
-    internal bool acy() => !ebr();
+    internal bool IsUnfinished() => !IsFinished();
 }

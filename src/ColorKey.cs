@@ -3,7 +3,4 @@
 /// </summary>
 internal sealed record ColorKey(string Name, TextureKind Kind, LayerKind Layer, int Mass)
 {
-    public string bao() => Name;
-
-    public TextureKind eff() => Kind;
 }

@@ -198,7 +198,7 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
     /// <summary>
     /// The viewer shows replays of one level: replays of different levels conflict.
     /// </summary>
-    private bool HasConflicts(List<FileInfoItem> entries) => entries.Any(entry => !Formatter.ot(entry.FileName, entries[0].FileName));
+    private bool HasConflicts(List<FileInfoItem> entries) => entries.Any(entry => !Formatter.SameName(entry.FileName, entries[0].FileName));
 
     private string GetCellToolTip(OLVColumn column, DuplicateItem item) => item.Path;
 
@@ -260,7 +260,7 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
             return;
         }
         // Only a path found among recent files is opened; with no match nothing happens.
-        string match = AppState.GetRecentFiles().FirstOrDefault(new Func<string, bool>(capture.Matches));
+        string match = AppState.LevelFiles().FirstOrDefault(new Func<string, bool>(capture.Matches));
         if (match != null)
         {
             await OpenSelectedAsync(mainForm.GetOrCreate().CreateSelection(match));

@@ -23,9 +23,9 @@ internal sealed class Entry
     /// <summary>
     /// The pictures.
     /// </summary>
-    internal readonly List<KeyedValue> bcx = new List<KeyedValue>();
+    internal readonly List<KeyedValue> Pictures = new List<KeyedValue>();
 
-    internal readonly TopTen bdb = new TopTen();
+    internal readonly TopTen BestTimes = new TopTen();
 
     internal string Name = "", Graphics = "", Ground = "", Sky = "";
 
@@ -37,40 +37,40 @@ internal sealed class Entry
     /// An internal level's name carries its number in characters 6-7. Its fixed prefix is a hidden
     /// text not held in this code, so only the two digits are tested.
     /// </summary>
-    internal static bool efv(string name) => name.Length >= 8 && char.IsDigit(name[6]) && char.IsDigit(name[7]);
+    internal static bool IsInternalName(string name) => name.Length >= 8 && char.IsDigit(name[6]) && char.IsDigit(name[7]);
 
     // The counts ResultsForm lists; its labels are hidden texts, so which count each label names
     // is a guess.
-    internal int bdp() => Level.Count;
+    internal int PolygonCount() => Level.Count;
 
-    internal int bdx() => Level.Sum(region => region.Parts.Count);
+    internal int VertexCount() => Level.Sum(region => region.Parts.Count);
 
-    internal int bds() => Level.Count(region => region.Grass);
+    internal int GrassCount() => Level.Count(region => region.Grass);
 
-    internal int bdt() => Level.Where(region => region.Grass).Sum(region => region.Parts.Count);
+    internal int GrassVertexCount() => Level.Where(region => region.Grass).Sum(region => region.Parts.Count);
 
-    internal int bdq() => bdp() - bds();
+    internal int GroundCount() => PolygonCount() - GrassCount();
 
-    internal int bdr() => bdx() - bdt();
+    internal int GroundVertexCount() => VertexCount() - GrassVertexCount();
 
-    internal int bdm() => Replay.Count;
+    internal int ObjectCount() => Replay.Count;
 
-    internal int bdo() => Count(LayerMode.Apple);
+    internal int AppleCount() => Count(LayerMode.Apple);
 
-    internal int bdn() => Count(LayerMode.Killer);
+    internal int KillerCount() => Count(LayerMode.Killer);
 
-    internal int bdv() => Count(LayerMode.Flower);
+    internal int FlowerCount() => Count(LayerMode.Flower);
 
-    internal int egp() => Count(LayerMode.Start);
+    internal int StartCount() => Count(LayerMode.Start);
 
     private int Count(LayerMode kind) => Replay.Count(item => item.Writer == kind);
 
     /// <summary>
     /// The width, from the last UpdateBounds.
     /// </summary>
-    internal double efn() => Max.X - Min.X;
+    internal double Width() => Max.X - Min.X;
 
-    internal double efy() => Max.Y - Min.Y;
+    internal double Height() => Max.Y - Min.Y;
 
     /// <summary>
     /// The smallest box around the polygons; zero for a level without any.
@@ -90,7 +90,7 @@ internal sealed class Entry
         var entry = new Entry();
         using (var reader = new BinaryReader(File.OpenRead(path)))
         {
-            if (BinaryHelpers.oe(reader, 5) != Magic)
+            if (BinaryHelpers.ReadText(reader, 5) != Magic)
             {
                 throw new InvalidDataException(path);
             }
@@ -98,10 +98,10 @@ internal sealed class Entry
             reader.ReadInt16();
             entry.Id = reader.ReadInt32();
             reader.ReadBytes(32);
-            entry.Name = BinaryHelpers.od(reader, 51);
-            entry.Graphics = BinaryHelpers.od(reader, 16);
-            entry.Ground = BinaryHelpers.od(reader, 10);
-            entry.Sky = BinaryHelpers.od(reader, 10);
+            entry.Name = BinaryHelpers.ReadName(reader, 51);
+            entry.Graphics = BinaryHelpers.ReadName(reader, 16);
+            entry.Ground = BinaryHelpers.ReadName(reader, 10);
+            entry.Sky = BinaryHelpers.ReadName(reader, 10);
             // Each count is stored as a double with a fraction added.
             for (int i = (int)reader.ReadDouble(); i > 0; i--)
             {
@@ -120,19 +120,19 @@ internal sealed class Entry
             }
             for (int i = (int)reader.ReadDouble(); i > 0; i--)
             {
-                string picture = BinaryHelpers.od(reader, 10), texture = BinaryHelpers.od(reader, 10), mask = BinaryHelpers.od(reader, 10);
+                string picture = BinaryHelpers.ReadName(reader, 10), texture = BinaryHelpers.ReadName(reader, 10), mask = BinaryHelpers.ReadName(reader, 10);
                 var position = new Bounds(reader.ReadDouble(), reader.ReadDouble());
                 int distance = reader.ReadInt32();
                 var clipping = (LayerKind)reader.ReadInt32();
-                entry.bcx.Add(picture.Length > 0
+                entry.Pictures.Add(picture.Length > 0
                     ? new KeyedValue.Segment(clipping, distance, position, Image(picture, TextureKind.Picture, clipping, distance))
                     : new KeyedValue.DualExtraKey(clipping, distance, position, Image(texture, TextureKind.Texture, clipping, distance), Image(mask, TextureKind.Mask, clipping, distance)));
             }
             // The end-of-data marker.
             reader.ReadInt32();
             var topTen = new BinaryReader(new MemoryStream(Crypt(reader.ReadBytes(688))));
-            entry.bdb.Single.Read(topTen);
-            entry.bdb.Multi.Read(topTen);
+            entry.BestTimes.Single.Read(topTen);
+            entry.BestTimes.Multi.Read(topTen);
         }
         entry.UpdateBounds();
         return entry;
@@ -152,7 +152,7 @@ internal sealed class Entry
             writer.Write(Id);
             double sum = Level.SelectMany(region => region.Parts).Sum(point => point.X + point.Y)
                 + Replay.Sum(item => item.__nefcd70ff47e63c493026cd62().X + item.__nefcd70ff47e63c493026cd62().Y + (int)item.Writer)
-                + bcx.Sum(picture => picture.Position.X + picture.Position.Y);
+                + Pictures.Sum(picture => picture.Position.X + picture.Position.Y);
             double check = sum * 3247.764325643;
             writer.Write(check);
             // The game checks that each of the other three plus the first lies in its own range;
@@ -185,15 +185,15 @@ internal sealed class Entry
                 writer.Write((int)item.Mode);
                 writer.Write(item.CompressionLevel - 1);
             }
-            writer.Write(bcx.Count + 0.2345672);
-            foreach (var picture in bcx)
+            writer.Write(Pictures.Count + 0.2345672);
+            foreach (var picture in Pictures)
             {
                 picture.Write(writer);
             }
             writer.Write(0x0067103A);
             var topTen = new MemoryStream();
-            bdb.Single.Write(new BinaryWriter(topTen));
-            bdb.Multi.Write(new BinaryWriter(topTen));
+            BestTimes.Single.Write(new BinaryWriter(topTen));
+            BestTimes.Multi.Write(new BinaryWriter(topTen));
             writer.Write(Crypt(topTen.ToArray()));
             writer.Write(0x00845D52);
         }
@@ -222,13 +222,13 @@ internal sealed class TopTen
 {
     internal readonly TimeTable Single = new TimeTable(), Multi = new TimeTable();
 
-    internal string cxp(int row) => Single.Row(row, false);
+    internal string SingleRow(int row) => Single.Row(row, false);
 
-    internal string cxo(int row) => Multi.Row(row, true);
+    internal string MultiRow(int row) => Multi.Row(row, true);
 
-    internal double elf() => Single.Total();
+    internal double SingleTotal() => Single.Total();
 
-    internal double eld() => Multi.Total();
+    internal double MultiTotal() => Multi.Total();
 }
 
 internal sealed class TimeTable
@@ -245,7 +245,7 @@ internal sealed class TimeTable
     /// <summary>
     /// The time and the player's name, and with both the partner's; empty past Count.
     /// </summary>
-    internal string Row(int row, bool both) => row >= Count ? "" : Formatter.ot(Times[row] / 100d, 2) + " " + First[row] + (both ? " " + Second[row] : "");
+    internal string Row(int row, bool both) => row >= Count ? "" : Formatter.FormatTime(Times[row] / 100d, 2) + " " + First[row] + (both ? " " + Second[row] : "");
 
     /// <summary>
     /// The sum of the listed times, in seconds.
@@ -261,11 +261,11 @@ internal sealed class TimeTable
         }
         for (int i = 0; i < 10; i++)
         {
-            First[i] = BinaryHelpers.od(reader, 15);
+            First[i] = BinaryHelpers.ReadName(reader, 15);
         }
         for (int i = 0; i < 10; i++)
         {
-            Second[i] = BinaryHelpers.od(reader, 15);
+            Second[i] = BinaryHelpers.ReadName(reader, 15);
         }
     }
 

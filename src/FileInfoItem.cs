@@ -42,16 +42,16 @@ internal sealed partial class FileInfoItem
                 int magic = reader.ReadInt32();
                 if (magic != 131)
                 {
-                    throw new fv($"{Strings.pv(1873307691)}{magic}{Strings.pv(1873307724)}{path}");
+                    throw new ReplayReadException($"{Strings.pv(1873307691)}{magic}{Strings.pv(1873307724)}{path}");
                 }
                 // Only exactly 1 marks a second block. Any other value means a single block.
                 HasSecondaryBlock = reader.ReadInt32() == 1;
                 reader.ReadInt32();
                 levelId = reader.ReadInt32();
-                FileName = BinaryHelpers.od(reader, 12);
+                FileName = BinaryHelpers.ReadName(reader, 12);
                 reader.ReadInt32();
                 // IsSpecial depends only on the name.
-                IsSpecial = Entry.efv(FileName);
+                IsSpecial = Entry.IsInternalName(FileName);
                 Blocks.Add(new CellResult(reader, size));
                 if (HasSecondaryBlock)
                 {
@@ -64,51 +64,51 @@ internal sealed partial class FileInfoItem
             }
             catch (System.IO.EndOfStreamException)
             {
-                // A header that ends early surfaces as fv with the path instead of
+                // A header that ends early surfaces as ReplayReadException with the path instead of
                 // EndOfStreamException.
-                throw new fv(Strings.pv(1873307733) + path);
+                throw new ReplayReadException(Strings.pv(1873307733) + path);
             }
         }
 
         // The order of these tests matters, because the first match decides MaxDuration. If none
-        // match, MaxDuration is the larger acj and HasRange stays false.
+        // match, MaxDuration is the larger Time and HasRange stays false.
         if (HasSecondaryBlock)
         {
-            if (!eam().ebr())
+            if (!First().IsFinished())
             {
-                if (eam().acx() && ul().acy())
+                if (First().IsFinished() && Second().IsUnfinished())
                 {
                     HasRange = true;
-                    MaxDuration = eam().acj;
+                    MaxDuration = First().Time;
                 }
-                else if (ul().acx() && eam().acy())
+                else if (Second().IsFinished() && First().IsUnfinished())
                 {
                     HasRange = true;
-                    MaxDuration = ul().acj;
+                    MaxDuration = Second().Time;
                 }
-                else if (ul().ebr())
+                else if (Second().IsFinished())
                 {
                     HasRange = true;
-                    MaxDuration = ul().acj;
+                    MaxDuration = Second().Time;
                 }
                 else
                 {
-                    MaxDuration = System.Math.Max(eam().acj, ul().acj);
+                    MaxDuration = System.Math.Max(First().Time, Second().Time);
                 }
             }
             else
             {
-                MaxDuration = eam().acj;
+                MaxDuration = First().Time;
                 HasRange = true;
             }
         }
         else
         {
-            HasRange = eam().ebr();
-            MaxDuration = eam().acj;
+            HasRange = First().IsFinished();
+            MaxDuration = First().Time;
         }
 
-        // Special names take the level number from characters 6 and 7 (efv makes sure they are
+        // Special names take the level number from characters 6 and 7 (IsInternalName makes sure they are
         // digits) and skip the level lookup.
         if (IsSpecial)
         {
@@ -122,12 +122,12 @@ internal sealed partial class FileInfoItem
         // IsMismatch false.
         levelNumber = -1;
         // The first file whose name matches is used, and any later matches are ignored.
-        foreach (string file in AppState.btv())
+        foreach (string file in AppState.LevelFiles())
         {
-            if (Formatter.ot(System.IO.Path.GetFileName(file), FileName))
+            if (Formatter.SameName(System.IO.Path.GetFileName(file), FileName))
             {
                 FoundPath = file;
-                // A level file that ends early surfaces as fv too.
+                // A level file that ends early surfaces as ReplayReadException too.
                 try
                 {
                     using (System.IO.FileStream levelStream = System.IO.File.OpenRead(file))
@@ -150,7 +150,7 @@ internal sealed partial class FileInfoItem
                                 levelStream.Seek(5L, System.IO.SeekOrigin.Begin);
                             }
                             // A differing id sets IsMismatch. An equal id leaves it false.
-                            if (levelReader.ReadInt32() != ean())
+                            if (levelReader.ReadInt32() != levelId)
                             {
                                 IsMismatch = true;
                                 return;
@@ -160,7 +160,7 @@ internal sealed partial class FileInfoItem
                 }
                 catch (System.IO.EndOfStreamException)
                 {
-                    throw new fv(Strings.pv(1873307733) + file);
+                    throw new ReplayReadException(Strings.pv(1873307733) + file);
                 }
                 return;
             }
@@ -168,10 +168,6 @@ internal sealed partial class FileInfoItem
     }
 
     internal static FileInfoItem FromFile(string path) => new FileInfoItem(path);
-
-    internal bool ug => IsSpecial;
-
-    internal string ub => FileName;
 
     /// <summary>
     /// An internal level needs no level file.
@@ -189,11 +185,9 @@ internal sealed partial class FileInfoItem
     /// <summary>
     /// The replay's own path.
     /// </summary>
-    internal string wa() => path;
+    internal string GetPath() => path;
 
-    private CellResult eam() => Blocks[0];
+    private CellResult First() => Blocks[0];
 
-    private CellResult ul() => Blocks[1];
-
-    private int ean() => levelId;
+    private CellResult Second() => Blocks[1];
 }

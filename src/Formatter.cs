@@ -5,9 +5,7 @@ internal static class Formatter
     /// <summary>
     /// File names compare ignoring case, as on the game's file system.
     /// </summary>
-    internal static bool ot(string first, string second) => string.Equals(first, second, StringComparison.OrdinalIgnoreCase);
-
-    internal static string ot(double seconds, int decimals) => FormatTime(seconds, decimals);
+    internal static bool SameName(string first, string second) => string.Equals(first, second, StringComparison.OrdinalIgnoreCase);
 
     /// <summary>
     /// Minutes, then seconds with the given number of decimals (at least 1), e.g. 83.456 with 2

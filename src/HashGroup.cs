@@ -37,10 +37,6 @@ internal sealed class HashGroup<T0>(SelectionOptions first, T0 second) : IEquata
 
   public T0 GetFirst() => GetValue();
 
-  public T0 cyj() => GetValue();
-
-  public T0 cyl() => GetValue();
-
   public void SetValue(T0 value)
   {
     _value = value;

@@ -21,7 +21,7 @@ internal sealed record ImageCacheKey {
         bitmap = original.bitmap;
     }
 
-    internal Bitmap eip() => bitmap;
+    internal Bitmap GetBitmap() => bitmap;
 
-    internal string ToKey() => key.bao();
+    internal string ToKey() => key.Name;
 }

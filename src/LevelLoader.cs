@@ -49,8 +49,8 @@ internal sealed class LevelLoader : ISeriesBase, IInputHandler, IReadiness
         Level.Level.AddRange(file.Level);
         Level.Replay.Clear();
         Level.Replay.AddRange(file.Replay);
-        Level.bcx.Clear();
-        Level.bcx.AddRange(file.bcx);
+        Level.Pictures.Clear();
+        Level.Pictures.AddRange(file.Pictures);
         // The file's regions now belong to the level, so the next commit reads it again.
         cache = null;
         context.OnLevelEdited();

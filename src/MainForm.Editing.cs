@@ -114,7 +114,7 @@ internal sealed partial class MainForm
 
     private void UpdateTitle()
     {
-        Text = titleLngArray[0] + (Edi == null ? string.Empty : Path.GetFileName(Edi.wa()));
+        Text = titleLngArray[0] + (Edi == null ? string.Empty : Path.GetFileName(Edi.GetPath()));
     }
 
     private void UpdateButtons()
@@ -195,7 +195,7 @@ internal sealed partial class MainForm
             Open(OpenFileDialog.FileName);
     }
 
-    private bool Save() => Edi == null ? SaveAs() : Save(Edi.wa());
+    private bool Save() => Edi == null ? SaveAs() : Save(Edi.GetPath());
 
     private bool SaveAs()
     {

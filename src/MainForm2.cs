@@ -161,7 +161,7 @@ internal sealed partial class MainForm2 : FormBase {
         double duration = Viewport.GetDuration();
         if (!fromBar)
             progressBar.Value = duration > 0 ? (int)(Viewport.GetTime() / duration * progressBar.Maximum) : 0;
-        statusLabel.Text = Formatter.ot(Viewport.GetTime(), 2);
+        statusLabel.Text = Formatter.FormatTime(Viewport.GetTime(), 2);
         startButton.Enabled = !Viewport.IsRunning();
         stopButton.Enabled = Viewport.IsRunning();
         RestoreCanvasCursorUnchecked();

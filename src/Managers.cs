@@ -22,7 +22,7 @@ internal sealed class DuplicateItem
 
     public string Level => Group.GetValue().FileName;
 
-    public string Time => Formatter.ot(Group.GetValue().MaxDuration, 3);
+    public string Time => Formatter.FormatTime(Group.GetValue().MaxDuration, 3);
 
     public long Size => file.Length;
 

@@ -37,13 +37,13 @@ internal sealed partial class PageLabel : IEquatable<PageLabel>
     /// </summary>
     internal static IEnumerable<string> Suffixes { get; } = new[] { "body", "thigh", "leg", "bike", "wheel", "susp1", "susp2", "forarm", "up_arm", "head" };
 
-    internal ColorKey adp() => key;
+    internal ColorKey Key() => key;
 
-    internal TileAnchor eby() => anchor;
+    internal TileAnchor Anchor() => anchor;
 
-    internal string ecb() => key.bao();
+    internal string Name() => key.Name;
 
-    internal bool IsEmpty() => ecb().Length == 0;
+    internal bool IsEmpty() => Name().Length == 0;
 
     public bool Equals(PageLabel other) => other is not null && key == other.key && anchor == other.anchor;
 

@@ -11,8 +11,6 @@ internal sealed partial class ReportBuilder : IDisposable
         yield return $"{Strings.Get(1873303194)}{value}";
     }
 
-    internal static IEnumerable<string> bmc(int value) => StatusLines(value);
-
     /// <summary>
     /// The image of that name, or null; names are kept lowercased.
     /// </summary>

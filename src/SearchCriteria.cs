@@ -63,17 +63,17 @@ internal sealed class SearchCriteria : FilterRanges
     internal bool Matches(string file, Entry level, bool hasReplays)
     {
         var info = new System.IO.FileInfo(file);
-        var names = string.Join("\n", level.bdb.Single.First.Take(level.bdb.Single.Count)
-            .Concat(level.bdb.Multi.First.Take(level.bdb.Multi.Count)).Concat(level.bdb.Multi.Second.Take(level.bdb.Multi.Count)));
+        var names = string.Join("\n", level.BestTimes.Single.First.Take(level.BestTimes.Single.Count)
+            .Concat(level.BestTimes.Multi.First.Take(level.BestTimes.Multi.Count)).Concat(level.BestTimes.Multi.Second.Take(level.BestTimes.Multi.Count)));
         return (CompareMode == CompareMode.Any || hasReplays == (CompareMode == CompareMode.Match))
             && DateRange.Contains(info.LastWriteTime) && SizeRange.Contains(info.Length)
             && Pattern01.IsMatch(info.Name) && Pattern02.IsMatch(level.Name) && Pattern03.IsMatch(level.Graphics)
             && Pattern04.IsMatch(level.Ground) && Pattern05.IsMatch(level.Sky) && Pattern06.IsMatch(names)
-            && DurationRange.Contains(level.bdb.elf()) && ValueRange.Contains(level.bdb.eld())
-            && Metric01.Contains(level.bdp()) && Metric02.Contains(level.bdx()) && Metric03.Contains(level.bds())
-            && Metric04.Contains(level.bdt()) && Metric05.Contains(level.bdq()) && Metric06.Contains(level.bdr())
-            && Metric07.Contains(level.bcx.Count) && Metric08.Contains(level.bdm()) && Metric09.Contains(level.bdn())
-            && Metric10.Contains(level.bdv()) && Metric11.Contains(level.bdo())
+            && DurationRange.Contains(level.BestTimes.SingleTotal()) && ValueRange.Contains(level.BestTimes.MultiTotal())
+            && Metric01.Contains(level.PolygonCount()) && Metric02.Contains(level.VertexCount()) && Metric03.Contains(level.GrassCount())
+            && Metric04.Contains(level.GrassVertexCount()) && Metric05.Contains(level.GroundCount()) && Metric06.Contains(level.GroundVertexCount())
+            && Metric07.Contains(level.Pictures.Count) && Metric08.Contains(level.ObjectCount()) && Metric09.Contains(level.KillerCount())
+            && Metric10.Contains(level.FlowerCount()) && Metric11.Contains(level.AppleCount())
             && MetricsByMode.All(kind => kind.Value.Contains(level.Replay.Count(item => item.Writer == LayerMode.Apple && item.Mode == kind.Key)));
     }
 }

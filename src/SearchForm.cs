@@ -234,7 +234,7 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
             FileInfoItem replay;
             try {
                 replay = FileInfoItem.FromFile(replays[i]);
-            } catch(Exception e) when(e is fv || e is IOException || e is UnauthorizedAccessException) {
+            } catch(Exception e) when(e is ReplayReadException || e is IOException || e is UnauthorizedAccessException) {
                 continue;
             }
             string level = replay.FileName.ToLowerInvariant();

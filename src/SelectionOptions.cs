@@ -12,7 +12,7 @@ internal sealed record SelectionOptions
         this.path = path;
     }
 
-    internal string wa() => path;
+    internal string GetPath() => path;
 
     internal string GetFullPath() => System.IO.Path.GetFullPath(path);
 }

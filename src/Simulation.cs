@@ -140,7 +140,7 @@ internal sealed partial class Simulation : IDisposable
   {
     _items = groups.SelectMany((group, index) => group.GetValue().Blocks.Select(body => new ItemData(body))
       .Select(track => new WeightedValue<ItemData>(track, track.GetDuration(), index))).ToList();
-    _models = groups.Select(group => new ItemModel(Path.GetFileName(group.GetAddress().wa()), Formatter.ot(group.GetValue().MaxDuration, 3))).ToList();
+    _models = groups.Select(group => new ItemModel(Path.GetFileName(group.GetAddress().GetPath()), Formatter.FormatTime(group.GetValue().MaxDuration, 3))).ToList();
     _startTime = 0;
     Canvas = level;
     _renderer.Apply(level);

@@ -51,16 +51,16 @@ internal sealed partial class ResultsForm : FormBase
         bjf();
         entry = source;
         // With no options the title uses the plain text. Otherwise the title text is followed by
-        // options.wa().
+        // options.GetPath().
         if (options != null)
         {
-            base.Text = Strings.pv(1873295781) + options.wa();
+            base.Text = Strings.pv(1873295781) + options.GetPath();
         }
         else
         {
             base.Text = Strings.pv(1873295823);
         }
-        SummaryBox.Text = Strings.pv(1873295852) + entry.bdp() + Strings.pv(1873295869) + entry.bdx() + Strings.pv(1873295368) + entry.bds() + Strings.pv(1873295378) + entry.bdt() + Strings.pv(1873295412) + entry.bdq() + Strings.pv(1873295453) + entry.bdr() + Strings.pv(1873295462) + entry.bcx.Count + Strings.pv(1873295472) + entry.bdm() + Strings.pv(1873295489) + entry.bdo() + Strings.pv(1873295507) + entry.bdn() + Strings.pv(1873295549) + entry.bdv() + Strings.pv(1873295560) + entry.egp() + Strings.pv(1873295579) + entry.efn().ToString(Strings.pv(1873284974)) + Strings.pv(1873295595) + entry.efy().ToString(Strings.pv(1873284974));
+        SummaryBox.Text = Strings.pv(1873295852) + entry.PolygonCount() + Strings.pv(1873295869) + entry.VertexCount() + Strings.pv(1873295368) + entry.GrassCount() + Strings.pv(1873295378) + entry.GrassVertexCount() + Strings.pv(1873295412) + entry.GroundCount() + Strings.pv(1873295453) + entry.GroundVertexCount() + Strings.pv(1873295462) + entry.Pictures.Count + Strings.pv(1873295472) + entry.ObjectCount() + Strings.pv(1873295489) + entry.AppleCount() + Strings.pv(1873295507) + entry.KillerCount() + Strings.pv(1873295549) + entry.FlowerCount() + Strings.pv(1873295560) + entry.StartCount() + Strings.pv(1873295579) + entry.Width().ToString(Strings.pv(1873284974)) + Strings.pv(1873295595) + entry.Height().ToString(Strings.pv(1873284974));
         firstTimesBox.Text = string.Empty;
         // The loop runs for i from 0 to 9, giving ten rows numbered 1 to 10. The prefix is added
         // only before rows 1 to 9, and row 10 gets none.
@@ -70,23 +70,23 @@ internal sealed partial class ResultsForm : FormBase
             {
                 firstTimesBox.Text += Strings.pv(1873295604);
             }
-            firstTimesBox.Text = firstTimesBox.Text + (i + 1) + Strings.pv(1873281123) + entry.bdb.cxp(i) + Strings.pv(1873297164);
+            firstTimesBox.Text = firstTimesBox.Text + (i + 1) + Strings.pv(1873281123) + entry.BestTimes.SingleRow(i) + Strings.pv(1873297164);
         }
-        // The total is formatted with 3 as the second argument to Formatter.ot, after the ten
+        // The total is formatted with 3 as the second argument to Formatter.FormatTime, after the ten
         // rows.
-        firstTimesBox.Text += Strings.pv(1873297157) + Formatter.ot(entry.bdb.elf(), 3);
+        firstTimesBox.Text += Strings.pv(1873297157) + Formatter.FormatTime(entry.BestTimes.SingleTotal(), 3);
         secondTimesBox.Text = string.Empty;
-        // This builds the same ten-row layout as the first table, using cxo and eld in place of
-        // cxp and elf.
+        // This builds the same ten-row layout as the first table, using MultiRow and MultiTotal in place of
+        // SingleRow and SingleTotal.
         for (int j = 0; j <= 9; j++)
         {
             if (j < 9)
             {
                 secondTimesBox.Text += Strings.pv(1873295604);
             }
-            secondTimesBox.Text = secondTimesBox.Text + (j + 1) + Strings.pv(1873281123) + entry.bdb.cxo(j) + Strings.pv(1873297164);
+            secondTimesBox.Text = secondTimesBox.Text + (j + 1) + Strings.pv(1873281123) + entry.BestTimes.MultiRow(j) + Strings.pv(1873297164);
         }
-        secondTimesBox.Text += Strings.pv(1873297157) + Formatter.ot(entry.bdb.eld(), 3);
+        secondTimesBox.Text += Strings.pv(1873297157) + Formatter.FormatTime(entry.BestTimes.MultiTotal(), 3);
     }
 
     protected override void Dispose(bool disposing)
@@ -275,7 +275,7 @@ internal sealed partial class ReportBuilder : IDisposable
 
     private readonly Dictionary<string, PageLabel> Records = new Dictionary<string, PageLabel>();
 
-    public static readonly HashSet<string> ExcludedNames = new HashSet<string>(Enumerable.Range(0, 19).SelectMany<int, string>(bmc));
+    public static readonly HashSet<string> ExcludedNames = new HashSet<string>(Enumerable.Range(0, 19).SelectMany<int, string>(StatusLines));
 
     internal ReportBuilder(string path)
     {
@@ -288,7 +288,7 @@ internal sealed partial class ReportBuilder : IDisposable
             BinaryReader reader = new BinaryReader(fileStream, Encoding.ASCII);
             // Only the first five header bytes are compared; any other file is rejected before the
             // counts are read.
-            if (BinaryHelpers.oe(reader, 5) != Strings.pv(1873303228))
+            if (BinaryHelpers.ReadText(reader, 5) != Strings.pv(1873303228))
             {
                 throw new Exception(Strings.pv(1873303216) + path + Strings.pv(1873303260));
             }
@@ -306,7 +306,7 @@ internal sealed partial class ReportBuilder : IDisposable
             // entries each, in this order.
             for (int i = 0; i < recordCount; i++)
             {
-                names.Add(BinaryHelpers.od(reader, 10));
+                names.Add(BinaryHelpers.ReadName(reader, 10));
             }
             for (int i = 0; i < recordCount; i++)
             {
@@ -333,7 +333,7 @@ internal sealed partial class ReportBuilder : IDisposable
             }
             for (int i = 0; i < imageCount; i++)
             {
-                string text = Path.GetFileNameWithoutExtension(BinaryHelpers.od(reader, 12)).ToLower();
+                string text = Path.GetFileNameWithoutExtension(BinaryHelpers.ReadName(reader, 12)).ToLower();
                 // An image with no record gets defaults: mass 500 and a top-left transparency
                 // anchor. The one special name is also made a texture on layer 1, and every other
                 // name gets layer 0.
@@ -345,12 +345,12 @@ internal sealed partial class ReportBuilder : IDisposable
                 ColorKey accStats = new ColorKey(text, effect, surface, mass);
                 if (Records.TryGetValue(text, out var value))
                 {
-                    accStats = value.adp();
+                    accStats = value.Key();
                     // Names in ExcludedNames take their stats from the record but keep the
                     // top-left anchor.
-                    if (!ExcludedNames.Contains(value.ecb()))
+                    if (!ExcludedNames.Contains(value.Name()))
                     {
-                        tex = value.eby();
+                        tex = value.Anchor();
                     }
                 }
                 // These three ints come before each bitmap and are skipped, so the bitmap reader
@@ -358,11 +358,11 @@ internal sealed partial class ReportBuilder : IDisposable
                 reader.ReadInt32();
                 reader.ReadInt32();
                 reader.ReadInt32();
-                Bitmap image = new BitmapLoader(fileStream).emd();
+                Bitmap image = new BitmapLoader(fileStream).ToBitmap();
                 // Textures keep every pixel. Other images make one colour transparent: the corner
                 // pixel that the anchor names, pure black for Palette0, or nothing for
                 // NotTransparent. Any other anchor value falls to the top-left pixel.
-                if (accStats.eff() != TextureKind.Texture)
+                if (accStats.Kind != TextureKind.Texture)
                 {
                     switch (tex)
                     {
@@ -387,7 +387,7 @@ internal sealed partial class ReportBuilder : IDisposable
                 }
                 // Images are keyed by the stat key, not the file name. If two images share a key,
                 // the later one replaces the earlier in the dictionary.
-                Images[accStats.bao()] = new ImageCacheKey(accStats, image);
+                Images[accStats.Name] = new ImageCacheKey(accStats, image);
             }
         }
         finally
@@ -404,7 +404,7 @@ internal sealed partial class ReportBuilder : IDisposable
         // Every bitmap loaded into Images is disposed here, so none may be used after Dispose.
         foreach (ImageCacheKey value in Images.Values)
         {
-            value.eip().Dispose();
+            value.GetBitmap().Dispose();
         }
     }
 }
@@ -448,22 +448,22 @@ internal sealed partial class PalettePicker : FormBase
         bne();
         // One file is kept per group, in group order, so index i in files, FileList and selections
         // all refer to the same group.
-        files = groups.Select((HashGroup<FileInfoItem> o) => o.cyj()).ToList();
+        files = groups.Select((HashGroup<FileInfoItem> o) => o.GetValue()).ToList();
         InfoLabel.Text = Strings.pv(1873308814);
-        // The info text is taken from the first group only, so groups must not be empty. When ug
-        // is set, ub must be at least 8 characters long, because the two characters at offset 6
+        // The info text is taken from the first group only, so groups must not be empty. When IsSpecial
+        // is set, FileName must be at least 8 characters long, because the two characters at offset 6
         // are taken.
-        if (groups[0].cyl().ug)
+        if (groups[0].GetValue().IsSpecial)
         {
-            InfoLabel.Text = InfoLabel.Text + Strings.pv(1873308828) + groups[0].cyl().ub.Substring(6, 2);
+            InfoLabel.Text = InfoLabel.Text + Strings.pv(1873308828) + groups[0].GetValue().FileName.Substring(6, 2);
         }
         else
         {
-            InfoLabel.Text += groups[0].cyl().ub;
+            InfoLabel.Text += groups[0].GetValue().FileName;
         }
         foreach (HashGroup<FileInfoItem> item in groups)
         {
-            FileList.Items.Add(Path.GetFileName(item.cyj().wa()));
+            FileList.Items.Add(Path.GetFileName(item.GetValue().GetPath()));
         }
         // selections gets one entry per group, and each entry starts as an empty array rather than
         // null.
@@ -485,7 +485,7 @@ internal sealed partial class PalettePicker : FormBase
         PartList.Items.Clear();
         for (int i = 0; i < files[FileList.SelectedIndex].Blocks.Count; i++)
         {
-            PartList.Items.Add(Formatter.ot(files[FileList.SelectedIndex].Blocks[i].acj, 3), picked.Contains(i));
+            PartList.Items.Add(Formatter.FormatTime(files[FileList.SelectedIndex].Blocks[i].Time, 3), picked.Contains(i));
         }
         // Filling the list may raise ItemCheck; the picks stay as they were.
         selections[FileList.SelectedIndex] = picked;

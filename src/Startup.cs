@@ -26,7 +26,7 @@ internal static partial class Startup
             {
                 replay = FileInfoItem.FromFile(args[0]);
             }
-            catch (fv)
+            catch (ReplayReadException)
             {
             }
             if (replay != null)

@@ -193,8 +193,8 @@ public sealed class EditorTests : System.IDisposable
                 dialog.Close();
             });
             form.commandItem5.PerformClick();
-            Assert.Contains(texts, text => text.Contains(FormatTests.Level(1).bdb.cxp(0)));
-            Assert.Contains(texts, text => text.Contains(FormatTests.Level(1).bdb.cxo(0)));
+            Assert.Contains(texts, text => text.Contains(FormatTests.Level(1).BestTimes.SingleRow(0)));
+            Assert.Contains(texts, text => text.Contains(FormatTests.Level(1).BestTimes.MultiRow(0)));
             form.Close();
         });
     }

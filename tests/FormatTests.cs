@@ -19,15 +19,15 @@ public sealed class FormatTests : IDisposable
         entry.Replay.Add(new ChartItem(new Bounds(1, 2), LayerMode.Start, MatchKind.Exact));
         entry.Replay.Add(new ChartItem(new Bounds(3, 4), LayerMode.Apple, MatchKind.EndsWith, 9));
         entry.Replay.Add(new ChartItem(new Bounds(8, 4), LayerMode.Flower, MatchKind.Exact));
-        entry.bcx.Add(new KeyedValue.Segment(LayerKind.Sky, 600, new Bounds(5, 5), new ImageCacheKey(new ColorKey("tree", TextureKind.Picture, LayerKind.Sky, 600), null)));
-        entry.bdb.Single.Count = 2;
-        entry.bdb.Single.Times[0] = 6250;
-        entry.bdb.Single.Times[1] = 7000;
-        entry.bdb.Single.First[0] = "Ann";
-        entry.bdb.Multi.Count = 1;
-        entry.bdb.Multi.Times[0] = 4321;
-        entry.bdb.Multi.First[0] = "Bo";
-        entry.bdb.Multi.Second[0] = "Cy";
+        entry.Pictures.Add(new KeyedValue.Segment(LayerKind.Sky, 600, new Bounds(5, 5), new ImageCacheKey(new ColorKey("tree", TextureKind.Picture, LayerKind.Sky, 600), null)));
+        entry.BestTimes.Single.Count = 2;
+        entry.BestTimes.Single.Times[0] = 6250;
+        entry.BestTimes.Single.Times[1] = 7000;
+        entry.BestTimes.Single.First[0] = "Ann";
+        entry.BestTimes.Multi.Count = 1;
+        entry.BestTimes.Multi.Times[0] = 4321;
+        entry.BestTimes.Multi.First[0] = "Bo";
+        entry.BestTimes.Multi.Second[0] = "Cy";
         entry.UpdateBounds();
         return entry;
     }
@@ -49,7 +49,7 @@ public sealed class FormatTests : IDisposable
         palette[8] = 255;
         w.Write(palette);
         stream.Position = 0;
-        using (var bitmap = new BitmapLoader(stream).emd())
+        using (var bitmap = new BitmapLoader(stream).ToBitmap())
         {
             Assert.Equal(new Size(3, 2), bitmap.Size);
             Assert.Equal(new[] { Color.Red, Color.Red, Color.Red, Color.Black, Color.Blue, Color.Red }.Select(c => c.ToArgb()),
@@ -76,11 +76,11 @@ public sealed class FormatTests : IDisposable
         Assert.Equal(new[] { false, true }, entry.Level.Select(r => r.Grass));
         Assert.Equal(new[] { (new Bounds(1, 2), LayerMode.Start, MatchKind.Exact, 1), (new Bounds(3, 4), LayerMode.Apple, MatchKind.EndsWith, 9), (new Bounds(8, 4), LayerMode.Flower, MatchKind.Exact, 1) },
             entry.Replay.Select(o => (o.__nefcd70ff47e63c493026cd62(), o.Writer, o.Mode, o.CompressionLevel)));
-        Assert.Equal(new KeyedValue.Segment(LayerKind.Sky, 600, new Bounds(5, 5), new ImageCacheKey(new ColorKey("tree", TextureKind.Picture, LayerKind.Sky, 600), null)), entry.bcx.Single());
-        Assert.Equal(new[] { Level(7).bdb.cxp(0), Level(7).bdb.cxp(1), "" }, new[] { entry.bdb.cxp(0), entry.bdb.cxp(1), entry.bdb.cxp(2) });
-        Assert.Equal(Level(7).bdb.cxo(0), entry.bdb.cxo(0));
-        Assert.Equal(132.5, entry.bdb.elf(), 6);
-        Assert.Equal(new[] { 10d, 5d }, new[] { entry.efn(), entry.efy() });
+        Assert.Equal(new KeyedValue.Segment(LayerKind.Sky, 600, new Bounds(5, 5), new ImageCacheKey(new ColorKey("tree", TextureKind.Picture, LayerKind.Sky, 600), null)), entry.Pictures.Single());
+        Assert.Equal(new[] { Level(7).BestTimes.SingleRow(0), Level(7).BestTimes.SingleRow(1), "" }, new[] { entry.BestTimes.SingleRow(0), entry.BestTimes.SingleRow(1), entry.BestTimes.SingleRow(2) });
+        Assert.Equal(Level(7).BestTimes.MultiRow(0), entry.BestTimes.MultiRow(0));
+        Assert.Equal(132.5, entry.BestTimes.SingleTotal(), 6);
+        Assert.Equal(new[] { 10d, 5d }, new[] { entry.Width(), entry.Height() });
 
         byte[] bytes = File.ReadAllBytes(path);
         Assert.Equal(49, bytes[3]);
@@ -144,22 +144,22 @@ public sealed class FormatTests : IDisposable
         File.WriteAllBytes(LevelPath("SHORT"), new byte[5]);
 
         var single = FileInfoItem.FromFile(Replay("lvtest", 42, false));
-        Assert.Equal("lvtest" + Path.GetExtension(Strings.Get(1873284976)), single.ub);
+        Assert.Equal("lvtest" + Path.GetExtension(Strings.Get(1873284976)), single.FileName);
         Assert.Equal(LevelPath("LVTEST"), single.FoundPath);
         Assert.Equal(new object[] { false, false, 2d, true }, new object[] { single.IsMismatch, single.HasRange, single.MaxDuration, single.Exists() });
         var multi = FileInfoItem.FromFile(Replay("lvtest", 42, true));
         Assert.Equal(new object[] { true, new Direction(10).ToSeconds() }, new object[] { multi.HasRange, multi.MaxDuration });
-        Assert.Equal("0:22.894", Formatter.ot(multi.MaxDuration, 3));
+        Assert.Equal("0:22.894", Formatter.FormatTime(multi.MaxDuration, 3));
 
         Assert.True(FileInfoItem.FromFile(Replay("lvtest", 43, false)).IsMismatch);
         var missing = FileInfoItem.FromFile(Replay("nolevel", 42, false));
         Assert.Equal(new object[] { null, false }, new object[] { missing.FoundPath, missing.Exists() });
-        Assert.Throws<fv>(() => FileInfoItem.FromFile(Replay("short", 42, false)));
+        Assert.Throws<ReplayReadException>(() => FileInfoItem.FromFile(Replay("short", 42, false)));
         string cut = Replay("lvtest", 42, false);
         File.WriteAllBytes(cut, File.ReadAllBytes(cut).Take(100).ToArray());
-        Assert.Throws<fv>(() => FileInfoItem.FromFile(cut));
+        Assert.Throws<ReplayReadException>(() => FileInfoItem.FromFile(cut));
         File.WriteAllBytes(cut, new byte[8]);
-        Assert.Throws<fv>(() => FileInfoItem.FromFile(cut));
+        Assert.Throws<ReplayReadException>(() => FileInfoItem.FromFile(cut));
     }
 
     [Fact]
@@ -171,8 +171,8 @@ public sealed class FormatTests : IDisposable
             Assert.EndsWith("a.lev", form.Text);
             Assert.StartsWith(Strings.pv(1873295852) + "2" + Strings.pv(1873295869) + "7" + Strings.pv(1873295368) + "1", form.SummaryBox.Text);
             var boxes = form.Controls.OfType<TextBox>().Select(box => box.Text).ToList();
-            Assert.Contains(boxes, text => text.Contains(entry.bdb.cxp(1)) && text.EndsWith(Formatter.ot(132.5, 3)));
-            Assert.Contains(boxes, text => text.Contains(entry.bdb.cxo(0)) && text.EndsWith(Formatter.ot(43.21, 3)));
+            Assert.Contains(boxes, text => text.Contains(entry.BestTimes.SingleRow(1)) && text.EndsWith(Formatter.FormatTime(132.5, 3)));
+            Assert.Contains(boxes, text => text.Contains(entry.BestTimes.MultiRow(0)) && text.EndsWith(Formatter.FormatTime(43.21, 3)));
         }
     }
 }

@@ -58,17 +58,17 @@ public sealed class ViewerTests
             string[] replays = TwoReplaysOfOneLevel(formats);
             var form = Opened(replays);
             Assert.Equal(replays.Select(Path.GetFileName), form.selectionListBox.Items.Cast<string>());
-            Assert.Equal(new[] { Formatter.ot(2, 3), Formatter.ot(2, 3) }, form.resultsListView.Items.Cast<ListViewItem>().Select(row => row.SubItems[1].Text));
+            Assert.Equal(new[] { Formatter.FormatTime(2, 3), Formatter.FormatTime(2, 3) }, form.resultsListView.Items.Cast<ListViewItem>().Select(row => row.SubItems[1].Text));
             Assert.Equal("", form.hintLabel.Text);
             Assert.Equal(0, form.selectionListBox.SelectedIndex);
 
             Play(form);
-            PumpUntil(() => form.progressBar.Value > 0 && form.statusLabel.Text != Formatter.ot(0, 2));
+            PumpUntil(() => form.progressBar.Value > 0 && form.statusLabel.Text != Formatter.FormatTime(0, 2));
             Assert.True(form.stopButton.Enabled);
             PumpUntil(() => form.startButton.Enabled);
             Assert.False(form.stopButton.Enabled);
             Assert.Equal(form.progressBar.Maximum, form.progressBar.Value);
-            Assert.Equal(Formatter.ot(2, 2), form.statusLabel.Text);
+            Assert.Equal(Formatter.FormatTime(2, 2), form.statusLabel.Text);
             form.Close();
         });
     }
@@ -82,7 +82,7 @@ public sealed class ViewerTests
             Play(form);
             Scroll(form, 500);
             PumpUntil(() => form.startButton.Enabled);
-            Assert.Equal(Formatter.ot(1, 2), form.statusLabel.Text);
+            Assert.Equal(Formatter.FormatTime(1, 2), form.statusLabel.Text);
             Assert.Equal(500, form.progressBar.Value);
 
             Play(form);
@@ -119,10 +119,10 @@ public sealed class ViewerTests
             var form = Opened(formats.Replay("nolevel", 42, true));
             Assert.Equal(Strings.Get(1873307157), form.hintLabel.Text);
             Scroll(form, form.progressBar.Maximum);
-            PumpUntil(() => form.statusLabel.Text == Formatter.ot(3, 2));
+            PumpUntil(() => form.statusLabel.Text == Formatter.FormatTime(3, 2));
             Play(form);
             PumpUntil(() => form.startButton.Enabled);
-            Assert.Equal(Formatter.ot(3, 2), form.statusLabel.Text);
+            Assert.Equal(Formatter.FormatTime(3, 2), form.statusLabel.Text);
             form.Close();
         });
     }
