@@ -1,6 +1,6 @@
 internal sealed partial class AboutForm
 {
-    private void rm()
+    private void InitializeComponent()
     {
         dateLabel = new Label();
         creditsLink = new LinkLabel();

@@ -26,8 +26,8 @@ internal sealed partial class AboutForm : FormBase
 
     public AboutForm()
     {
-        // rm runs before the label and link setup below.
-        rm();
+        // InitializeComponent runs before the label and link setup below.
+        InitializeComponent();
         // Date text is a stored prefix followed by AppState.cutoffDate in a stored pattern.
         dateLabel.Text = Strings.pv(1873283727) + AppState.cutoffDate.ToString(Strings.pv(1873283743));
         // Link takes start and length, so this covers characters 0 to 6 and the next covers 9 to

@@ -62,4 +62,4 @@ internal enum ShapeMode { Auto }
 internal enum PlaybackStatus { Idle, Running }
 internal enum PlaybackState { Playing, Paused }
 internal enum SimulationMode { Default }
-internal enum bi { Default }
+internal enum ZoomMode { Default }

@@ -208,7 +208,7 @@ internal sealed partial class DuplicateFileForm
 
     private FilterControl btn_selectAll;
 
-    private System.Windows.Forms.ToolTip tt;
+    private System.Windows.Forms.ToolTip toolTip;
 
     private System.Windows.Forms.TableLayoutPanel tlp_mainSearch;
 

@@ -12,7 +12,7 @@ internal sealed partial class FilterControl : System.Windows.Forms.UserControl
 
     public FilterControl()
     {
-        dzz();
+        InitializeComponent();
     }
 
     /// <summary>
@@ -23,7 +23,7 @@ internal sealed partial class FilterControl : System.Windows.Forms.UserControl
     /// <summary>
     /// The three options in a row; the last, "either", is checked at first.
     /// </summary>
-    private void dzz()
+    private void InitializeComponent()
     {
         optionsPanel = new System.Windows.Forms.FlowLayoutPanel { Dock = System.Windows.Forms.DockStyle.Fill };
         firstOption = new System.Windows.Forms.RadioButton { AutoSize = true, Text = "Yes" };

@@ -4,7 +4,7 @@ internal class FormBase : System.Windows.Forms.Form
     {
         // The base constructor runs first, so every derived form has this icon before its own
         // constructor body.
-        this.Icon = ks.ejt();
+        this.Icon = AppIcon.Get();
     }
 
     /// <summary>
@@ -26,9 +26,9 @@ internal class FormBase : System.Windows.Forms.Form
 /// <summary>
 /// The program's shared icon.
 /// </summary>
-internal static class ks
+internal static class AppIcon
 {
     private static Icon icon;
 
-    internal static Icon ejt() => icon ??= SystemIcons.Application;
+    internal static Icon Get() => icon ??= SystemIcons.Application;
 }

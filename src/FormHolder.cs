@@ -19,7 +19,7 @@ internal sealed class FormHolder<T> where T : Form, new()
     public T GetOrCreate()
     {
         if (Instance == null)
-            (form = new T()).Load += (sender, e) => Startup.bip().cmj((Form)sender);
+            (form = new T()).Load += (sender, e) => Startup.Windows().Register((Form)sender);
         return form;
     }
 }

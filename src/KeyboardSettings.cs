@@ -2,7 +2,7 @@ internal sealed partial class KeyboardSettings
 {
     private SimulationMode firstValue;
 
-    private bi secondValue;
+    private ZoomMode secondValue;
 
     private bool firstFlag;
 
@@ -71,7 +71,7 @@ internal sealed partial class KeyboardSettings
 
     public SimulationMode dsf { get => firstValue; set => firstValue = value; }
 
-    public bi dsg { get => secondValue; set => secondValue = value; }
+    public ZoomMode dsg { get => secondValue; set => secondValue = value; }
 
     public bool dsh { get => firstFlag; set => firstFlag = value; }
 
@@ -103,7 +103,7 @@ internal sealed partial class KeyboardSettings
 
     public SimulationMode Mode => dsf;
 
-    public bi ZoomMode => dsg;
+    public ZoomMode ZoomMode => dsg;
 
     public bool HideToolbars => dsh;
 

@@ -1,6 +1,6 @@
 internal sealed partial class ListDialog
 {
-    private void wq()
+    private void InitializeComponent()
     {
         itemsListBox = new ListBox();
         closeButton = new Button();

@@ -10,8 +10,8 @@ internal sealed partial class ListDialog : FormBase
 
     internal ListDialog(System.Collections.Generic.IEnumerable<string> items)
     {
-        // wq runs before items are added to itemsListBox.
-        wq();
+        // InitializeComponent runs before items are added to itemsListBox.
+        InitializeComponent();
         // Items are added in enumeration order with duplicates kept. A null item makes Items.Add
         // throw.
         foreach (string item in items)

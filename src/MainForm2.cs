@@ -102,18 +102,16 @@ internal sealed partial class MainForm2 : FormBase {
     /// <summary>
     /// Completes only when Tcs is set, so callers wait here until configuration is signalled.
     /// </summary>
-    private async Task VNW_StartConfiguration()
+    private async Task WaitUntilConfigured()
     {
         await Tcs.Task;
     }
 
-    internal Task bqg() => VNW_StartConfiguration();
+    internal Task PrepareAsync() => WaitUntilConfigured();
 
-    internal Task PrepareAsync() => VNW_StartConfiguration();
+    internal Task InitializeAsync() => WaitUntilConfigured();
 
-    internal Task InitializeAsync() => VNW_StartConfiguration();
-
-    internal void bqg(HashGroup<FileInfoItem> pages) => LoadGroups(new List<HashGroup<FileInfoItem>> { pages });
+    internal void Open(HashGroup<FileInfoItem> pages) => LoadGroups(new List<HashGroup<FileInfoItem>> { pages });
 
     internal void Open(List<HashGroup<FileInfoItem>> groups) => LoadGroups(groups);
 

@@ -2,7 +2,7 @@ using System.Windows.Forms;
 
 internal sealed partial class PalettePicker
 {
-    private void bne()
+    private void InitializeComponent()
     {
         FileList = new ListBox { Dock = DockStyle.Left };
         InfoLabel = new Label { Dock = DockStyle.Top, AutoSize = true };

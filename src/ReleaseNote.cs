@@ -2,7 +2,7 @@ internal sealed partial class ReleaseNote
 {
     private string text;
 
-    private System.Collections.Generic.List<jw> changes;
+    private System.Collections.Generic.List<ReleaseChange> changes;
 
     public ReleaseNote()
     {
@@ -15,7 +15,7 @@ internal sealed partial class ReleaseNote
 
     public string Text { get => text; set => text = value; }
 
-    public System.Collections.Generic.List<jw> Changes { get => changes; set => changes = value; }
+    public System.Collections.Generic.List<ReleaseChange> Changes { get => changes; set => changes = value; }
 
     public string Link
     {
@@ -39,7 +39,7 @@ internal sealed partial class ReleaseNote
 /// <summary>
 /// One change listed in a release note.
 /// </summary>
-internal sealed class jw
+internal sealed class ReleaseChange
 {
     public string Text { get; set; }
 }

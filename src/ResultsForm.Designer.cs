@@ -1,6 +1,6 @@
 internal sealed partial class ResultsForm
 {
-    private void bjf()
+    private void InitializeComponent()
     {
         SummaryBox = new TextBox();
         FirstLabel = new Label();

@@ -2,7 +2,7 @@ internal sealed partial class ShortcutMenuItem : System.Windows.Forms.ToolStripM
 {
     private string shortcutText = string.Empty;
 
-    public string dsy { get => shortcutText; set => shortcutText = value; }
+    public string ShortcutText { get => shortcutText; set => shortcutText = value; }
 
     public ShortcutMenuItem()
     {
@@ -23,7 +23,7 @@ internal sealed partial class ShortcutMenuItem : System.Windows.Forms.ToolStripM
             bool rightToLeft = this.RightToLeft == System.Windows.Forms.RightToLeft.Yes;
             System.Drawing.Color color = System.Drawing.SystemColors.MenuText;
             // Where the runtime has no such member (Mono), the item paints as a plain item.
-            if (!(md.czc(md.czc((object)this, Strings.pv(1873315307)), Strings.pv(1873315312)) is System.Drawing.Rectangle textRectangle))
+            if (!(ReflectionHelper.GetMember(ReflectionHelper.GetMember((object)this, Strings.pv(1873315307)), Strings.pv(1873315312)) is System.Drawing.Rectangle textRectangle))
             {
                 return;
             }
@@ -39,7 +39,7 @@ internal sealed partial class ShortcutMenuItem : System.Windows.Forms.ToolStripM
                 }
                 if (flag)
                 {
-                    renderer.DrawItemText(new System.Windows.Forms.ToolStripItemTextRenderEventArgs(graphics, this, this.dsy, textRectangle, color, this.Font, rightToLeft ? System.Drawing.ContentAlignment.MiddleLeft : System.Drawing.ContentAlignment.MiddleRight));
+                    renderer.DrawItemText(new System.Windows.Forms.ToolStripItemTextRenderEventArgs(graphics, this, this.ShortcutText, textRectangle, color, this.Font, rightToLeft ? System.Drawing.ContentAlignment.MiddleLeft : System.Drawing.ContentAlignment.MiddleRight));
                 }
             }
         }
@@ -49,9 +49,9 @@ internal sealed partial class ShortcutMenuItem : System.Windows.Forms.ToolStripM
 /// <summary>
 /// Reads a member of any visibility by name; null when there is none.
 /// </summary>
-internal static class md
+internal static class ReflectionHelper
 {
-    internal static object czc(object target, string member)
+    internal static object GetMember(object target, string member)
     {
         return target?.GetType().GetProperty(member, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)?.GetValue(target);
     }

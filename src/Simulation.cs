@@ -124,7 +124,7 @@ internal sealed partial class Simulation : IDisposable
 
   public Entry Scene => Canvas;
 
-  public GlRenderer eke() => _renderer;
+  public GlRenderer GetRenderer() => _renderer;
 
   public bool IsRunning() => _running;
 
@@ -237,6 +237,6 @@ internal sealed partial class Simulation : IDisposable
   public void Dispose()
   {
     _refreshTimer.Dispose();
-    eke().Dispose();
+    GetRenderer().Dispose();
   }
 }

@@ -22,9 +22,9 @@ internal static partial class Startup
     {
         MainForm2 form = new MainForm2();
         form.Show();
-        await form.bqg();
-        form.bqg(pages);
-        bip().cmj(form);
+        await form.PrepareAsync();
+        form.Open(pages);
+        Windows().Register(form);
     }
 }
 
@@ -48,7 +48,7 @@ internal sealed partial class ResultsForm : FormBase
 
     internal ResultsForm(Entry source, SelectionOptions options)
     {
-        bjf();
+        InitializeComponent();
         entry = source;
         // With no options the title uses the plain text. Otherwise the title text is followed by
         // options.GetPath().
@@ -445,7 +445,7 @@ internal sealed partial class PalettePicker : FormBase
 
     internal PalettePicker(List<HashGroup<FileInfoItem>> groups)
     {
-        bne();
+        InitializeComponent();
         // One file is kept per group, in group order, so index i in files, FileList and selections
         // all refer to the same group.
         files = groups.Select((HashGroup<FileInfoItem> o) => o.GetValue()).ToList();

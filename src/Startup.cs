@@ -39,17 +39,17 @@ internal static partial class Startup
             }
         }
         UpdateChecker.CheckForUpdates();
-        Application.Run(bip());
+        Application.Run(Windows());
         Task.Run(() => AppState.session.SaveAsync()).Wait();
     }
 
     internal static void ShowWindow(Form form)
     {
         form.Show();
-        bip().cmj(form);
+        Windows().Register(form);
     }
 
-    internal static WindowContext bip() => context ??= new WindowContext();
+    internal static WindowContext Windows() => context ??= new WindowContext();
 }
 
 /// <summary>
@@ -59,7 +59,7 @@ internal sealed class WindowContext : ApplicationContext
 {
     private int openWindows;
 
-    internal void cmj(Form form)
+    internal void Register(Form form)
     {
         openWindows++;
         form.FormClosed += (sender, e) =>

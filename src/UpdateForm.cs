@@ -16,6 +16,6 @@ internal sealed partial class UpdateForm : FormBase
         dateLabel.Text = note.Date.ToShortDateString();
         releaseLink.Text = note.Link;
         releaseLink.LinkClicked += (sender, e) => OpenLink(note.Link);
-        changesBox.Lines = (note.Changes ?? new List<jw>()).Select(change => change.Text).Prepend(note.Text).ToArray();
+        changesBox.Lines = (note.Changes ?? new List<ReleaseChange>()).Select(change => change.Text).Prepend(note.Text).ToArray();
     }
 }

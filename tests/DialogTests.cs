@@ -108,7 +108,7 @@ public class DialogTests
         EditorStartTests.OnUiThread(() =>
         {
             // The date pattern is a placeholder of digits: the text that matches it reads as today.
-            var note = new ReleaseNote { dsw = Strings.pv(1873320270), Text = "Release", Changes = new List<jw> { new jw { Text = "Faster replays" } } };
+            var note = new ReleaseNote { dsw = Strings.pv(1873320270), Text = "Release", Changes = new List<ReleaseChange> { new ReleaseChange { Text = "Faster replays" } } };
             Assert.True(note.Date > AppState.cutoffDate);
             using (var form = new UpdateForm(note))
             {
@@ -145,7 +145,7 @@ public class DialogTests
             System.Exception failure = null;
             ThreadExceptionEventHandler record = (sender, e) => failure = e.Exception;
             Application.ThreadException += record;
-            var item = new ShortcutMenuItem { Text = "Open", dsy = "Ctrl+O" };
+            var item = new ShortcutMenuItem { Text = "Open", ShortcutText = "Ctrl+O" };
             bool painted = false;
             item.Paint += (sender, e) => painted = true;
             using (var form = new Form())

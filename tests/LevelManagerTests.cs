@@ -132,7 +132,7 @@ public sealed class LevelManagerTests : IDisposable
         WithForm(form =>
         {
             // With nothing selected, or a level without replays, no viewer shows or keeps the program running.
-            int OpenWindows() => (int)typeof(WindowContext).GetField("openWindows", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Startup.bip());
+            int OpenWindows() => (int)typeof(WindowContext).GetField("openWindows", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Startup.Windows());
             int open = OpenWindows();
             Field<ToolStripMenuItem>(form, "resultsMenuItem2").PerformClick();
             Search(form);
