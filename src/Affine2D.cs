@@ -10,13 +10,13 @@ internal partial struct Affine2D
     private double offsetX;
     private double offsetY;
     /// <summary>
-    /// Shared instance, built once by the static constructor from os.
+    /// Shared instance, built once by the static constructor from Identity.
     /// </summary>
     private static readonly Affine2D defaultTransform;
 
     static Affine2D()
     {
-        defaultTransform = os();
+        defaultTransform = Identity();
     }
 
     private Affine2D(double m11, double m12, double m21, double m22, double offsetX, double offsetY)
@@ -29,12 +29,12 @@ internal partial struct Affine2D
         this.offsetY = offsetY;
     }
 
-    internal static Affine2D os() => new Affine2D(1d, 0d, 0d, 1d, 0d, 0d);
+    internal static Affine2D Identity() => new Affine2D(1d, 0d, 0d, 1d, 0d, 0d);
 
     /// <summary>
     /// The transform that applies first, then second (points are row vectors).
     /// </summary>
-    internal static Affine2D oq(Affine2D first, Affine2D second) => new Affine2D(
+    internal static Affine2D Multiply(Affine2D first, Affine2D second) => new Affine2D(
         first.m11 * second.m11 + first.m12 * second.m21, first.m11 * second.m12 + first.m12 * second.m22,
         first.m21 * second.m11 + first.m22 * second.m21, first.m21 * second.m12 + first.m22 * second.m22,
         first.offsetX * second.m11 + first.offsetY * second.m21 + second.offsetX,
@@ -69,10 +69,10 @@ internal partial struct Affine2D
     }
 
     /// <summary>
-    /// Operands go to oq in the same order they are given.
+    /// Operands go to Multiply in the same order they are given.
     /// </summary>
     public static Affine2D operator *(Affine2D left, Affine2D right)
     {
-        return Affine2D.oq(left, right);
+        return Affine2D.Multiply(left, right);
     }
 }

@@ -21,7 +21,7 @@ internal sealed partial class Battle
     /// The ground is every edge of the polygons that are not grass, closing edges included; the
     /// bike starts at the start object.
     /// </summary>
-    private void bld(List<Region> regions, List<ChartItem> items, IRangeCalculator calculator)
+    private void Build(List<Region> regions, List<ChartItem> items, IRangeCalculator calculator)
     {
         rangeCalculator = calculator;
         var edges = new List<Segment2>();
@@ -35,7 +35,7 @@ internal sealed partial class Battle
         }
         calculator.ApplyWeights(edges, 1d);
         board = new Board(items.Select((item, i) => new IndexedItem(i, item)).ToList());
-        position = items.Where(item => item.Writer == LayerMode.Start).Select(item => item.__nefcd70ff47e63c493026cd62()).FirstOrDefault();
+        position = items.Where(item => item.Writer == LayerMode.Start).Select(item => item.GetPosition()).FirstOrDefault();
     }
 
     public Layout CreateInitialState() => new Layout(position);
@@ -68,7 +68,7 @@ internal sealed partial class Battle
         foreach ((Cell wheel, Bounds rest) in new[] { (layout.firstPoint, layout.vectorToA), (layout.secondPoint, layout.vectorToB) })
         {
             Bounds arm = rest.Rotated(body.Angle);
-            Bounds force = (body.Position + arm - wheel.Position) * Stiffness + (body.Velocity + arm.edo() * body.Spin - wheel.Velocity) * Damping;
+            Bounds force = (body.Position + arm - wheel.Position) * Stiffness + (body.Velocity + arm.Perpendicular() * body.Spin - wheel.Velocity) * Damping;
             wheel.Velocity += force * (seconds / WheelMass) + new Bounds(0d, Gravity * seconds);
             body.Velocity -= force * (seconds / BodyMass);
             body.Spin -= arm.Cross(force) * seconds / BodyInertia;
@@ -95,7 +95,7 @@ internal sealed partial class Battle
         }
         foreach (IndexedItem indexed in board.Items.Where(indexed => !layout.visitedIds.Contains(indexed.Index)))
         {
-            Bounds place = indexed.Item.__nefcd70ff47e63c493026cd62();
+            Bounds place = indexed.Item.GetPosition();
             if (new[] { layout.center, layout.firstPoint.Position, layout.secondPoint.Position }.Any(point => (point - place).Length() < radius))
             {
                 events.Enqueue(new ProjectileEvent(indexed));
@@ -137,7 +137,7 @@ internal sealed partial class Battle
         Bounds normal = away.Normalized();
         wheel.Position += normal * (WheelRadius - away.Length());
         wheel.Velocity -= normal * Math.Min(wheel.Velocity.Dot(normal), 0d);
-        Bounds along = normal.edo();
+        Bounds along = normal.Perpendicular();
         double slip = wheel.Velocity.Dot(along) - WheelRadius * wheel.Spin;
         wheel.Velocity -= along * (slip / 3d);
         wheel.Spin += 2d * slip / (3d * WheelRadius);

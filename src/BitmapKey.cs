@@ -17,15 +17,15 @@ internal sealed partial class BitmapKey : IEquatable<BitmapKey?>
   {
     StringBuilder stringBuilder = new StringBuilder(Strings.pv(1873309633));
     stringBuilder.Append(Strings.pv(1873285019));
-    if (__n74db4910bcb6f4df44c0bea9(stringBuilder))
+    if (AppendFields(stringBuilder))
       stringBuilder.Append(' ');
     stringBuilder.Append('}');
     return stringBuilder.ToString();
   }
 
-  private Type __n74db4910bcb6f4df44c0bea9() => typeof(BitmapKey);
+  private Type GetEqualityType() => typeof(BitmapKey);
 
-  private bool __n74db4910bcb6f4df44c0bea9(StringBuilder b)
+  private bool AppendFields(StringBuilder b)
   {
     b.Append(string.Join(", ", _pieceLeft, _pieceRight, _rotation, _index));
     return true;
@@ -50,7 +50,7 @@ internal sealed partial class BitmapKey : IEquatable<BitmapKey?>
   /// </summary>
   public override int GetHashCode()
   {
-    return (((EqualityComparer<Type>.Default.GetHashCode(__n74db4910bcb6f4df44c0bea9()) * -1521134295 +
+    return (((EqualityComparer<Type>.Default.GetHashCode(GetEqualityType()) * -1521134295 +
                EqualityComparer<ImageCacheKey>.Default.GetHashCode(_pieceLeft)) * -1521134295 +
               EqualityComparer<Bitmap>.Default.GetHashCode(_pieceRight)) * -1521134295 +
              EqualityComparer<int>.Default.GetHashCode(_rotation)) * -1521134295 +
@@ -67,7 +67,7 @@ internal sealed partial class BitmapKey : IEquatable<BitmapKey?>
   /// </summary>
   public bool Equals(BitmapKey? other)
   {
-    return (object)this == other || other is not null && __n74db4910bcb6f4df44c0bea9() == other.__n74db4910bcb6f4df44c0bea9() &&
+    return (object)this == other || other is not null && GetEqualityType() == other.GetEqualityType() &&
                                   EqualityComparer<ImageCacheKey>.Default.Equals(_pieceLeft, other._pieceLeft) &&
                                   EqualityComparer<Bitmap>.Default.Equals(_pieceRight, other._pieceRight) &&
                                   EqualityComparer<int>.Default.Equals(_rotation, other._rotation) &&

@@ -31,7 +31,7 @@ internal readonly struct Bounds : IEquatable<Bounds>
     public double Cross(Bounds other) => X * other.Y - Y * other.X;
 
     /// <summary>
-    /// The vector turned by angle radians, the way edo turns it a quarter turn.
+    /// The vector turned by angle radians, the way Perpendicular turns it a quarter turn.
     /// </summary>
     public Bounds Rotated(double angle) => new Bounds(X * Math.Cos(angle) - Y * Math.Sin(angle), X * Math.Sin(angle) + Y * Math.Cos(angle));
 
@@ -44,14 +44,10 @@ internal readonly struct Bounds : IEquatable<Bounds>
         return length == 0d ? default : new Bounds(X / length, Y / length);
     }
 
-    public Bounds edp() => Normalized();
-
     /// <summary>
     /// The vector turned a quarter turn anticlockwise.
     /// </summary>
-    public Bounds edo() => new Bounds(-Y, X);
-
-    public Bounds edm() => this;
+    public Bounds Perpendicular() => new Bounds(-Y, X);
 
     public bool Equals(Bounds other) => X == other.X && Y == other.Y;
 

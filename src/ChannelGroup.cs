@@ -1,15 +1,15 @@
 internal sealed partial class ChannelGroup
 {
-  internal List<FolderItem> cxm;
+  internal List<FolderItem> Folders;
 
-  internal List<FileItem> cxn;
+  internal List<FileItem> Files;
 
   /// <summary>
   /// Both lists start empty rather than null.
   /// </summary>
   public ChannelGroup()
   {
-    cxm = new List<FolderItem>();
-    cxn = new List<FileItem>();
+    Folders = new List<FolderItem>();
+    Files = new List<FileItem>();
   }
 }

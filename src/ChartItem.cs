@@ -10,7 +10,7 @@ internal sealed partial class ChartItem : IItemView
 
     internal ChartItem(Bounds bounds, LayerMode writer, MatchKind mode, int compressionLevel = 1)
     {
-        vt(bounds);
+        SetPosition(bounds);
         Writer = writer;
         Mode = mode;
         // Clamped to 1..9, so 0 becomes 1 and 12 becomes 9.
@@ -18,19 +18,19 @@ internal sealed partial class ChartItem : IItemView
     }
 
     /// <summary>
-    /// Copy constructor. Bounds pass through edm and vt, and the other fields are copied directly.
+    /// Copy constructor. The position passes through SetPosition; the other fields are copied.
     /// </summary>
     private ChartItem(ChartItem other)
     {
         CompressionLevel = other.CompressionLevel;
         Mode = other.Mode;
-        vt(other.__nefcd70ff47e63c493026cd62().edm());
+        SetPosition(other.GetPosition());
         Writer = other.Writer;
     }
 
-    internal void vt(Bounds bounds) => currentBounds = bounds;
+    internal void SetPosition(Bounds bounds) => currentBounds = bounds;
 
-    internal Bounds __nefcd70ff47e63c493026cd62() => currentBounds;
+    internal Bounds GetPosition() => currentBounds;
 
     /// <summary>
     /// Objects are drawn in the order of their kind.

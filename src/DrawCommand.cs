@@ -32,15 +32,15 @@ internal abstract partial class DrawCommand : IEquatable<DrawCommand?>
   {
     StringBuilder stringBuilder = new StringBuilder(Strings.pv(1873284843));
     stringBuilder.Append(Strings.pv(1873285019));
-    if (__nc2b4e408ea563edc6eda37a3(stringBuilder))
+    if (AppendFields(stringBuilder))
       stringBuilder.Append(' ');
     stringBuilder.Append('}');
     return stringBuilder.ToString();
   }
 
-  protected virtual Type __nc2b4e408ea563edc6eda37a3() => GetType();
+  protected virtual Type GetEqualityType() => GetType();
 
-  protected virtual bool __nc2b4e408ea563edc6eda37a3(StringBuilder b)
+  protected virtual bool AppendFields(StringBuilder b)
   {
     b.Append(string.Join(", ", _bounds, _order, _layer));
     return true;
@@ -58,7 +58,7 @@ internal abstract partial class DrawCommand : IEquatable<DrawCommand?>
 
   public override int GetHashCode()
   {
-    return ((EqualityComparer<Type>.Default.GetHashCode(__nc2b4e408ea563edc6eda37a3()) * -1521134295 +
+    return ((EqualityComparer<Type>.Default.GetHashCode(GetEqualityType()) * -1521134295 +
              EqualityComparer<Bounds>.Default.GetHashCode(_bounds)) * -1521134295 +
             EqualityComparer<int>.Default.GetHashCode(_order)) * -1521134295 +
            EqualityComparer<LayerKind>.Default.GetHashCode(_layer);
@@ -74,7 +74,7 @@ internal abstract partial class DrawCommand : IEquatable<DrawCommand?>
   /// </summary>
   public virtual bool Equals(DrawCommand? other)
   {
-    return (object)this == other || other is not null && __nc2b4e408ea563edc6eda37a3() == other.__nc2b4e408ea563edc6eda37a3() &&
+    return (object)this == other || other is not null && GetEqualityType() == other.GetEqualityType() &&
            EqualityComparer<Bounds>.Default.Equals(_bounds, other._bounds) && EqualityComparer<int>.Default.Equals(_order, other._order) &&
            EqualityComparer<LayerKind>.Default.Equals(_layer, other._layer);
   }
@@ -101,7 +101,7 @@ internal abstract partial class DrawCommand : IEquatable<DrawCommand?>
     {
       StringBuilder stringBuilder = new StringBuilder(Strings.pv(1873284721));
       stringBuilder.Append(Strings.pv(1873285019));
-      if (__nc2b4e408ea563edc6eda37a3(stringBuilder))
+      if (AppendFields(stringBuilder))
         stringBuilder.Append(' ');
       stringBuilder.Append('}');
       return stringBuilder.ToString();
@@ -168,7 +168,7 @@ internal abstract partial class DrawCommand : IEquatable<DrawCommand?>
     {
       StringBuilder stringBuilder = new StringBuilder(Strings.pv(1873284772));
       stringBuilder.Append(Strings.pv(1873285019));
-      if (__nc2b4e408ea563edc6eda37a3(stringBuilder))
+      if (AppendFields(stringBuilder))
         stringBuilder.Append(' ');
       stringBuilder.Append('}');
       return stringBuilder.ToString();

@@ -1,6 +1,6 @@
 using System;
 
-internal struct ColumnCell { public double agu; public double agv; }
+internal struct ColumnCell { public double X; public double Y; }
 internal sealed class SourceGrid { }
 internal sealed class GeometrySource { }
 /// <summary>

@@ -151,7 +151,7 @@ internal sealed class Entry
             writer.Write((short)Id);
             writer.Write(Id);
             double sum = Level.SelectMany(region => region.Parts).Sum(point => point.X + point.Y)
-                + Replay.Sum(item => item.__nefcd70ff47e63c493026cd62().X + item.__nefcd70ff47e63c493026cd62().Y + (int)item.Writer)
+                + Replay.Sum(item => item.GetPosition().X + item.GetPosition().Y + (int)item.Writer)
                 + Pictures.Sum(picture => picture.Position.X + picture.Position.Y);
             double check = sum * 3247.764325643;
             writer.Write(check);
@@ -179,8 +179,8 @@ internal sealed class Entry
             writer.Write(Replay.Count + 0.4643643);
             foreach (var item in Replay)
             {
-                writer.Write(item.__nefcd70ff47e63c493026cd62().X);
-                writer.Write(item.__nefcd70ff47e63c493026cd62().Y);
+                writer.Write(item.GetPosition().X);
+                writer.Write(item.GetPosition().Y);
                 writer.Write((int)item.Writer);
                 writer.Write((int)item.Mode);
                 writer.Write(item.CompressionLevel - 1);

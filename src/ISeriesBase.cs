@@ -42,15 +42,15 @@ internal abstract partial class ISeriesBase : IReadiness
     {
       StringBuilder stringBuilder = new StringBuilder(Strings.pv(1873297452));
       stringBuilder.Append(Strings.pv(1873285019));
-      if (__nc32a84157da610a9c97f9ca7(stringBuilder))
+      if (AppendFields(stringBuilder))
         stringBuilder.Append(' ');
       stringBuilder.Append('}');
       return stringBuilder.ToString();
     }
 
-    protected virtual Type __nc32a84157da610a9c97f9ca7() => GetType();
+    protected virtual Type GetEqualityType() => GetType();
 
-    protected virtual bool __nc32a84157da610a9c97f9ca7(StringBuilder b) => false;
+    protected virtual bool AppendFields(StringBuilder b) => false;
 
     public static bool operator !=(BindingKey? left, BindingKey? right)
     {
@@ -66,7 +66,7 @@ internal abstract partial class ISeriesBase : IReadiness
     {
       // With no fields, every plain BindingKey that has the same type token hashes and compares
       // equal.
-      return EqualityComparer<Type>.Default.GetHashCode(__nc32a84157da610a9c97f9ca7());
+      return EqualityComparer<Type>.Default.GetHashCode(GetEqualityType());
     }
 
     public override bool Equals(object? obj)
@@ -78,7 +78,7 @@ internal abstract partial class ISeriesBase : IReadiness
     {
       // Compares only the type token. Derived keys call this non-virtually through base, then
       // check their own fields.
-      return (object)this == other || other is not null && __nc32a84157da610a9c97f9ca7() == other.__nc32a84157da610a9c97f9ca7();
+      return (object)this == other || other is not null && GetEqualityType() == other.GetEqualityType();
     }
 
     /// <summary>
@@ -110,7 +110,7 @@ internal abstract partial class ISeriesBase : IReadiness
       {
         StringBuilder stringBuilder = new StringBuilder(Strings.pv(1873297840));
         stringBuilder.Append(Strings.pv(1873285019));
-        if (__nc32a84157da610a9c97f9ca7(stringBuilder))
+        if (AppendFields(stringBuilder))
           stringBuilder.Append(' ');
         stringBuilder.Append('}');
         return stringBuilder.ToString();
@@ -183,7 +183,7 @@ internal abstract partial class ISeriesBase : IReadiness
       {
         StringBuilder stringBuilder = new StringBuilder(Strings.pv(1873297420));
         stringBuilder.Append(Strings.pv(1873285019));
-        if (__nc32a84157da610a9c97f9ca7(stringBuilder))
+        if (AppendFields(stringBuilder))
           stringBuilder.Append(' ');
         stringBuilder.Append('}');
         return stringBuilder.ToString();

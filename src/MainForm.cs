@@ -303,15 +303,15 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
             // For WM_KEYDOWN and WM_KEYUP, WParam holds the virtual-key code, which maps directly
             // onto the Keys enum without modifier bits. The run reads the keys from the state kept
             // here.
-            var kc = (Keys)(int)m.WParam;
-            KeyboardNative.SetKey(kc, m.Msg == WM_KEYDOWN);
+            var key = (Keys)(int)m.WParam;
+            KeyboardNative.SetKey(key, m.Msg == WM_KEYDOWN);
             if (Player.Settings.HandleKeys)
             {
                 // Actions fire on key-down only, so holding a key repeats them through auto-repeat
                 // while the matching key-up does nothing.
                 if (m.Msg == WM_KEYDOWN)
                 {
-                    switch (kc)
+                    switch (key)
                     {
                         case Keys.Enter:
                             zoom_inButton_Click(null, null);

@@ -31,10 +31,10 @@ internal sealed class Matrix3x3
     {
         return new global::ColumnCell
         {
-            // Treats the point as (agu, agv, 1), and row 2 is not used. Example: identity with
-            // values[0,2] = 5 moves agu by 5.
-            agu = left.agu * right.values[0, 0] + left.agv * right.values[0, 1] + right.values[0, 2],
-            agv = left.agu * right.values[1, 0] + left.agv * right.values[1, 1] + right.values[1, 2]
+            // Treats the point as (X, Y, 1), and row 2 is not used. Example: identity with
+            // values[0,2] = 5 moves X by 5.
+            X = left.X * right.values[0, 0] + left.Y * right.values[0, 1] + right.values[0, 2],
+            Y = left.X * right.values[1, 0] + left.Y * right.values[1, 1] + right.values[1, 2]
         };
     }
 }

@@ -20,6 +20,6 @@ internal sealed class MergeContext
         this.TargetItem = targetItem;
         // RootItem is derived once here, and later changes to TargetItem do not update it. A null
         // targetItem throws.
-        this.RootItem = targetItem.edd();
+        this.RootItem = targetItem.Copy();
     }
 }

@@ -60,5 +60,5 @@ internal sealed partial class Region
     /// <summary>
     /// A copy with its own vertex list.
     /// </summary>
-    internal Region edd() => new Region(new List<Bounds>(Parts), Grass);
+    internal Region Copy() => new Region(new List<Bounds>(Parts), Grass);
 }

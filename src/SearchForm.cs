@@ -176,8 +176,8 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
 
         ListViewSetup.Configure<FileItem>(fileListView, true);
         ListViewSetup.Configure<FolderItem>(folderListView, true);
-        fileListView.SetObjects(channels.cxn);
-        folderListView.SetObjects(channels.cxm);
+        fileListView.SetObjects(channels.Files);
+        folderListView.SetObjects(channels.Folders);
 
         // The tooltip getter is attached only when tooltips are enabled at construction; changing
         // the setting later does not attach or detach it here.
@@ -302,8 +302,8 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
                 return;
             }
             // A null result stops the search before any file is listed.
-            var rx = BuildPatterns();
-            if(rx == null) {
+            var patterns = BuildPatterns();
+            if(patterns == null) {
                 ListViewSetup.ShowMessage(Strings.Get(1873298895), Strings.Get(1873283907), MessageBoxIcon.Error);
                 return;
             }
@@ -321,7 +321,7 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
 
             // Progress is created on the UI thread, so ReportProgress runs on that thread even
             // when reported from Task.Run.
-            var progress = new Progress<(int, string)>(ar => ReportProgress(ar.Item1, ar.Item2));
+            var progress = new Progress<(int, string)>(report => ReportProgress(report.Item1, report.Item2));
 
             var e1 = new List<string>();
             episodeChanges = new();
@@ -350,7 +350,7 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
 
             // Sizes are entered in kilobytes and multiplied by 1024 as long, so 2048 becomes
             // 2097152 bytes.
-            var (re1, re2, re3, re4, re5, re6) = rx.Value;
+            var (re1, re2, re3, re4, re5, re6) = patterns.Value;
 
             // A number or time that does not parse is told, and the search ends.
             SearchCriteria eOpts;

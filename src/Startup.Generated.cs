@@ -250,7 +250,7 @@ internal sealed partial class Battle
 
     private readonly Bounds offset = new Bounds(-0.35, 0.13);
 
-    private readonly Bounds direction = new Bounds(0.49, 0.23).edp().edo();
+    private readonly Bounds direction = new Bounds(0.49, 0.23).Normalized().Perpendicular();
 
     private readonly Direction heading = new Direction(0.4);
 
@@ -258,7 +258,7 @@ internal sealed partial class Battle
 
     public Battle(List<Region> regions, List<ChartItem> items, IRangeCalculator calculator)
     {
-        bld(regions, items, calculator);
+        Build(regions, items, calculator);
     }
 
     public Battle(IRangeCalculator calculator)
