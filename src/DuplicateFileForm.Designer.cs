@@ -6,7 +6,7 @@ internal sealed partial class DuplicateFileForm
 
     private bool initialized;
 
-    private readonly FormHolder<MainForm2> secondaryForm;
+    private readonly FormHolder<ViewerForm> secondaryForm;
 
     private readonly FormHolder<MainForm> mainForm;
 
@@ -223,7 +223,7 @@ internal sealed partial class DuplicateFileForm
     private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
     internal DuplicateFileForm()
     {
-        secondaryForm = new FormHolder<MainForm2>();
+        secondaryForm = new FormHolder<ViewerForm>();
         mainForm = new FormHolder<MainForm>();
         InitializeComponent();
         store = new DuplicateStore<DuplicateItem>(this);

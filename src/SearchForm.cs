@@ -9,7 +9,7 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
     /// </summary>
     private CancellationTokenSource? cts;
 
-    private readonly FormHolder<MainForm2> pictureFormManager = new();
+    private readonly FormHolder<ViewerForm> pictureFormManager = new();
     /// <summary>
     /// Replaced with a fresh dictionary at the start of each search so results from an earlier run
     /// never carry over.
@@ -429,7 +429,7 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
     /// <summary>
     /// Shows the window before awaiting its initialization, so the window appears while it loads.
     /// </summary>
-    private async void ShowDetails(MainForm2 resultForm) {
+    private async void ShowDetails(ViewerForm resultForm) {
         if(!HasSelection()) {
             return;
         }

@@ -20,7 +20,7 @@ internal static partial class Startup
     /// </summary>
     private static async void ShowForm(HashGroup<FileInfoItem> pages)
     {
-        MainForm2 form = new MainForm2();
+        ViewerForm form = new ViewerForm();
         form.Show();
         await form.PrepareAsync();
         form.Open(pages);

@@ -139,15 +139,15 @@ public sealed class LevelManagerTests : IDisposable
             form.ResultsList.Items[0].Selected = true;
             Field<ToolStripMenuItem>(form, "resultsMenuItem2").PerformClick();
             Application.DoEvents();
-            Assert.Empty(Application.OpenForms.OfType<MainForm2>());
+            Assert.Empty(Application.OpenForms.OfType<ViewerForm>());
             Assert.Equal(open, OpenWindows());
 
             Replay("x", Strings.Get(1873284976));
             Search(form);
             form.ResultsList.Items[0].Selected = true;
             Field<ToolStripMenuItem>(form, "resultsMenuItem2").PerformClick();
-            EditorStartTests.PumpUntil(() => Application.OpenForms.OfType<MainForm2>().Any(viewer => viewer.selectionListBox.Items.Count == 1));
-            var shown = Application.OpenForms.OfType<MainForm2>().Single();
+            EditorStartTests.PumpUntil(() => Application.OpenForms.OfType<ViewerForm>().Any(viewer => viewer.selectionListBox.Items.Count == 1));
+            var shown = Application.OpenForms.OfType<ViewerForm>().Single();
             Assert.Equal(Strings.Get(1873298440), shown.selectionListBox.Items[0]);
             shown.Close();
         });

@@ -262,11 +262,11 @@ public sealed class ReplayManagerTests : IDisposable
             Select(form, twoLevels);
             form.ResultsContextMenu.Items[1].PerformClick();
             Assert.Equal(new[] { Strings.Get(1873283907) }, captions);
-            Assert.Empty(Application.OpenForms.OfType<MainForm2>());
+            Assert.Empty(Application.OpenForms.OfType<ViewerForm>());
 
             Select(form, oneLevel);
             form.ResultsContextMenu.Items[1].PerformClick();
-            EditorStartTests.PumpUntil(() => Application.OpenForms.OfType<MainForm2>().Any(viewer => viewer.selectionListBox.Items.Count == 2));
+            EditorStartTests.PumpUntil(() => Application.OpenForms.OfType<ViewerForm>().Any(viewer => viewer.selectionListBox.Items.Count == 2));
             Application.OpenForms.Cast<Form>().ToList().ForEach(open => open.Close());
         });
     }

@@ -9,9 +9,9 @@ public sealed class ViewerTests
     /// <summary>
     /// Opens the replays as the replay manager does: show, wait until ready, load.
     /// </summary>
-    private static MainForm2 Opened(params string[] replays)
+    private static ViewerForm Opened(params string[] replays)
     {
-        var form = new MainForm2();
+        var form = new ViewerForm();
         form.Show();
         var ready = form.PrepareAsync();
         PumpUntil(() => ready.IsCompleted);
@@ -38,13 +38,13 @@ public sealed class ViewerTests
         return new[] { first, second };
     }
 
-    private static void Play(MainForm2 form)
+    private static void Play(ViewerForm form)
     {
         form.startButton.PerformClick();
         PumpUntil(() => form.stopButton.Enabled);
     }
 
-    private static void Scroll(MainForm2 form, int value)
+    private static void Scroll(ViewerForm form, int value)
     {
         form.progressBar.Value = value;
         typeof(TrackBar).GetMethod("OnScroll", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form.progressBar, new object[] { System.EventArgs.Empty });
@@ -99,7 +99,7 @@ public sealed class ViewerTests
     {
         Viewed(formats =>
         {
-            new MainForm2().Dispose();
+            new ViewerForm().Dispose();
             var form = Opened(TwoReplaysOfOneLevel(formats));
             form.Size = new Size(640, 480);
             Assert.Equal(new[] { form.glControl.Width.ToString(), form.glControl.Height.ToString() }, new[] { form.widthTextBox.Text, form.heightTextBox.Text });

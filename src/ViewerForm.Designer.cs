@@ -3,7 +3,7 @@ using BrightIdeasSoftware;
 using OpenTK.WinForms;
 using Button = System.Windows.Forms.Button;
 
-internal sealed partial class MainForm2
+internal sealed partial class ViewerForm
 {
     private void InitializeComponent()
     {

@@ -8,7 +8,7 @@ using BrightIdeasSoftware;
 using OpenTK.WinForms;
 using Button = System.Windows.Forms.Button;
 
-internal sealed partial class MainForm2 : FormBase {
+internal sealed partial class ViewerForm : FormBase {
 
     private readonly TaskCompletionSource<bool> Tcs = new ();
 
@@ -92,7 +92,7 @@ internal sealed partial class MainForm2 : FormBase {
     /// Builds the designer controls first, because the typed list wrapper and the binder below
     /// reach controls that InitializeComponent creates.
     /// </summary>
-    public MainForm2 () {
+    public ViewerForm () {
         InitializeComponent();
         ListView = new TypedObjectListView<ItemModel>(resultsListView);
         Commands = new ControlBinder(this, OnBindingChanged, new List<Control> { canvasPanel });
