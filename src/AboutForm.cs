@@ -29,11 +29,11 @@ internal sealed partial class AboutForm : FormBase
         // InitializeComponent runs before the label and link setup below.
         InitializeComponent();
         // Date text is a stored prefix followed by AppState.cutoffDate in a stored pattern.
-        dateLabel.Text = Strings.pv(1873283727) + AppState.cutoffDate.ToString(Strings.pv(1873283743));
+        dateLabel.Text = Strings.Get(1873283727) + AppState.cutoffDate.ToString(Strings.Get(1873283743));
         // Link takes start and length, so this covers characters 0 to 6 and the next covers 9 to
         // 17. Any new label text must still span both ranges.
-        creditsLink.Links.Add(new System.Windows.Forms.LinkLabel.Link(0, 7) { Name = Strings.pv(1873283705) });
-        creditsLink.Links.Add(new System.Windows.Forms.LinkLabel.Link(9, 9) { Name = Strings.pv(1873283754) });
+        creditsLink.Links.Add(new System.Windows.Forms.LinkLabel.Link(0, 7) { Name = Strings.Get(1873283705) });
+        creditsLink.Links.Add(new System.Windows.Forms.LinkLabel.Link(9, 9) { Name = Strings.Get(1873283754) });
     }
 
     protected override void Dispose(bool disposing)

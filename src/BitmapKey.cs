@@ -15,8 +15,8 @@ internal sealed partial class BitmapKey : IEquatable<BitmapKey?>
   /// </summary>
   public override string ToString()
   {
-    StringBuilder stringBuilder = new StringBuilder(Strings.pv(1873309633));
-    stringBuilder.Append(Strings.pv(1873285019));
+    StringBuilder stringBuilder = new StringBuilder(Strings.Get(1873309633));
+    stringBuilder.Append(Strings.Get(1873285019));
     if (AppendFields(stringBuilder))
       stringBuilder.Append(' ');
     stringBuilder.Append('}');

@@ -14,6 +14,6 @@ internal sealed class ColorJsonConverter : System.Text.Json.Serialization.JsonCo
     public override void Write(System.Text.Json.Utf8JsonWriter writer, System.Drawing.Color value, System.Text.Json.JsonSerializerOptions options)
     {
         // Read must be able to parse whatever this format produces.
-        writer.WriteStringValue(value.ToArgb().ToString(Strings.pv(1873281468)));
+        writer.WriteStringValue(value.ToArgb().ToString(Strings.Get(1873281468)));
     }
 }

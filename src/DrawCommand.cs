@@ -30,8 +30,8 @@ internal abstract partial class DrawCommand : IEquatable<DrawCommand?>
 
   public override string ToString()
   {
-    StringBuilder stringBuilder = new StringBuilder(Strings.pv(1873284843));
-    stringBuilder.Append(Strings.pv(1873285019));
+    StringBuilder stringBuilder = new StringBuilder(Strings.Get(1873284843));
+    stringBuilder.Append(Strings.Get(1873285019));
     if (AppendFields(stringBuilder))
       stringBuilder.Append(' ');
     stringBuilder.Append('}');
@@ -99,8 +99,8 @@ internal abstract partial class DrawCommand : IEquatable<DrawCommand?>
 
     public override string ToString()
     {
-      StringBuilder stringBuilder = new StringBuilder(Strings.pv(1873284721));
-      stringBuilder.Append(Strings.pv(1873285019));
+      StringBuilder stringBuilder = new StringBuilder(Strings.Get(1873284721));
+      stringBuilder.Append(Strings.Get(1873285019));
       if (AppendFields(stringBuilder))
         stringBuilder.Append(' ');
       stringBuilder.Append('}');
@@ -166,8 +166,8 @@ internal abstract partial class DrawCommand : IEquatable<DrawCommand?>
 
     public override string ToString()
     {
-      StringBuilder stringBuilder = new StringBuilder(Strings.pv(1873284772));
-      stringBuilder.Append(Strings.pv(1873285019));
+      StringBuilder stringBuilder = new StringBuilder(Strings.Get(1873284772));
+      stringBuilder.Append(Strings.Get(1873285019));
       if (AppendFields(stringBuilder))
         stringBuilder.Append(' ');
       stringBuilder.Append('}');

@@ -42,7 +42,7 @@ internal sealed partial class FileInfoItem
                 int magic = reader.ReadInt32();
                 if (magic != 131)
                 {
-                    throw new ReplayReadException($"{Strings.pv(1873307691)}{magic}{Strings.pv(1873307724)}{path}");
+                    throw new ReplayReadException($"{Strings.Get(1873307691)}{magic}{Strings.Get(1873307724)}{path}");
                 }
                 // Only exactly 1 marks a second block. Any other value means a single block.
                 HasSecondaryBlock = reader.ReadInt32() == 1;
@@ -66,7 +66,7 @@ internal sealed partial class FileInfoItem
             {
                 // A header that ends early surfaces as ReplayReadException with the path instead of
                 // EndOfStreamException.
-                throw new ReplayReadException(Strings.pv(1873307733) + path);
+                throw new ReplayReadException(Strings.Get(1873307733) + path);
             }
         }
 
@@ -160,7 +160,7 @@ internal sealed partial class FileInfoItem
                 }
                 catch (System.IO.EndOfStreamException)
                 {
-                    throw new ReplayReadException(Strings.pv(1873307733) + file);
+                    throw new ReplayReadException(Strings.Get(1873307733) + file);
                 }
                 return;
             }

@@ -62,8 +62,8 @@ internal sealed class HashGroup<T0>(SelectionOptions first, T0 second) : IEquata
 
   public override string ToString()
   {
-    StringBuilder stringBuilder = new StringBuilder(Strings.pv(1873284640));
-    stringBuilder.Append(Strings.pv(1873285019));
+    StringBuilder stringBuilder = new StringBuilder(Strings.Get(1873284640));
+    stringBuilder.Append(Strings.Get(1873285019));
     if (AppendFields(stringBuilder))
       stringBuilder.Append(' ');
     stringBuilder.Append('}');
@@ -75,9 +75,9 @@ internal sealed class HashGroup<T0>(SelectionOptions first, T0 second) : IEquata
     // Throws InsufficientExecutionStackException, rather than overflowing the stack, when a
     // value's ToString nests too deeply.
     RuntimeHelpers.EnsureSufficientExecutionStack();
-    b.Append(Strings.pv(1873284685));
+    b.Append(Strings.Get(1873284685));
     b.Append((object?)GetAddress());
-    b.Append(Strings.pv(1873284675));
+    b.Append(Strings.Get(1873284675));
     b.Append((object?)GetValue());
     // Always true, so ToString always writes the space before the closing brace.
     return true;

@@ -40,8 +40,8 @@ internal abstract partial class ISeriesBase : IReadiness
 
     public override string ToString()
     {
-      StringBuilder stringBuilder = new StringBuilder(Strings.pv(1873297452));
-      stringBuilder.Append(Strings.pv(1873285019));
+      StringBuilder stringBuilder = new StringBuilder(Strings.Get(1873297452));
+      stringBuilder.Append(Strings.Get(1873285019));
       if (AppendFields(stringBuilder))
         stringBuilder.Append(' ');
       stringBuilder.Append('}');
@@ -108,8 +108,8 @@ internal abstract partial class ISeriesBase : IReadiness
 
       public override string ToString()
       {
-        StringBuilder stringBuilder = new StringBuilder(Strings.pv(1873297840));
-        stringBuilder.Append(Strings.pv(1873285019));
+        StringBuilder stringBuilder = new StringBuilder(Strings.Get(1873297840));
+        stringBuilder.Append(Strings.Get(1873285019));
         if (AppendFields(stringBuilder))
           stringBuilder.Append(' ');
         stringBuilder.Append('}');
@@ -181,8 +181,8 @@ internal abstract partial class ISeriesBase : IReadiness
 
       public override string ToString()
       {
-        StringBuilder stringBuilder = new StringBuilder(Strings.pv(1873297420));
-        stringBuilder.Append(Strings.pv(1873285019));
+        StringBuilder stringBuilder = new StringBuilder(Strings.Get(1873297420));
+        stringBuilder.Append(Strings.Get(1873285019));
         if (AppendFields(stringBuilder))
           stringBuilder.Append(' ');
         stringBuilder.Append('}');

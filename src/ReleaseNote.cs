@@ -21,7 +21,7 @@ internal sealed partial class ReleaseNote
     {
         get
         {
-            return Strings.pv(1873320213);
+            return Strings.Get(1873320213);
         }
     }
 
@@ -31,7 +31,7 @@ internal sealed partial class ReleaseNote
         {
             // A null provider means the current culture. A dsw not in the pattern throws
             // FormatException.
-            return System.DateTime.ParseExact(this.dsw, Strings.pv(1873320270), null);
+            return System.DateTime.ParseExact(this.dsw, Strings.Get(1873320270), null);
         }
     }
 }

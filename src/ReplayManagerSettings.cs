@@ -7,9 +7,9 @@ internal sealed class ReplayManagerSettings : ScanSettings
 
     private bool isVisible;
 
-    private string primaryText = Strings.pv(1873306094);
+    private string primaryText = Strings.Get(1873306094);
 
-    private string secondaryText = Strings.pv(1873306098);
+    private string secondaryText = Strings.Get(1873306098);
 
     public ReplayManagerSettings()
     {

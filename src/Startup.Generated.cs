@@ -54,13 +54,13 @@ internal sealed partial class ResultsForm : FormBase
         // options.GetPath().
         if (options != null)
         {
-            base.Text = Strings.pv(1873295781) + options.GetPath();
+            base.Text = Strings.Get(1873295781) + options.GetPath();
         }
         else
         {
-            base.Text = Strings.pv(1873295823);
+            base.Text = Strings.Get(1873295823);
         }
-        SummaryBox.Text = Strings.pv(1873295852) + entry.PolygonCount() + Strings.pv(1873295869) + entry.VertexCount() + Strings.pv(1873295368) + entry.GrassCount() + Strings.pv(1873295378) + entry.GrassVertexCount() + Strings.pv(1873295412) + entry.GroundCount() + Strings.pv(1873295453) + entry.GroundVertexCount() + Strings.pv(1873295462) + entry.Pictures.Count + Strings.pv(1873295472) + entry.ObjectCount() + Strings.pv(1873295489) + entry.AppleCount() + Strings.pv(1873295507) + entry.KillerCount() + Strings.pv(1873295549) + entry.FlowerCount() + Strings.pv(1873295560) + entry.StartCount() + Strings.pv(1873295579) + entry.Width().ToString(Strings.pv(1873284974)) + Strings.pv(1873295595) + entry.Height().ToString(Strings.pv(1873284974));
+        SummaryBox.Text = Strings.Get(1873295852) + entry.PolygonCount() + Strings.Get(1873295869) + entry.VertexCount() + Strings.Get(1873295368) + entry.GrassCount() + Strings.Get(1873295378) + entry.GrassVertexCount() + Strings.Get(1873295412) + entry.GroundCount() + Strings.Get(1873295453) + entry.GroundVertexCount() + Strings.Get(1873295462) + entry.Pictures.Count + Strings.Get(1873295472) + entry.ObjectCount() + Strings.Get(1873295489) + entry.AppleCount() + Strings.Get(1873295507) + entry.KillerCount() + Strings.Get(1873295549) + entry.FlowerCount() + Strings.Get(1873295560) + entry.StartCount() + Strings.Get(1873295579) + entry.Width().ToString(Strings.Get(1873284974)) + Strings.Get(1873295595) + entry.Height().ToString(Strings.Get(1873284974));
         firstTimesBox.Text = string.Empty;
         // The loop runs for i from 0 to 9, giving ten rows numbered 1 to 10. The prefix is added
         // only before rows 1 to 9, and row 10 gets none.
@@ -68,13 +68,13 @@ internal sealed partial class ResultsForm : FormBase
         {
             if (i < 9)
             {
-                firstTimesBox.Text += Strings.pv(1873295604);
+                firstTimesBox.Text += Strings.Get(1873295604);
             }
-            firstTimesBox.Text = firstTimesBox.Text + (i + 1) + Strings.pv(1873281123) + entry.BestTimes.SingleRow(i) + Strings.pv(1873297164);
+            firstTimesBox.Text = firstTimesBox.Text + (i + 1) + Strings.Get(1873281123) + entry.BestTimes.SingleRow(i) + Strings.Get(1873297164);
         }
         // The total is formatted with 3 as the second argument to Formatter.FormatTime, after the ten
         // rows.
-        firstTimesBox.Text += Strings.pv(1873297157) + Formatter.FormatTime(entry.BestTimes.SingleTotal(), 3);
+        firstTimesBox.Text += Strings.Get(1873297157) + Formatter.FormatTime(entry.BestTimes.SingleTotal(), 3);
         secondTimesBox.Text = string.Empty;
         // This builds the same ten-row layout as the first table, using MultiRow and MultiTotal in place of
         // SingleRow and SingleTotal.
@@ -82,11 +82,11 @@ internal sealed partial class ResultsForm : FormBase
         {
             if (j < 9)
             {
-                secondTimesBox.Text += Strings.pv(1873295604);
+                secondTimesBox.Text += Strings.Get(1873295604);
             }
-            secondTimesBox.Text = secondTimesBox.Text + (j + 1) + Strings.pv(1873281123) + entry.BestTimes.MultiRow(j) + Strings.pv(1873297164);
+            secondTimesBox.Text = secondTimesBox.Text + (j + 1) + Strings.Get(1873281123) + entry.BestTimes.MultiRow(j) + Strings.Get(1873297164);
         }
-        secondTimesBox.Text += Strings.pv(1873297157) + Formatter.FormatTime(entry.BestTimes.MultiTotal(), 3);
+        secondTimesBox.Text += Strings.Get(1873297157) + Formatter.FormatTime(entry.BestTimes.MultiTotal(), 3);
     }
 
     protected override void Dispose(bool disposing)
@@ -288,9 +288,9 @@ internal sealed partial class ReportBuilder : IDisposable
             BinaryReader reader = new BinaryReader(fileStream, Encoding.ASCII);
             // Only the first five header bytes are compared; any other file is rejected before the
             // counts are read.
-            if (BinaryHelpers.ReadText(reader, 5) != Strings.pv(1873303228))
+            if (BinaryHelpers.ReadText(reader, 5) != Strings.Get(1873303228))
             {
-                throw new Exception(Strings.pv(1873303216) + path + Strings.pv(1873303260));
+                throw new Exception(Strings.Get(1873303216) + path + Strings.Get(1873303260));
             }
             int imageCount = reader.ReadInt32();
             // This count is read only to move past it; the record count comes next.
@@ -337,7 +337,7 @@ internal sealed partial class ReportBuilder : IDisposable
                 // An image with no record gets defaults: mass 500 and a top-left transparency
                 // anchor. The one special name is also made a texture on layer 1, and every other
                 // name gets layer 0.
-                bool isSpecial = text == Strings.pv(1873303215);
+                bool isSpecial = text == Strings.Get(1873303215);
                 TextureKind effect = (isSpecial ? TextureKind.Texture : TextureKind.Picture);
                 int mass = 500;
                 LayerKind surface = (LayerKind)(isSpecial ? 1 : 0);
@@ -449,13 +449,13 @@ internal sealed partial class PalettePicker : FormBase
         // One file is kept per group, in group order, so index i in files, FileList and selections
         // all refer to the same group.
         files = groups.Select((HashGroup<FileInfoItem> o) => o.GetValue()).ToList();
-        InfoLabel.Text = Strings.pv(1873308814);
+        InfoLabel.Text = Strings.Get(1873308814);
         // The info text is taken from the first group only, so groups must not be empty. When IsSpecial
         // is set, FileName must be at least 8 characters long, because the two characters at offset 6
         // are taken.
         if (groups[0].GetValue().IsSpecial)
         {
-            InfoLabel.Text = InfoLabel.Text + Strings.pv(1873308828) + groups[0].GetValue().FileName.Substring(6, 2);
+            InfoLabel.Text = InfoLabel.Text + Strings.Get(1873308828) + groups[0].GetValue().FileName.Substring(6, 2);
         }
         else
         {

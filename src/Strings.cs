@@ -40,16 +40,11 @@ internal static partial class Strings
     }
 
     /// <summary>
-    /// A placeholder for the hidden text: the id's decimal digits. Get and pv are one function.
+    /// A placeholder for the hidden text: the id's decimal digits.
     /// </summary>
     internal static string Get(int id)
     {
         return Strings.cache.GetOrAdd(id, i => i.ToString(System.Globalization.CultureInfo.InvariantCulture));
-    }
-
-    internal static string pv(int id)
-    {
-        return Get(id);
     }
 
     private sealed class ChunkReader

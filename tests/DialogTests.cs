@@ -108,7 +108,7 @@ public class DialogTests
         EditorStartTests.OnUiThread(() =>
         {
             // The date pattern is a placeholder of digits: the text that matches it reads as today.
-            var note = new ReleaseNote { dsw = Strings.pv(1873320270), Text = "Release", Changes = new List<ReleaseChange> { new ReleaseChange { Text = "Faster replays" } } };
+            var note = new ReleaseNote { dsw = Strings.Get(1873320270), Text = "Release", Changes = new List<ReleaseChange> { new ReleaseChange { Text = "Faster replays" } } };
             Assert.True(note.Date > AppState.cutoffDate);
             using (var form = new UpdateForm(note))
             {

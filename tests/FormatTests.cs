@@ -169,7 +169,7 @@ public sealed class FormatTests : IDisposable
         using (var form = new ResultsForm(entry, new SelectionOptions("a.lev")))
         {
             Assert.EndsWith("a.lev", form.Text);
-            Assert.StartsWith(Strings.pv(1873295852) + "2" + Strings.pv(1873295869) + "7" + Strings.pv(1873295368) + "1", form.SummaryBox.Text);
+            Assert.StartsWith(Strings.Get(1873295852) + "2" + Strings.Get(1873295869) + "7" + Strings.Get(1873295368) + "1", form.SummaryBox.Text);
             var boxes = form.Controls.OfType<TextBox>().Select(box => box.Text).ToList();
             Assert.Contains(boxes, text => text.Contains(entry.BestTimes.SingleRow(1)) && text.EndsWith(Formatter.FormatTime(132.5, 3)));
             Assert.Contains(boxes, text => text.Contains(entry.BestTimes.MultiRow(0)) && text.EndsWith(Formatter.FormatTime(43.21, 3)));
