@@ -13,12 +13,12 @@ internal sealed class Entry
     /// </summary>
     private const string Magic = "POT14";
 
-    internal readonly List<Region> Level = new List<Region>();
+    internal readonly List<Region> Polygons = new List<Region>();
 
     /// <summary>
     /// The objects.
     /// </summary>
-    internal readonly List<ChartItem> Replay = new List<ChartItem>();
+    internal readonly List<ChartItem> Objects = new List<ChartItem>();
 
     /// <summary>
     /// The pictures.
@@ -41,19 +41,19 @@ internal sealed class Entry
 
     // The counts ResultsForm lists; its labels are hidden texts, so which count each label names
     // is a guess.
-    internal int PolygonCount() => Level.Count;
+    internal int PolygonCount() => Polygons.Count;
 
-    internal int VertexCount() => Level.Sum(region => region.Parts.Count);
+    internal int VertexCount() => Polygons.Sum(region => region.Parts.Count);
 
-    internal int GrassCount() => Level.Count(region => region.Grass);
+    internal int GrassCount() => Polygons.Count(region => region.Grass);
 
-    internal int GrassVertexCount() => Level.Where(region => region.Grass).Sum(region => region.Parts.Count);
+    internal int GrassVertexCount() => Polygons.Where(region => region.Grass).Sum(region => region.Parts.Count);
 
     internal int GroundCount() => PolygonCount() - GrassCount();
 
     internal int GroundVertexCount() => VertexCount() - GrassVertexCount();
 
-    internal int ObjectCount() => Replay.Count;
+    internal int ObjectCount() => Objects.Count;
 
     internal int AppleCount() => Count(LayerMode.Apple);
 
@@ -63,7 +63,7 @@ internal sealed class Entry
 
     internal int StartCount() => Count(LayerMode.Start);
 
-    private int Count(LayerMode kind) => Replay.Count(item => item.Writer == kind);
+    private int Count(LayerMode kind) => Objects.Count(item => item.Writer == kind);
 
     /// <summary>
     /// The width, from the last UpdateBounds.
@@ -77,7 +77,7 @@ internal sealed class Entry
     /// </summary>
     internal void UpdateBounds()
     {
-        var points = Level.SelectMany(region => region.Parts).DefaultIfEmpty().ToList();
+        var points = Polygons.SelectMany(region => region.Parts).DefaultIfEmpty().ToList();
         Min = new Bounds(points.Min(point => point.X), points.Min(point => point.Y));
         Max = new Bounds(points.Max(point => point.X), points.Max(point => point.Y));
     }
@@ -111,12 +111,12 @@ internal sealed class Entry
                 {
                     parts.Add(new Bounds(reader.ReadDouble(), reader.ReadDouble()));
                 }
-                entry.Level.Add(new Region(parts, grass));
+                entry.Polygons.Add(new Region(parts, grass));
             }
             for (int i = (int)reader.ReadDouble(); i > 0; i--)
             {
                 // The file numbers animations from 0, the items from 1.
-                entry.Replay.Add(new ChartItem(new Bounds(reader.ReadDouble(), reader.ReadDouble()), (LayerMode)reader.ReadInt32(), (MatchKind)reader.ReadInt32(), reader.ReadInt32() + 1));
+                entry.Objects.Add(new ChartItem(new Bounds(reader.ReadDouble(), reader.ReadDouble()), (LayerMode)reader.ReadInt32(), (MatchKind)reader.ReadInt32(), reader.ReadInt32() + 1));
             }
             for (int i = (int)reader.ReadDouble(); i > 0; i--)
             {
@@ -150,8 +150,8 @@ internal sealed class Entry
             writer.Write(System.Text.Encoding.ASCII.GetBytes(Magic));
             writer.Write((short)Id);
             writer.Write(Id);
-            double sum = Level.SelectMany(region => region.Parts).Sum(point => point.X + point.Y)
-                + Replay.Sum(item => item.GetPosition().X + item.GetPosition().Y + (int)item.Writer)
+            double sum = Polygons.SelectMany(region => region.Parts).Sum(point => point.X + point.Y)
+                + Objects.Sum(item => item.GetPosition().X + item.GetPosition().Y + (int)item.Writer)
                 + Pictures.Sum(picture => picture.Position.X + picture.Position.Y);
             double check = sum * 3247.764325643;
             writer.Write(check);
@@ -165,8 +165,8 @@ internal sealed class Entry
             BinaryHelpers.WriteName(writer, Graphics, 16);
             BinaryHelpers.WriteName(writer, Ground, 10);
             BinaryHelpers.WriteName(writer, Sky, 10);
-            writer.Write(Level.Count + 0.4643643);
-            foreach (var region in Level)
+            writer.Write(Polygons.Count + 0.4643643);
+            foreach (var region in Polygons)
             {
                 writer.Write(region.Grass ? 1 : 0);
                 writer.Write(region.Parts.Count);
@@ -176,8 +176,8 @@ internal sealed class Entry
                     writer.Write(point.Y);
                 }
             }
-            writer.Write(Replay.Count + 0.4643643);
-            foreach (var item in Replay)
+            writer.Write(Objects.Count + 0.4643643);
+            foreach (var item in Objects)
             {
                 writer.Write(item.GetPosition().X);
                 writer.Write(item.GetPosition().Y);

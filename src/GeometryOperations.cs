@@ -35,14 +35,14 @@ internal sealed class GeometryOperations : ISeriesBase, IInputHandler, IReadines
         if (region != null)
         {
             Polygon picked = ToPolygon(region);
-            var joined = Level.Level.Where(other => other == region || other.Grass == region.Grass && ToPolygon(other).Overlaps(picked)).ToList();
+            var joined = Level.Polygons.Where(other => other == region || other.Grass == region.Grass && ToPolygon(other).Overlaps(picked)).ToList();
             Geometry union = GeometryFactory.Default.BuildGeometry(joined.Select(ToPolygon)).Union();
-            Level.Level.RemoveAll(joined.Contains);
+            Level.Polygons.RemoveAll(joined.Contains);
             foreach (Polygon polygon in PolygonExtracter.GetPolygons(union))
                 foreach (Region part in GeometryHelpers.EnumerateRegions(polygon))
                 {
                     part.Grass = region.Grass;
-                    Level.Level.Add(part);
+                    Level.Polygons.Add(part);
                 }
             context.OnLevelEdited();
         }

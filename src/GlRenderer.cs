@@ -78,8 +78,8 @@ internal sealed partial class GlRenderer : IDisposable
 		var holder = new RenderItemHolder { Shape = shape };
 		RenderDelegateCache.IsVisible ??= region => region.Parts.Count > 2;
 		RenderDelegateCache.MapWithIndex ??= (item, index) => (item, index);
-		trianglesCountPlaceholder = Canvas.Level.Where(RenderDelegateCache.IsVisible).Sum(region => region.Parts.Count - 2)
-			+ Canvas.Replay.Select(RenderDelegateCache.MapWithIndex).Count(pair => !holder.Shape.HighlightedIds.Contains(pair.Item2)) * 2
+		trianglesCountPlaceholder = Canvas.Polygons.Where(RenderDelegateCache.IsVisible).Sum(region => region.Parts.Count - 2)
+			+ Canvas.Objects.Select(RenderDelegateCache.MapWithIndex).Count(pair => !holder.Shape.HighlightedIds.Contains(pair.Item2)) * 2
 			+ (riders?.Count() ?? 0) * 2;
 	}
 

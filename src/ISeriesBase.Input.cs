@@ -48,7 +48,7 @@ internal abstract partial class ISeriesBase
   /// </summary>
   protected (Region, int) NearestVertex(Bounds point)
   {
-    return Level.Level.SelectMany(region => region.Parts.Select((vertex, index) => (region, index, distance: (vertex - point).Length())))
+    return Level.Polygons.SelectMany(region => region.Parts.Select((vertex, index) => (region, index, distance: (vertex - point).Length())))
       .OrderBy(hit => hit.distance).Select(hit => (hit.region, hit.index)).DefaultIfEmpty((null, -1)).First();
   }
 

@@ -45,10 +45,10 @@ internal sealed class LevelLoader : ISeriesBase, IInputHandler, IReadiness
         if (watcher == null)
             return;
         Entry file = (cache ?? new LevelCache { Level = Entry.Load(System.IO.Path.Combine(watcher.Path, watcher.Filter)) }).Level;
-        Level.Level.Clear();
-        Level.Level.AddRange(file.Level);
-        Level.Replay.Clear();
-        Level.Replay.AddRange(file.Replay);
+        Level.Polygons.Clear();
+        Level.Polygons.AddRange(file.Polygons);
+        Level.Objects.Clear();
+        Level.Objects.AddRange(file.Objects);
         Level.Pictures.Clear();
         Level.Pictures.AddRange(file.Pictures);
         // The file's regions now belong to the level, so the next commit reads it again.

@@ -142,7 +142,7 @@ internal sealed partial class PlaybackController
             callback = callback
         };
 
-        battle = new Battle(entry.Level, entry.Replay, new DefaultRangeCalculator());
+        battle = new Battle(entry.Polygons, entry.Objects, new DefaultRangeCalculator());
         PrepareRun();
         ApplyState(battle.CreateInitialState());
         // Holds a fixed step constant for the direction model, reset at the start of each run.

@@ -60,7 +60,7 @@ internal sealed class PlotController : ISeriesBase, IInputHandler, IReadiness
     {
         if (isActive)
         {
-            Level.Level.AddRange(regions);
+            Level.Polygons.AddRange(regions);
             context.OnLevelEdited();
         }
         Cancel();

@@ -8,9 +8,9 @@ public class DriveTests
     private static Entry Level(Bounds start, params ChartItem[] items)
     {
         var level = new Entry();
-        level.Level.Add(new Region(new List<Bounds> { new Bounds(0, 0), new Bounds(60, 0), new Bounds(60, 10), new Bounds(0, 10) }));
-        level.Replay.Add(new ChartItem(start, LayerMode.Start, MatchKind.Exact));
-        level.Replay.AddRange(items);
+        level.Polygons.Add(new Region(new List<Bounds> { new Bounds(0, 0), new Bounds(60, 0), new Bounds(60, 10), new Bounds(0, 10) }));
+        level.Objects.Add(new ChartItem(start, LayerMode.Start, MatchKind.Exact));
+        level.Objects.AddRange(items);
         return level;
     }
 
@@ -63,8 +63,8 @@ public class DriveTests
         Assert.Equal(ShapeKind.Normal, result.Kind);
         // Under a low ceiling the head touches the ground at once.
         var low = new Entry();
-        low.Level.Add(new Region(new List<Bounds> { new Bounds(0, 0), new Bounds(60, 0), new Bounds(60, 1.5), new Bounds(0, 1.5) }));
-        low.Replay.Add(Item(2, 1.2, LayerMode.Start));
+        low.Polygons.Add(new Region(new List<Bounds> { new Bounds(0, 0), new Bounds(60, 0), new Bounds(60, 1.5), new Bounds(0, 1.5) }));
+        low.Objects.Add(Item(2, 1.2, LayerMode.Start));
         result = Finish(player, Play(player, low));
         Assert.Equal(ShapeKind.Normal, result.Kind);
     }

@@ -66,8 +66,8 @@ public class EditorStartTests
             form.Show();
             PumpUntil(() => form.Text.Length > 0);
             Assert.Equal(new Size(640, 480), form.Size);
-            Assert.Empty(form.CurrentLevel.Level);
-            Assert.Empty(form.CurrentLevel.Replay);
+            Assert.Empty(form.CurrentLevel.Polygons);
+            Assert.Empty(form.CurrentLevel.Objects);
 
             form.Size = new Size(700, 500);
             form.Close();
@@ -81,7 +81,7 @@ public class EditorStartTests
     public void EditorOpensTheLevelFileItIsGiven()
     {
         var level = new Entry();
-        level.Level.Add(new Region(new System.Collections.Generic.List<Bounds> { new Bounds(0, 0), new Bounds(4, 0), new Bounds(4, 3) }));
+        level.Polygons.Add(new Region(new System.Collections.Generic.List<Bounds> { new Bounds(0, 0), new Bounds(4, 0), new Bounds(4, 3) }));
         string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
         level.Save(path);
         OnUiThread(() =>
@@ -90,7 +90,7 @@ public class EditorStartTests
             var form = new MainForm(path);
             form.Show();
             PumpUntil(() => form.Text.Length > 0);
-            Assert.Equal(3, form.CurrentLevel.Level.Single().Vertices.Count);
+            Assert.Equal(3, form.CurrentLevel.Polygons.Single().Vertices.Count);
             form.Close();
             PumpUntil(() => form.IsDisposed);
             Assert.Equal(System.IO.Path.GetFullPath(path), AppState.session.levelEditor.StartPath);

@@ -51,7 +51,7 @@ public sealed class EditorTests : System.IDisposable
         {
             var form = OpenEditor(path);
             Assert.Contains(Path.GetFileName(path), form.Text);
-            Assert.Equal(FormatTests.Level(7).Level.SelectMany(r => r.Parts), form.CurrentLevel.Level.SelectMany(r => r.Parts));
+            Assert.Equal(FormatTests.Level(7).Polygons.SelectMany(r => r.Parts), form.CurrentLevel.Polygons.SelectMany(r => r.Parts));
             Assert.False(form.commandItem3.Enabled);
 
             Button(form.EditToolBar, "Add polygon").PerformClick();
@@ -60,7 +60,7 @@ public sealed class EditorTests : System.IDisposable
             Assert.True(form.commandItem3.Enabled);
             form.commandItem3.PerformClick();
             Assert.False(form.commandItem3.Enabled);
-            Assert.Equal(3, Entry.Load(path).Level.Count);
+            Assert.Equal(3, Entry.Load(path).Polygons.Count);
             form.Close();
             PumpUntil(() => form.IsDisposed);
 
@@ -68,7 +68,7 @@ public sealed class EditorTests : System.IDisposable
             form = new MainForm();
             form.Show();
             PumpUntil(() => form.Text.Length > 0);
-            Assert.Equal(3, form.CurrentLevel.Level.Count);
+            Assert.Equal(3, form.CurrentLevel.Polygons.Count);
             form.Close();
         });
     }
@@ -92,12 +92,12 @@ public sealed class EditorTests : System.IDisposable
     public void EachToolCommitsIntoTheLevelAsItSays()
     {
         var file = FormatTests.Level(1);
-        file.Level.Add(new Region(new List<Bounds> { new Bounds(8, 4), new Bounds(20, 4), new Bounds(20, 8), new Bounds(8, 8) }));
+        file.Polygons.Add(new Region(new List<Bounds> { new Bounds(8, 4), new Bounds(20, 4), new Bounds(20, 8), new Bounds(8, 8) }));
         string path = SavedLevel(file);
         OnUiThread(() =>
         {
             var form = OpenEditor(path);
-            var level = form.CurrentLevel.Level;
+            var level = form.CurrentLevel.Polygons;
             IInputHandler Tool(string caption)
             {
                 Button(form.EditToolBar, caption).PerformClick();
@@ -145,13 +145,13 @@ public sealed class EditorTests : System.IDisposable
             Key(tool, Keys.Tab);
             Key(tool, Keys.D3);
             Press(tool, new Bounds(7, 7));
-            var item = form.CurrentLevel.Replay.Last();
+            var item = form.CurrentLevel.Objects.Last();
             Assert.Equal((new Bounds(7, 7), LayerMode.Apple, 3), (item.GetPosition(), item.Writer, item.CompressionLevel));
 
             tool = Tool("Reload from file");
             Press(tool, default);
-            Assert.Equal(file.Level.SelectMany(r => r.Parts), form.CurrentLevel.Level.SelectMany(r => r.Parts));
-            Assert.Equal(3, form.CurrentLevel.Replay.Count);
+            Assert.Equal(file.Polygons.SelectMany(r => r.Parts), form.CurrentLevel.Polygons.SelectMany(r => r.Parts));
+            Assert.Equal(3, form.CurrentLevel.Objects.Count);
             CloseWithout(form, DialogResult.No);
         });
     }
@@ -162,7 +162,7 @@ public sealed class EditorTests : System.IDisposable
         OnUiThread(() =>
         {
             var form = OpenEditor(SavedLevel(FormatTests.Level(1)));
-            var parts = form.CurrentLevel.Level.SelectMany(r => r.Parts).ToList();
+            var parts = form.CurrentLevel.Polygons.SelectMany(r => r.Parts).ToList();
             foreach (var caption in new[] { "Move polygon", "Delete vertices", "Scale polygon", "Join polygons", "Add polygon" })
             {
                 Button(form.EditToolBar, caption).PerformClick();
@@ -174,7 +174,7 @@ public sealed class EditorTests : System.IDisposable
                 Assert.True(form._document.IsReady());
                 Key(form._document, Keys.Enter);
             }
-            Assert.Equal(parts, form.CurrentLevel.Level.SelectMany(r => r.Parts));
+            Assert.Equal(parts, form.CurrentLevel.Polygons.SelectMany(r => r.Parts));
             Assert.False(form.commandItem3.Enabled);
             form.Close();
         });
@@ -269,7 +269,7 @@ public sealed class EditorTests : System.IDisposable
             Application.DoEvents();
             Assert.Equal(1, asked);
             Assert.False(form.IsDisposed);
-            Assert.Equal(4, form.CurrentLevel.Replay.Count);
+            Assert.Equal(4, form.CurrentLevel.Objects.Count);
 
             // Another window's open asks the same question first.
             Entry changed = form.CurrentLevel;

@@ -14,11 +14,11 @@ public sealed class FormatTests : IDisposable
     internal static Entry Level(int id)
     {
         var entry = new Entry { Id = id, Name = "Test level", Graphics = "gfx", Ground = "ground", Sky = "sky" };
-        entry.Level.Add(new Region(new List<Bounds> { new Bounds(0, 0), new Bounds(10, 0), new Bounds(10, 5), new Bounds(0, 5) }));
-        entry.Level.Add(new Region(new List<Bounds> { new Bounds(1, 1), new Bounds(2, 1), new Bounds(2, 2) }, true));
-        entry.Replay.Add(new ChartItem(new Bounds(1, 2), LayerMode.Start, MatchKind.Exact));
-        entry.Replay.Add(new ChartItem(new Bounds(3, 4), LayerMode.Apple, MatchKind.EndsWith, 9));
-        entry.Replay.Add(new ChartItem(new Bounds(8, 4), LayerMode.Flower, MatchKind.Exact));
+        entry.Polygons.Add(new Region(new List<Bounds> { new Bounds(0, 0), new Bounds(10, 0), new Bounds(10, 5), new Bounds(0, 5) }));
+        entry.Polygons.Add(new Region(new List<Bounds> { new Bounds(1, 1), new Bounds(2, 1), new Bounds(2, 2) }, true));
+        entry.Objects.Add(new ChartItem(new Bounds(1, 2), LayerMode.Start, MatchKind.Exact));
+        entry.Objects.Add(new ChartItem(new Bounds(3, 4), LayerMode.Apple, MatchKind.EndsWith, 9));
+        entry.Objects.Add(new ChartItem(new Bounds(8, 4), LayerMode.Flower, MatchKind.Exact));
         entry.Pictures.Add(new KeyedValue.Segment(LayerKind.Sky, 600, new Bounds(5, 5), new ImageCacheKey(new ColorKey("tree", TextureKind.Picture, LayerKind.Sky, 600), null)));
         entry.BestTimes.Single.Count = 2;
         entry.BestTimes.Single.Times[0] = 6250;
@@ -72,10 +72,10 @@ public sealed class FormatTests : IDisposable
         Level(7).Save(path);
         var entry = Entry.Load(path);
         Assert.Equal(new object[] { 7, "Test level", "gfx", "ground", "sky" }, new object[] { entry.Id, entry.Name, entry.Graphics, entry.Ground, entry.Sky });
-        Assert.Equal(Level(7).Level.SelectMany(r => r.Parts), entry.Level.SelectMany(r => r.Parts));
-        Assert.Equal(new[] { false, true }, entry.Level.Select(r => r.Grass));
+        Assert.Equal(Level(7).Polygons.SelectMany(r => r.Parts), entry.Polygons.SelectMany(r => r.Parts));
+        Assert.Equal(new[] { false, true }, entry.Polygons.Select(r => r.Grass));
         Assert.Equal(new[] { (new Bounds(1, 2), LayerMode.Start, MatchKind.Exact, 1), (new Bounds(3, 4), LayerMode.Apple, MatchKind.EndsWith, 9), (new Bounds(8, 4), LayerMode.Flower, MatchKind.Exact, 1) },
-            entry.Replay.Select(o => (o.GetPosition(), o.Writer, o.Mode, o.CompressionLevel)));
+            entry.Objects.Select(o => (o.GetPosition(), o.Writer, o.Mode, o.CompressionLevel)));
         Assert.Equal(new KeyedValue.Segment(LayerKind.Sky, 600, new Bounds(5, 5), new ImageCacheKey(new ColorKey("tree", TextureKind.Picture, LayerKind.Sky, 600), null)), entry.Pictures.Single());
         Assert.Equal(new[] { Level(7).BestTimes.SingleRow(0), Level(7).BestTimes.SingleRow(1), "" }, new[] { entry.BestTimes.SingleRow(0), entry.BestTimes.SingleRow(1), entry.BestTimes.SingleRow(2) });
         Assert.Equal(Level(7).BestTimes.MultiRow(0), entry.BestTimes.MultiRow(0));

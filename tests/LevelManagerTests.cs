@@ -24,9 +24,9 @@ public sealed class LevelManagerTests : IDisposable
     private static Entry Level(int polygons)
     {
         var level = FormatTests.Level(7);
-        while (level.Level.Count < polygons)
+        while (level.Polygons.Count < polygons)
         {
-            level.Level.Add(new Region(new List<Bounds> { new Bounds(0, 0), new Bounds(1, 0), new Bounds(1, 1) }));
+            level.Polygons.Add(new Region(new List<Bounds> { new Bounds(0, 0), new Bounds(1, 0), new Bounds(1, 1) }));
         }
         return level;
     }
@@ -120,7 +120,7 @@ public sealed class LevelManagerTests : IDisposable
             Search(form);
             form.ResultsList.Items[0].Selected = true;
             Field<ToolStripMenuItem>(form, "resultsMenuItem1").PerformClick();
-            EditorStartTests.PumpUntil(() => Application.OpenForms.OfType<MainForm>().Any(editor => editor.CurrentLevel.Level.Count == 3));
+            EditorStartTests.PumpUntil(() => Application.OpenForms.OfType<MainForm>().Any(editor => editor.CurrentLevel.Polygons.Count == 3));
             Application.OpenForms.OfType<MainForm>().Single().Close();
         });
     }
