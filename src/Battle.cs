@@ -35,7 +35,7 @@ internal sealed partial class Battle
         }
         calculator.ApplyWeights(edges, 1d);
         board = new Board(items.Select((item, i) => new IndexedItem(i, item)).ToList());
-        position = items.Where(item => item.Writer == LayerMode.Start).Select(item => item.GetPosition()).FirstOrDefault();
+        position = items.Where(item => item.Kind == LayerMode.Start).Select(item => item.GetPosition()).FirstOrDefault();
     }
 
     public Layout CreateInitialState() => new Layout(position);
@@ -104,16 +104,16 @@ internal sealed partial class Battle
         while (events.Count > 0)
         {
             IndexedItem touched = ((ProjectileEvent)events.Dequeue()).Payload;
-            if (touched.Item.Writer == LayerMode.Apple)
+            if (touched.Item.Kind == LayerMode.Apple)
             {
                 layout.visitedIds.Add(touched.Index);
                 layout.count++;
             }
-            else if (touched.Item.Writer == LayerMode.Killer)
+            else if (touched.Item.Kind == LayerMode.Killer)
             {
                 finished = true;
             }
-            else if (touched.Item.Writer == LayerMode.Flower && layout.count == board.Apples)
+            else if (touched.Item.Kind == LayerMode.Flower && layout.count == board.Apples)
             {
                 layout.kind = ShapeKind.Finished;
                 finished = true;

@@ -1,20 +1,20 @@
 internal sealed partial class ChartItem : IItemView
 {
-    internal int CompressionLevel;
+    internal int Animation;
 
     internal MatchKind Mode;
 
     private Bounds currentBounds;
 
-    internal readonly LayerMode Writer;
+    internal readonly LayerMode Kind;
 
-    internal ChartItem(Bounds bounds, LayerMode writer, MatchKind mode, int compressionLevel = 1)
+    internal ChartItem(Bounds bounds, LayerMode kind, MatchKind mode, int animation = 1)
     {
         SetPosition(bounds);
-        Writer = writer;
+        Kind = kind;
         Mode = mode;
         // Clamped to 1..9, so 0 becomes 1 and 12 becomes 9.
-        CompressionLevel = System.Math.Min(System.Math.Max(compressionLevel, 1), 9);
+        Animation = System.Math.Min(System.Math.Max(animation, 1), 9);
     }
 
     /// <summary>
@@ -22,10 +22,10 @@ internal sealed partial class ChartItem : IItemView
     /// </summary>
     private ChartItem(ChartItem other)
     {
-        CompressionLevel = other.CompressionLevel;
+        Animation = other.Animation;
         Mode = other.Mode;
         SetPosition(other.GetPosition());
-        Writer = other.Writer;
+        Kind = other.Kind;
     }
 
     internal void SetPosition(Bounds bounds) => currentBounds = bounds;
@@ -35,7 +35,7 @@ internal sealed partial class ChartItem : IItemView
     /// <summary>
     /// Objects are drawn in the order of their kind.
     /// </summary>
-    public double GetWeight() => (int)Writer;
+    public double GetWeight() => (int)Kind;
 
     public void SetState(ItemState state) => State = state;
 

@@ -29,7 +29,7 @@ internal sealed class Board
     public Board(List<IndexedItem> items)
     {
         Items = items;
-        Apples = items.Count(indexed => indexed.Item.Writer == LayerMode.Apple);
+        Apples = items.Count(indexed => indexed.Item.Kind == LayerMode.Apple);
     }
 }
 internal sealed class FrameData { }

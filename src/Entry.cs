@@ -63,7 +63,7 @@ internal sealed class Entry
 
     internal int StartCount() => Count(LayerMode.Start);
 
-    private int Count(LayerMode kind) => Objects.Count(item => item.Writer == kind);
+    private int Count(LayerMode kind) => Objects.Count(item => item.Kind == kind);
 
     /// <summary>
     /// The width, from the last UpdateBounds.
@@ -151,7 +151,7 @@ internal sealed class Entry
             writer.Write((short)Id);
             writer.Write(Id);
             double sum = Polygons.SelectMany(region => region.Parts).Sum(point => point.X + point.Y)
-                + Objects.Sum(item => item.GetPosition().X + item.GetPosition().Y + (int)item.Writer)
+                + Objects.Sum(item => item.GetPosition().X + item.GetPosition().Y + (int)item.Kind)
                 + Pictures.Sum(picture => picture.Position.X + picture.Position.Y);
             double check = sum * 3247.764325643;
             writer.Write(check);
@@ -181,9 +181,9 @@ internal sealed class Entry
             {
                 writer.Write(item.GetPosition().X);
                 writer.Write(item.GetPosition().Y);
-                writer.Write((int)item.Writer);
+                writer.Write((int)item.Kind);
                 writer.Write((int)item.Mode);
-                writer.Write(item.CompressionLevel - 1);
+                writer.Write(item.Animation - 1);
             }
             writer.Write(Pictures.Count + 0.2345672);
             foreach (var picture in Pictures)

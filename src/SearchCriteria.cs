@@ -74,6 +74,6 @@ internal sealed class SearchCriteria : FilterRanges
             && Metric04.Contains(level.GrassVertexCount()) && Metric05.Contains(level.GroundCount()) && Metric06.Contains(level.GroundVertexCount())
             && Metric07.Contains(level.Pictures.Count) && Metric08.Contains(level.ObjectCount()) && Metric09.Contains(level.KillerCount())
             && Metric10.Contains(level.FlowerCount()) && Metric11.Contains(level.AppleCount())
-            && MetricsByMode.All(kind => kind.Value.Contains(level.Objects.Count(item => item.Writer == LayerMode.Apple && item.Mode == kind.Key)));
+            && MetricsByMode.All(kind => kind.Value.Contains(level.Objects.Count(item => item.Kind == LayerMode.Apple && item.Mode == kind.Key)));
     }
 }

@@ -146,7 +146,7 @@ public sealed class EditorTests : System.IDisposable
             Key(tool, Keys.D3);
             Press(tool, new Bounds(7, 7));
             var item = form.CurrentLevel.Objects.Last();
-            Assert.Equal((new Bounds(7, 7), LayerMode.Apple, 3), (item.GetPosition(), item.Writer, item.CompressionLevel));
+            Assert.Equal((new Bounds(7, 7), LayerMode.Apple, 3), (item.GetPosition(), item.Kind, item.Animation));
 
             tool = Tool("Reload from file");
             Press(tool, default);

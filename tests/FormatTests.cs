@@ -75,7 +75,7 @@ public sealed class FormatTests : IDisposable
         Assert.Equal(Level(7).Polygons.SelectMany(r => r.Parts), entry.Polygons.SelectMany(r => r.Parts));
         Assert.Equal(new[] { false, true }, entry.Polygons.Select(r => r.Grass));
         Assert.Equal(new[] { (new Bounds(1, 2), LayerMode.Start, MatchKind.Exact, 1), (new Bounds(3, 4), LayerMode.Apple, MatchKind.EndsWith, 9), (new Bounds(8, 4), LayerMode.Flower, MatchKind.Exact, 1) },
-            entry.Objects.Select(o => (o.GetPosition(), o.Writer, o.Mode, o.CompressionLevel)));
+            entry.Objects.Select(o => (o.GetPosition(), o.Kind, o.Mode, o.Animation)));
         Assert.Equal(new KeyedValue.Segment(LayerKind.Sky, 600, new Bounds(5, 5), new ImageCacheKey(new ColorKey("tree", TextureKind.Picture, LayerKind.Sky, 600), null)), entry.Pictures.Single());
         Assert.Equal(new[] { Level(7).BestTimes.SingleRow(0), Level(7).BestTimes.SingleRow(1), "" }, new[] { entry.BestTimes.SingleRow(0), entry.BestTimes.SingleRow(1), entry.BestTimes.SingleRow(2) });
         Assert.Equal(Level(7).BestTimes.MultiRow(0), entry.BestTimes.MultiRow(0));
