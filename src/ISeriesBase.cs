@@ -21,7 +21,7 @@ internal abstract partial class ISeriesBase : IReadiness
   protected ISeriesBase(MainForm pictureRenderer)
   {
     context = pictureRenderer;
-    renderer = pictureRenderer._project;
+    renderer = pictureRenderer.renderer;
     viewport = pictureRenderer.GlViewport;
   }
 

@@ -14,11 +14,11 @@ internal sealed partial class MainForm
     /// <summary>
     /// The open file's options; null for a level that was never saved.
     /// </summary>
-    private SelectionOptions Edi => selectionRequest.Items;
+    private SelectionOptions LevelFile => selectionRequest.Items;
 
     internal ViewController View => viewController;
 
-    internal string FilePath => Edi?.GetFullPath();
+    internal string FilePath => LevelFile?.GetFullPath();
 
     private void SetUpControls()
     {
@@ -56,7 +56,7 @@ internal sealed partial class MainForm
     internal void ShowSelection(SelectionRequest request)
     {
         if (ConfirmClose())
-            LoadProject(request);
+            LoadLevel(request);
     }
 
     internal void Open(string path) => ShowSelection(CreateRequest(path));
@@ -76,12 +76,12 @@ internal sealed partial class MainForm
     /// <summary>
     /// Keeps each level opened from a file.
     /// </summary>
-    private void ApplyEntries(HashGroup<Entry> group)
+    private void RememberOpenedFile(HashGroup<Entry> group)
     {
-        entries.Add(group.GetValue());
-        runPathList ??= new List<string>();
-        runPathList.Remove(group.GetAddress().GetFullPath());
-        runPathList.Insert(0, group.GetAddress().GetFullPath());
+        openedLevels.Add(group.GetValue());
+        recentPaths ??= new List<string>();
+        recentPaths.Remove(group.GetAddress().GetFullPath());
+        recentPaths.Insert(0, group.GetAddress().GetFullPath());
     }
 
     /// <summary>
@@ -114,7 +114,7 @@ internal sealed partial class MainForm
 
     private void UpdateTitle()
     {
-        Text = titleLngArray[0] + (Edi == null ? string.Empty : Path.GetFileName(Edi.GetPath()));
+        Text = titleLngArray[0] + (LevelFile == null ? string.Empty : Path.GetFileName(LevelFile.GetPath()));
     }
 
     private void UpdateButtons()
@@ -128,15 +128,15 @@ internal sealed partial class MainForm
     /// </summary>
     private void UpdateMenus()
     {
-        commandItem3.Enabled = toolButton3.Enabled = levelChanged;
-        for (int i = 0; i < _documents.Length; i++)
-            ((ToolStripButton)EditToolBar.Items[i]).Checked = _documents[i] == _document;
-        toolButton32.Enabled = Player.IsActive() || _document.IsReady();
+        saveMenuItem.Enabled = saveButton.Enabled = levelChanged;
+        for (int i = 0; i < tools.Length; i++)
+            ((ToolStripButton)EditToolBar.Items[i]).Checked = tools[i] == currentTool;
+        playButton.Enabled = Player.IsActive() || currentTool.IsReady();
     }
 
     private void UpdateLabels()
     {
-        StatusLabel.Text = CurrentLevel.Name;
+        levelNameLabel.Text = CurrentLevel.Name;
     }
 
     /// <summary>
@@ -144,8 +144,8 @@ internal sealed partial class MainForm
     /// </summary>
     private void UpdateLists()
     {
-        foreach (string path in runPathList ?? new List<string>())
-            dropDownButton1.DropDownItems.Add(Path.GetFileName(path), null, (sender, e) =>
+        foreach (string path in recentPaths ?? new List<string>())
+            recentFilesButton.DropDownItems.Add(Path.GetFileName(path), null, (sender, e) =>
             {
                 if (ConfirmClose())
                     Open(path);
@@ -157,11 +157,11 @@ internal sealed partial class MainForm
     /// </summary>
     private void ResetEditing()
     {
-        foreach (IInputHandler document in _documents)
+        foreach (IInputHandler document in tools)
         {
             document.Reset();
         }
-        _document.Activate();
+        currentTool.Activate();
     }
 
     /// <summary>
@@ -186,7 +186,7 @@ internal sealed partial class MainForm
     private void NewLevel()
     {
         if (ConfirmClose())
-            LoadProject(CreateDefaultRequest());
+            LoadLevel(CreateDefaultRequest());
     }
 
     private void OpenLevel()
@@ -195,7 +195,7 @@ internal sealed partial class MainForm
             Open(OpenFileDialog.FileName);
     }
 
-    private bool Save() => Edi == null ? SaveAs() : Save(Edi.GetPath());
+    private bool Save() => LevelFile == null ? SaveAs() : Save(LevelFile.GetPath());
 
     private bool SaveAs()
     {
@@ -227,9 +227,9 @@ internal sealed partial class MainForm
 
     private void SelectTool(IInputHandler tool)
     {
-        _document.Deactivate();
-        _document = tool;
-        _document.Activate();
+        currentTool.Deactivate();
+        currentTool = tool;
+        currentTool.Activate();
         UpdateMenus();
     }
 
@@ -254,19 +254,19 @@ internal sealed partial class MainForm
             return;
         try
         {
-            reportBuilder = new ReportBuilder(Settings.RenderingSettings.Option3);
-            _project.Apply(reportBuilder);
+            graphicsFile = new ReportBuilder(Settings.RenderingSettings.Option3);
+            renderer.Apply(graphicsFile);
         }
         catch (Exception e)
         {
-            statusLabel2.Text = e.Message;
+            graphicsErrorLabel.Text = e.Message;
         }
     }
 
     private void PrepareClose()
     {
-        _document?.Deactivate();
-        reportBuilder?.Dispose();
+        currentTool?.Deactivate();
+        graphicsFile?.Dispose();
     }
 
     private void UpdateUiForPlaying()
@@ -300,5 +300,5 @@ internal sealed partial class MainForm
         }));
     }
 
-    private void RefreshView(object sender, EventArgs e) => _project.Draw(renderShape, viewController);
+    private void RefreshView(object sender, EventArgs e) => renderer.Draw(renderShape, viewController);
 }

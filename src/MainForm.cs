@@ -15,13 +15,13 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
     private const int WM_KEYDOWN = 0x100;
     private const int WM_KEYUP = 0x101;
 
-    internal IInputHandler _document;
+    internal IInputHandler currentTool;
     SelectionRequest selectionRequest;
-    internal GlRenderer _project;
-    internal IInputHandler[] _documents;
-    List<string> runPathList;
+    internal GlRenderer renderer;
+    internal IInputHandler[] tools;
+    List<string> recentPaths;
     bool levelChanged;
-    ReportBuilder reportBuilder;
+    ReportBuilder graphicsFile;
     int valueA;
     int valueB;
     string lastText;
@@ -51,30 +51,30 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
     LookupKey lookupKey;
 
     internal MenuStrip MenuBar;
-    internal ToolStripMenuItem menuItem1;
-    internal ToolStripMenuItem menuItem2;
-    internal ToolStripMenuItem menuItem3;
+    internal ToolStripMenuItem fileMenu;
+    internal ToolStripMenuItem viewMenu;
+    internal ToolStripMenuItem windowsMenu;
     internal ToolStripMenuItem menuItem4;
     internal ToolStripMenuItem menuItem5;
     internal ToolStripMenuItem menuItem6;
     internal GLControl GlViewport;
     internal System.Windows.Forms.OpenFileDialog OpenFileDialog;
     internal MenuItemGroup menuGroup1;
-    internal CommandMenuItem commandItem1;
-    internal CommandMenuItem commandItem2;
-    internal CommandMenuItem commandItem3;
-    internal CommandMenuItem commandItem4;
-    internal CommandMenuItem commandItem5;
-    internal CommandMenuItem commandItem6;
-    internal CommandMenuItem commandItem7;
+    internal CommandMenuItem newMenuItem;
+    internal CommandMenuItem openMenuItem;
+    internal CommandMenuItem saveMenuItem;
+    internal CommandMenuItem saveAsMenuItem;
+    internal CommandMenuItem levelInfoMenuItem;
+    internal CommandMenuItem fullScreenMenuItem;
+    internal CommandMenuItem replayManagerMenuItem;
     internal StatusStrip StatusBar;
-    internal ToolStripStatusLabel StatusLabel;
+    internal ToolStripStatusLabel levelNameLabel;
     internal System.Windows.Forms.SaveFileDialog SaveFileDialog;
     internal ToolStripPanel toolStripPanel1;
-    internal CommandMenuItem commandItem8;
+    internal CommandMenuItem levelManagerMenuItem;
     internal ToolStripMenuItem menuItem7;
-    internal CommandMenuItem commandItem9;
-    internal CommandMenuItem commandItem10;
+    internal CommandMenuItem optionsMenuItem;
+    internal CommandMenuItem aboutMenuItem;
     internal ContextMenuStrip contextMenu1;
     internal ToolStripMenuItem menuItem8;
     internal CommandMenuItem commandItem11;
@@ -105,9 +105,9 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
     internal ToolStripMenuItem menuItem31;
     internal ToolStripMenuItem menuItem32;
     internal ToolStrip MainToolBar;
-    internal ToolStripButton toolButton1;
-    internal ToolStripButton toolButton2;
-    internal ToolStripButton toolButton3;
+    internal ToolStripButton newButton;
+    internal ToolStripButton openButton;
+    internal ToolStripButton saveButton;
     internal ToolStripButton toolButton4;
     internal ToolStripSeparator separator1;
     internal ToolStripButton toolButton5;
@@ -130,7 +130,7 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
     internal ToolStrip EditToolBar;
     internal ToolStripButton toolButton9;
     internal ToolStripSeparator separator7;
-    internal ToolStripStatusLabel statusLabel2;
+    internal ToolStripStatusLabel graphicsErrorLabel;
     internal ToolStripButton toolButton10;
     internal ToolStripButton toolButton11;
     internal ToolStripButton toolButton12;
@@ -177,7 +177,7 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
     internal ToolStripButton toolButton28;
     private ToolStripLabel label5;
     private ToolStripLabel timeLabel;
-    private ToolStripDropDownButton dropDownButton1;
+    private ToolStripDropDownButton recentFilesButton;
     private ToolStripSeparator separator12;
     private ToolStripMenuItem menuItem50;
     private ToolStripButton toolButton29;
@@ -206,9 +206,9 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
     private ToolStrip viewToolBar;
     internal ToolStripLabel ZoomLabel;
     private ToolStripSeparator separator16;
-    private ToolStripButton toolButton32;
+    private ToolStripButton playButton;
     private ToolStripButton stopButton;
-    private ToolStripButton toolButton33;
+    private ToolStripButton zoomInButton;
     private ToolStripMenuItem menuItem59;
     private ToolStripMenuItem menuItem60;
     private ToolStripSeparator separator17;
@@ -217,12 +217,12 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
     private ToolStripMenuItem menuItem63;
     private ToolStripMenuItem menuItem64;
     private ToolStripMenuItem menuItem65;
-    internal ToolStripButton toolButton34;
+    internal ToolStripButton zoomOutButton;
     private ToolStripMenuItem menuItem66;
     private ToolStripMenuItem menuItem67;
     private ToolStripMenuItem menuItem68;
 
-    readonly List<Entry> entries = new List<Entry>();
+    readonly List<Entry> openedLevels = new List<Entry>();
     bool renewed = true;
     bool updImg = true;
     bool updSlow = true;
@@ -237,7 +237,7 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
     /// <summary>
     /// 非同期タスク実行時に使う。
     /// </summary>
-    readonly TaskCompletionSource<bool> tcsRefreeze = new TaskCompletionSource<bool>();
+    readonly TaskCompletionSource<bool> viewportReady = new TaskCompletionSource<bool>();
 
     readonly PlaybackController playbackController = new PlaybackController() { Settings = AppState.session.levelEditor.PlaybackSettings };
 
@@ -246,14 +246,14 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
     /// <summary>
     /// 実行パス指定のコンストラクタ。
     /// </summary>
-    /// <param name="fpath">実行パス</param>
-    internal MainForm(string fpath)
+    /// <param name="path">実行パス</param>
+    internal MainForm(string path)
     {
         InitializeComponent();
         SetUpControls();
         binder = CreateBinder();
-        SelectionRequest request = CreateRequest(fpath);
-        LoadProject(request);
+        SelectionRequest request = CreateRequest(path);
+        LoadLevel(request);
     }
 
     /// <summary>
@@ -267,7 +267,7 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
         SelectionRequest request = Settings.StartPath != null
             ? CreateRequest(Settings.StartPath)
             : CreateDefaultRequest();
-        LoadProject(request);
+        LoadLevel(request);
     }
 
     #region 文言定数
@@ -348,8 +348,8 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
             // disposed on both paths.
             if (disposing && components != null)
                 components.Dispose();
-            if (_project != null)
-                _project.Dispose();
+            if (renderer != null)
+                renderer.Dispose();
         }
         finally { base.Dispose(disposing); }
     }
@@ -382,7 +382,7 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
         Settings.WindowState = WindowState;
         // Null when no file is open, which makes the parameterless constructor fall back to the
         // default request on the next start.
-        Settings.StartPath = Edi?.GetFullPath();
+        Settings.StartPath = LevelFile?.GetFullPath();
     }
 
     #endregion 開閉
@@ -403,7 +403,7 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
     /// 指定の要求でレベルを開く。
     /// </summary>
     /// <param name="request">読込要求</param>
-    private async void LoadProject(SelectionRequest request)
+    private async void LoadLevel(SelectionRequest request)
     {
         // The renderer and the tools exist only once the viewport has its handle.
         await WaitForReadyAsync();
@@ -413,10 +413,8 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
             return;
         selectionRequest = request ??= CreateDefaultRequest();
         levelChanged = false;
-        // The cast to object forces a reference null check, so any == overload on the item type is
-        // not used.
-        if ((object)request.Items != null)
-            ApplyEntries(new HashGroup<Entry>(request.Items, request.GetHash()));
+        if (request.Items is not null)
+            RememberOpenedFile(new HashGroup<Entry>(request.Items, request.GetHash()));
         // The player must be reset before a new view controller is built around CurrentLevel.
         await Player.ResetAsync();
 
@@ -425,18 +423,18 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
         // are not carried over.
         viewController = new ViewController(new Coefficients(), CurrentLevel, Settings.RenderingSettings, OnViewChanged);
         InitializeView();
-        _project.Apply(CurrentLevel);
-        _project.Apply(Settings.RenderingSettings);
+        renderer.Apply(CurrentLevel);
+        renderer.Apply(Settings.RenderingSettings);
         // Bounds are updated after the renderer has the level and before CenterView, which centres
         // on those bounds.
         CurrentLevel.UpdateBounds();
         viewController.CenterView();
 
         // ラベル等の付箋を整理する。
-        dropDownButton1.Text = string.Empty;
+        recentFilesButton.Text = string.Empty;
         // Items left from the previous level are cleared, so the drop-down starts empty for the
         // new one.
-        dropDownButton1.DropDownItems.Clear();
+        recentFilesButton.DropDownItems.Clear();
         UpdateTitle();
         UpdateButtons();
         UpdateMenus();
@@ -444,7 +442,7 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
         UpdateLists();
         // Editing state and the selection are reset last, after the menus and labels have been
         // refreshed.
-        _document.Deactivate();
+        currentTool.Deactivate();
         ResetEditing();
         selectedBounds.Clear();
     }
@@ -454,7 +452,7 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
     /// </summary>
     private async Task WaitForReadyAsync()
     {
-        await tcsRefreeze.Task;
+        await viewportReady.Task;
     }
 
     /// <summary>
@@ -495,10 +493,10 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
         double previousZoom = view.GetZoom();
         // In the default zoom mode the run uses its own saved zoom; after the run, the zoom the
         // user ended with is stored for the next run and the editing zoom is restored.
-        if (Settings.PlaybackSettings.ZoomMode == default)
+        if (Settings.PlaybackSettings.ZoomMode == ZoomMode.Default)
             view.SetZoom(Settings.PlaybackSettings.Zoom);
-        await Player.PlayAsync(CurrentLevel, renderShape, _project, view, OnPlaybackFrame);
-        if (Settings.PlaybackSettings.ZoomMode == default)
+        await Player.PlayAsync(CurrentLevel, renderShape, renderer, view, OnPlaybackFrame);
+        if (Settings.PlaybackSettings.ZoomMode == ZoomMode.Default)
         {
             Settings.PlaybackSettings.Zoom = view.GetZoom();
             view.SetZoom(previousZoom);

@@ -147,7 +147,7 @@ public class DriveTests
             form.Show();
             EditorStartTests.PumpUntil(() => form.Text.Length > 0);
             var level = Level(new Bounds(2, 9.6));
-            var run = Task.Run(() => form.Player.PlayAsync(level, new RenderShape(), form._project,
+            var run = Task.Run(() => form.Player.PlayAsync(level, new RenderShape(), form.renderer,
                 new ViewController(new Coefficients(), level, new RenderSettings(), () => { }), () => form.Player.RefreshAsync()));
             EditorStartTests.PumpUntil(form.Player.IsRunning);
             var message = Message.Create(form.Handle, 0x100, (IntPtr)Keys.ShiftKey, IntPtr.Zero);

@@ -52,14 +52,14 @@ public sealed class EditorTests : System.IDisposable
             var form = OpenEditor(path);
             Assert.Contains(Path.GetFileName(path), form.Text);
             Assert.Equal(FormatTests.Level(7).Polygons.SelectMany(r => r.Parts), form.CurrentLevel.Polygons.SelectMany(r => r.Parts));
-            Assert.False(form.commandItem3.Enabled);
+            Assert.False(form.saveMenuItem.Enabled);
 
             Button(form.EditToolBar, "Add polygon").PerformClick();
-            Press(form._document, new Bounds(50, 50));
-            Key(form._document, Keys.Enter);
-            Assert.True(form.commandItem3.Enabled);
-            form.commandItem3.PerformClick();
-            Assert.False(form.commandItem3.Enabled);
+            Press(form.currentTool, new Bounds(50, 50));
+            Key(form.currentTool, Keys.Enter);
+            Assert.True(form.saveMenuItem.Enabled);
+            form.saveMenuItem.PerformClick();
+            Assert.False(form.saveMenuItem.Enabled);
             Assert.Equal(3, Entry.Load(path).Polygons.Count);
             form.Close();
             PumpUntil(() => form.IsDisposed);
@@ -102,7 +102,7 @@ public sealed class EditorTests : System.IDisposable
             {
                 Button(form.EditToolBar, caption).PerformClick();
                 Assert.True(((ToolStripButton)Button(form.EditToolBar, caption)).Checked);
-                return form._document;
+                return form.currentTool;
             }
 
             var tool = Tool("Move polygon");
@@ -166,16 +166,16 @@ public sealed class EditorTests : System.IDisposable
             foreach (var caption in new[] { "Move polygon", "Delete vertices", "Scale polygon", "Join polygons", "Add polygon" })
             {
                 Button(form.EditToolBar, caption).PerformClick();
-                Press(form._document, new Bounds(10, 5));
-                Key(form._document, Keys.Add);
-                form._document.HandleElement(new Bounds(0, 0));
-                Assert.False(form._document.IsReady());
-                Press(form._document, default, MouseButtons.Right);
-                Assert.True(form._document.IsReady());
-                Key(form._document, Keys.Enter);
+                Press(form.currentTool, new Bounds(10, 5));
+                Key(form.currentTool, Keys.Add);
+                form.currentTool.HandleElement(new Bounds(0, 0));
+                Assert.False(form.currentTool.IsReady());
+                Press(form.currentTool, default, MouseButtons.Right);
+                Assert.True(form.currentTool.IsReady());
+                Key(form.currentTool, Keys.Enter);
             }
             Assert.Equal(parts, form.CurrentLevel.Polygons.SelectMany(r => r.Parts));
-            Assert.False(form.commandItem3.Enabled);
+            Assert.False(form.saveMenuItem.Enabled);
             form.Close();
         });
     }
@@ -192,7 +192,7 @@ public sealed class EditorTests : System.IDisposable
                 texts = dialog.Controls.OfType<TextBox>().Select(box => box.Text).ToArray();
                 dialog.Close();
             });
-            form.commandItem5.PerformClick();
+            form.levelInfoMenuItem.PerformClick();
             Assert.Contains(texts, text => text.Contains(FormatTests.Level(1).BestTimes.SingleRow(0)));
             Assert.Contains(texts, text => text.Contains(FormatTests.Level(1).BestTimes.MultiRow(0)));
             form.Close();
@@ -257,8 +257,8 @@ public sealed class EditorTests : System.IDisposable
         {
             var form = OpenEditor(SavedLevel(FormatTests.Level(1)));
             Button(form.EditToolBar, "Add object").PerformClick();
-            Key(form._document, Keys.Tab);
-            Press(form._document, default);
+            Key(form.currentTool, Keys.Tab);
+            Press(form.currentTool, default);
             int asked = 0;
             OnNextDialog(dialog =>
             {
