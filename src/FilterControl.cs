@@ -2,11 +2,11 @@ internal sealed partial class FilterControl : System.Windows.Forms.UserControl
 {
     private System.ComponentModel.IContainer components;
 
-    internal System.Windows.Forms.RadioButton firstOption;
+    internal System.Windows.Forms.RadioButton yesOption;
 
-    internal System.Windows.Forms.RadioButton secondOption;
+    internal System.Windows.Forms.RadioButton noOption;
 
-    internal System.Windows.Forms.RadioButton thirdOption;
+    internal System.Windows.Forms.RadioButton anyOption;
 
     private System.Windows.Forms.FlowLayoutPanel optionsPanel;
 
@@ -18,7 +18,7 @@ internal sealed partial class FilterControl : System.Windows.Forms.UserControl
     /// <summary>
     /// The index of the checked option; 2 when neither of the first two is checked.
     /// </summary>
-    internal int State => firstOption.Checked ? 0 : secondOption.Checked ? 1 : 2;
+    internal int State => yesOption.Checked ? 0 : noOption.Checked ? 1 : 2;
 
     /// <summary>
     /// The three options in a row; the last, "either", is checked at first.
@@ -26,10 +26,10 @@ internal sealed partial class FilterControl : System.Windows.Forms.UserControl
     private void InitializeComponent()
     {
         optionsPanel = new System.Windows.Forms.FlowLayoutPanel { Dock = System.Windows.Forms.DockStyle.Fill };
-        firstOption = new System.Windows.Forms.RadioButton { AutoSize = true, Text = "Yes" };
-        secondOption = new System.Windows.Forms.RadioButton { AutoSize = true, Text = "No" };
-        thirdOption = new System.Windows.Forms.RadioButton { AutoSize = true, Text = "Any", Checked = true };
-        optionsPanel.Controls.AddRange(new System.Windows.Forms.Control[] { firstOption, secondOption, thirdOption });
+        yesOption = new System.Windows.Forms.RadioButton { AutoSize = true, Text = "Yes" };
+        noOption = new System.Windows.Forms.RadioButton { AutoSize = true, Text = "No" };
+        anyOption = new System.Windows.Forms.RadioButton { AutoSize = true, Text = "Any", Checked = true };
+        optionsPanel.Controls.AddRange(new System.Windows.Forms.Control[] { yesOption, noOption, anyOption });
         Controls.Add(optionsPanel);
         Size = new System.Drawing.Size(240, 28);
     }

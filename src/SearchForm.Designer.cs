@@ -14,7 +14,7 @@ internal sealed partial class SearchForm
         resultsMenu = new ContextMenuStrip(components);
         resultsMenuItem1 = new ToolStripMenuItem("Open");
         resultsMenuItem2 = new ToolStripMenuItem("Show replays");
-        BrowseButton = new Button { Text = "Search", Dock = DockStyle.Top };
+        SearchButton = new Button { Text = "Search", Dock = DockStyle.Top };
         listsLayout = new TableLayoutPanel { ColumnCount = 1, Dock = DockStyle.Right, Width = 180 };
         fileListLabel = Caption("Files");
         fileListView = new ObjectListView { Dock = DockStyle.Fill };
@@ -35,28 +35,28 @@ internal sealed partial class SearchForm
         resultsMenu.Items.AddRange(new ToolStripItem[] { resultsMenuItem1, resultsMenuItem2 });
         resultsMenuItem1.Click += OpenSelectedClick;
         resultsMenuItem2.Click += (sender, e) => ShowDetails(pictureFormManager.GetOrCreate());
-        BrowseButton.Click += SearchButtonClick;
+        SearchButton.Click += SearchButtonClick;
         listsLayout.Controls.AddRange(new Control[] { fileListLabel, fileListView, folderListLabel, folderListView });
-        SearchTab.Controls.AddRange(new Control[] { ResultsList, listsLayout, BrowseButton });
+        SearchTab.Controls.AddRange(new Control[] { ResultsList, listsLayout, SearchButton });
 
-        compareFilter.firstOption.Text = "With replays";
-        compareFilter.secondOption.Text = "Without replays";
-        compareFilter.thirdOption.Text = "All";
-        compareFilter.thirdOption.Checked = true;
+        compareFilter.yesOption.Text = "With replays";
+        compareFilter.noOption.Text = "Without replays";
+        compareFilter.anyOption.Text = "All";
+        compareFilter.anyOption.Checked = true;
         Pattern(patternLabel1 = Caption("File name"), patternBox1 = new TextBox());
         Pattern(patternLabel2 = Caption("Level name"), patternBox2 = new TextBox());
         Pattern(patternLabel3 = Caption("Graphics"), patternBox3 = new TextBox());
         Pattern(patternLabel4 = Caption("Ground"), patternBox4 = new TextBox());
         Pattern(patternLabel5 = Caption("Sky"), patternBox5 = new TextBox());
         Pattern(patternLabel6 = Caption("Best-time names"), patternBox6 = new TextBox());
-        Pattern(extraPatternLabel = Caption("Files"), extraPatternBox = new TextBox());
+        Pattern(filesPatternLabel = Caption("Files"), filesPatternBox = new TextBox());
 
         Row(ModifiedFromLabel = Caption("Modified"), fromDatePicker = new DateTimePicker { Width = 220 }, toDateLabel = Caption("to"), toDatePicker = new DateTimePicker { Width = 220 });
         fromDatePicker.Value = fromDatePicker.MinDate;
         toDatePicker.Value = toDatePicker.MaxDate;
         Row(MinSizeLabel = Caption("Size (KB)"), MinSizeBox = new ParsedDoubleSetting(), Caption("to"), MaxSizeBox = Maximum());
-        Row(ContentLabel = Caption("Single total"), ContentPatternBox = new TextBox(), ContentPatternLabel = Caption("to"), IncludeTextBox = new TextBox());
-        Row(includeLabel = Caption("Multi total"), ReplaceTextBox = new TextBox(), excludeLabel = Caption("to"), ExcludeFolderTextBox = new TextBox());
+        Row(SingleTotalLabel = Caption("Single total"), MinSingleTotalBox = new TextBox(), singleTotalToLabel = Caption("to"), MaxSingleTotalBox = new TextBox());
+        Row(multiTotalLabel = Caption("Multi total"), MinMultiTotalBox = new TextBox(), multiTotalToLabel = Caption("to"), MaxMultiTotalBox = new TextBox());
         Row(rowLabel1 = Caption("Polygons"), minBox1 = new ParsedDoubleSetting(), separatorLabel1 = Caption("to"), maxBox1 = Maximum());
         Row(rowLabel2 = Caption("Vertices"), minBox2 = new ParsedDoubleSetting(), separatorLabel2 = Caption("to"), maxBox2 = Maximum());
         Row(rowLabel3 = Caption("Grass polygons"), minBox3 = new ParsedDoubleSetting(), separatorLabel3 = Caption("to"), maxBox3 = Maximum());

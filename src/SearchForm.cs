@@ -45,7 +45,7 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
     private Label toDateLabel;
     internal Label ModifiedFromLabel;
     internal TabPage FilterTab;
-    internal Button BrowseButton;
+    internal Button SearchButton;
     internal Label PathLabel;
     internal StatusStrip StatusBar;
     internal ToolStripStatusLabel StatusLabel;
@@ -65,16 +65,16 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
     private TextBox patternBox4;
     private TextBox patternBox5;
     private TextBox patternBox6;
-    internal Label ContentLabel;
-    internal Label ContentPatternLabel;
-    internal TextBox ContentPatternBox;
-    private Label includeLabel;
-    private Label excludeLabel;
-    internal TextBox IncludeTextBox;
-    internal TextBox ExcludeFolderTextBox;
-    internal TextBox ReplaceTextBox;
-    private Label extraPatternLabel;
-    private TextBox extraPatternBox;
+    internal Label SingleTotalLabel;
+    internal Label singleTotalToLabel;
+    internal TextBox MinSingleTotalBox;
+    private Label multiTotalLabel;
+    private Label multiTotalToLabel;
+    internal TextBox MaxSingleTotalBox;
+    internal TextBox MaxMultiTotalBox;
+    internal TextBox MinMultiTotalBox;
+    private Label filesPatternLabel;
+    private TextBox filesPatternBox;
     private Label listsLabel;
     private TableLayoutPanel listsLayout;
     private ObjectListView fileListView;
@@ -196,7 +196,7 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
 
     private TypedObjectListView<SearchHit> TypedResults => new(ResultsList);
 
-    private string SearchFileFilter => extraPatternBox.Text;
+    private string SearchFileFilter => filesPatternBox.Text;
 
     private string GetCellToolTip(OLVColumn column, SearchHit hit) => hit.GetFile();
 
@@ -311,64 +311,64 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
             // The two file sets are gathered on the UI thread before any background work starts,
             // so a slow disk blocks the window here. Globs are case-sensitive on Linux, so the hidden
             // patterns are matched ignoring case by PatternHolder.Filter.
-            var v = PatternHolder.Filter(Directory.GetFiles(AppState.session.Folders.DefaultPath, "*", AppState.session.Search.SubfolderOption), Strings.Get(1873284976));
-            var q = PatternHolder.Filter(Directory.GetFiles(AppState.session.Folders.DefaultFolder, "*", AppState.session.Search.FolderOption), Strings.Get(1873298440)).ToArray();
-            var w = PatternHolder.Filter(v, SearchFileFilter).ToList();
+            var allLevelFiles = PatternHolder.Filter(Directory.GetFiles(AppState.session.Folders.DefaultPath, "*", AppState.session.Search.SubfolderOption), Strings.Get(1873284976));
+            var replayFiles = PatternHolder.Filter(Directory.GetFiles(AppState.session.Folders.DefaultFolder, "*", AppState.session.Search.FolderOption), Strings.Get(1873298440)).ToArray();
+            var levelFiles = PatternHolder.Filter(allLevelFiles, SearchFileFilter).ToList();
 
-            // The progress bar is sized for the first pass over q, then resized to w.Count before
-            // the second pass.
-            ProgressBar.Maximum = q.Length;
+            // The progress bar is sized for the first pass over replayFiles, then resized to
+            // levelFiles.Count before the second pass.
+            ProgressBar.Maximum = replayFiles.Length;
 
             // Progress is created on the UI thread, so ReportProgress runs on that thread even
             // when reported from Task.Run.
             var progress = new Progress<(int, string)>(report => ReportProgress(report.Item1, report.Item2));
 
-            var e1 = new List<string>();
+            var levelsWithReplays = new List<string>();
             episodeChanges = new();
             cts = new();
             var token = cts.Token;
 
-            // e1 and eps are filled by ScanFiles and e1 is then read by FindMatches, so the first
-            // pass must finish before the second starts.
+            // levelsWithReplays and eps are filled by ScanFiles and levelsWithReplays is then read
+            // by FindMatches, so the first pass must finish before the second starts.
             var eps = new List<HashGroup<Entry>>();
 
-            var b = (Button)o;
-            var t = b.Text;
-            // The original caption is kept in t so FinishSearch can put it back after either pass
+            var button = (Button)o;
+            var caption = button.Text;
+            // The original caption is kept so FinishSearch can put it back after either pass
             // ends or is cancelled.
-            b.Text = Strings.Get(1873289604);
+            button.Text = Strings.Get(1873289604);
 
             try {
-                await Task.Run(() => ScanFiles(q, progress, e1, token, eps), token);
+                await Task.Run(() => ScanFiles(replayFiles, progress, levelsWithReplays, token, eps), token);
             } catch (OperationCanceledException) {
-                FinishSearch(b, t);
+                FinishSearch(button, caption);
                 return;
             }
             // Criteria are read from the controls only after the first pass, so edits made while
             // it runs still take effect.
-            ProgressBar.Maximum = w.Count;
+            ProgressBar.Maximum = levelFiles.Count;
 
-            // Sizes are entered in kilobytes and multiplied by 1024 as long, so 2048 becomes
-            // 2097152 bytes.
-            var (re1, re2, re3, re4, re5, re6) = patterns.Value;
+            var (fileNamePattern, levelNamePattern, graphicsPattern, groundPattern, skyPattern, bestTimeNamesPattern) = patterns.Value;
 
             // A number or time that does not parse is told, and the search ends.
-            SearchCriteria eOpts;
+            SearchCriteria criteria;
             try {
-                eOpts = new SearchCriteria {
+                criteria = new SearchCriteria {
                     CompareMode = FilterRanges.ModeFrom(compareFilter),
 
                     DateRange = new(fromDatePicker.Value, toDatePicker.Value),
+                    // Sizes are entered in kilobytes and multiplied by 1024 as long, so 2048 becomes
+                    // 2097152 bytes.
                     SizeRange = new((long)MinSizeBox.GetValue() * 1024, (long)MaxSizeBox.GetValue() * 1024),
 
-                    Pattern01 = re1,
-                    Pattern02 = re2,
-                    Pattern03 = re3,
-                    Pattern04 = re4,
-                    Pattern05 = re5,
-                    Pattern06 = re6,
-                    DurationRange = PatternHolder.ParseRange(ContentPatternBox.Text, IncludeTextBox.Text),
-                    ValueRange = PatternHolder.ParseRange(ReplaceTextBox.Text, ExcludeFolderTextBox.Text),
+                    FileNamePattern = fileNamePattern,
+                    LevelNamePattern = levelNamePattern,
+                    GraphicsPattern = graphicsPattern,
+                    GroundPattern = groundPattern,
+                    SkyPattern = skyPattern,
+                    BestTimeNamesPattern = bestTimeNamesPattern,
+                    SingleTotalRange = PatternHolder.ParseRange(MinSingleTotalBox.Text, MaxSingleTotalBox.Text),
+                    MultiTotalRange = PatternHolder.ParseRange(MinMultiTotalBox.Text, MaxMultiTotalBox.Text),
                     Metric01 = Range<int>.FromBoxes(minBox1, maxBox1),
                     Metric03 = Range<int>.FromBoxes(minBox3, maxBox3),
                     Metric02 = Range<int>.FromBoxes(minBox2, maxBox2),
@@ -380,7 +380,7 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
                     Metric09 = Range<int>.FromBoxes(minBox12, maxBox12),
                     Metric10 = Range<int>.FromBoxes(minBox13, maxBox13),
                     Metric11 = Range<int>.FromBoxes(minBox5, maxBox5),
-                    MetricsByMode = new Dictionary<MatchKind, Range<int>>() {
+                    AppleRangesByKind = new Dictionary<MatchKind, Range<int>>() {
                         { MatchKind.Exact, Range<int>.FromBoxes(minBox17, maxBox17) },
                         { MatchKind.StartsWith, Range<int>.FromBoxes(minBox6, maxBox6) },
                         { MatchKind.EndsWith, Range<int>.FromBoxes(minBox7, maxBox7) },
@@ -390,18 +390,18 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
                 };
             } catch(FormatException) {
                 ListViewSetup.ShowMessage(Strings.Get(1873307277), Strings.Get(1873283907), MessageBoxIcon.Error);
-                FinishSearch(b, t);
+                FinishSearch(button, caption);
                 return;
             }
 
             // Cancelling the second pass is swallowed, so hits found so far stay listed and
             // FinishSearch still runs.
             try {
-                await Task.Run(() => FindMatches(w, e1, progress, token, eOpts), token);
+                await Task.Run(() => FindMatches(levelFiles, levelsWithReplays, progress, token, criteria), token);
             } catch (OperationCanceledException) {
             }
 
-            FinishSearch(b, t);
+            FinishSearch(button, caption);
         }
     }
 

@@ -7,9 +7,9 @@ internal sealed partial class ThresholdDialog : FormBase
 
     private GroupBox modeGroup;
 
-    private RadioButton firstOption;
+    private RadioButton yesOption;
 
-    private RadioButton secondOption;
+    private RadioButton noOption;
 
     private CheckBox enableCheck;
 

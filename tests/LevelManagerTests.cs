@@ -54,9 +54,9 @@ public sealed class LevelManagerTests : IDisposable
 
     private static List<string> Search(SearchForm form)
     {
-        string caption = form.BrowseButton.Text;
-        form.BrowseButton.PerformClick();
-        EditorStartTests.PumpUntil(() => form.BrowseButton.Text == caption);
+        string caption = form.SearchButton.Text;
+        form.SearchButton.PerformClick();
+        EditorStartTests.PumpUntil(() => form.SearchButton.Text == caption);
         return Hits(form);
     }
 
@@ -81,11 +81,11 @@ public sealed class LevelManagerTests : IDisposable
         Replay("x", "other");
         WithForm(form =>
         {
-            Field<FilterControl>(form, "compareFilter").firstOption.Checked = true;
+            Field<FilterControl>(form, "compareFilter").yesOption.Checked = true;
             Assert.Empty(Search(form));
             Replay("y", Strings.Get(1873284976));
             Assert.Equal(new[] { LevelFile("a") }, Search(form));
-            Field<FilterControl>(form, "compareFilter").secondOption.Checked = true;
+            Field<FilterControl>(form, "compareFilter").noOption.Checked = true;
             Assert.Empty(Search(form));
         });
     }
@@ -100,13 +100,13 @@ public sealed class LevelManagerTests : IDisposable
         Level(2).Save(LevelFile(Path.Combine("f", "z")));
         WithForm(form =>
         {
-            string caption = form.BrowseButton.Text;
-            form.BrowseButton.PerformClick();
+            string caption = form.SearchButton.Text;
+            form.SearchButton.PerformClick();
             EditorStartTests.PumpUntil(() => form.ProgressBar.Maximum == 3 && form.ProgressBar.Value == 2);
-            form.BrowseButton.PerformClick();
+            form.SearchButton.PerformClick();
             // Another process opens it: Mono's own share check would race the reading thread.
             System.Diagnostics.Process.Start("sh", $"-c \": > '{pipe}'\"").WaitForExit();
-            EditorStartTests.PumpUntil(() => form.BrowseButton.Text == caption);
+            EditorStartTests.PumpUntil(() => form.SearchButton.Text == caption);
             Assert.Equal(new[] { LevelFile("") }, Hits(form));
         });
     }
@@ -197,7 +197,7 @@ public sealed class LevelManagerTests : IDisposable
         File.WriteAllBytes(Path.Combine(Directory.CreateDirectory(Path.Combine(replays, "y")).FullName, Strings.Get(1873298440)), new byte[10]);
         WithForm(form =>
         {
-            Field<FilterControl>(form, "compareFilter").firstOption.Checked = true;
+            Field<FilterControl>(form, "compareFilter").yesOption.Checked = true;
             Assert.Equal(new[] { LevelFile("a") }, Search(form));
         });
     }
@@ -233,10 +233,10 @@ public sealed class LevelManagerTests : IDisposable
         }
         Assert.Equal(new[] { true, false, true, false, true, false, true, false, true, false, true, false },
             new[] {
-                KeepsWith(c => c.MetricsByMode[MatchKind.EndsWith] = new Range<int>(1, 1)), KeepsWith(c => c.MetricsByMode[MatchKind.EndsWith] = new Range<int>(2, 5)),
-                KeepsWith(c => c.MetricsByMode[MatchKind.Exact] = new Range<int>(0, 0)), KeepsWith(c => c.MetricsByMode[MatchKind.Exact] = new Range<int>(1, 5)),
-                KeepsWith(c => c.DurationRange = new Range<double>(132.5, 132.5)), KeepsWith(c => c.DurationRange = new Range<double>(0, 132.4)),
-                KeepsWith(c => c.ValueRange = new Range<double>(43.21, 43.21)), KeepsWith(c => c.ValueRange = new Range<double>(43.22, 50)),
+                KeepsWith(c => c.AppleRangesByKind[MatchKind.EndsWith] = new Range<int>(1, 1)), KeepsWith(c => c.AppleRangesByKind[MatchKind.EndsWith] = new Range<int>(2, 5)),
+                KeepsWith(c => c.AppleRangesByKind[MatchKind.Exact] = new Range<int>(0, 0)), KeepsWith(c => c.AppleRangesByKind[MatchKind.Exact] = new Range<int>(1, 5)),
+                KeepsWith(c => c.SingleTotalRange = new Range<double>(132.5, 132.5)), KeepsWith(c => c.SingleTotalRange = new Range<double>(0, 132.4)),
+                KeepsWith(c => c.MultiTotalRange = new Range<double>(43.21, 43.21)), KeepsWith(c => c.MultiTotalRange = new Range<double>(43.22, 50)),
                 KeepsWith(c => c.SizeRange = new Range<long>(info.Length, info.Length)), KeepsWith(c => c.SizeRange = new Range<long>(0, info.Length - 1)),
                 KeepsWith(c => c.DateRange = new Range<DateTime>(info.LastWriteTime, info.LastWriteTime)), KeepsWith(c => c.DateRange = new Range<DateTime>(info.LastWriteTime.AddSeconds(1), DateTime.MaxValue)),
             });

@@ -121,9 +121,9 @@ public sealed class ReplayManagerTests : IDisposable
             form.PatternTextBox.Text = "";
 
             // The tri-states, in order: internal level, finished, two players, old level format, duplicates.
-            All<FilterControl>(form).ElementAt(2).firstOption.Checked = true;
+            All<FilterControl>(form).ElementAt(2).yesOption.Checked = true;
             Assert.Equal(new[] { multi }, Scan(form, form.StartButton));
-            All<FilterControl>(form).ElementAt(2).secondOption.Checked = true;
+            All<FilterControl>(form).ElementAt(2).noOption.Checked = true;
             Assert.Equal(new[] { mismatched, single }, Scan(form, form.StartButton));
 
             // The presets drop every filter set above.
@@ -143,9 +143,9 @@ public sealed class ReplayManagerTests : IDisposable
         EditorStartTests.OnUiThread(() =>
         {
             var form = Manager();
-            All<FilterControl>(form).Last().firstOption.Checked = true;
+            All<FilterControl>(form).Last().yesOption.Checked = true;
             Assert.Equal(new[] { first, copy }, Scan(form, form.StartButton).OrderBy(path => path));
-            All<FilterControl>(form).Last().secondOption.Checked = true;
+            All<FilterControl>(form).Last().noOption.Checked = true;
             Assert.Equal(new[] { other, unique }, Scan(form, form.StartButton).OrderBy(path => path));
             form.Close();
         });
