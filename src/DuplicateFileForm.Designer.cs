@@ -22,11 +22,11 @@ internal sealed partial class DuplicateFileForm
 
     internal System.Windows.Forms.Label PatternLabel;
 
-    internal DoubleParser MinSizeBox;
+    internal DoubleParser MinTimeBox;
 
     internal System.Windows.Forms.Label MinSizeLabel;
 
-    internal DoubleParser MaxSizeBox;
+    internal DoubleParser MaxTimeBox;
 
     internal System.Windows.Forms.TextBox RegexTextBox;
 
@@ -174,9 +174,9 @@ internal sealed partial class DuplicateFileForm
 
     internal System.Windows.Forms.ToolStripProgressBar ScanProgress;
 
-    internal System.Windows.Forms.Button SaveButton;
+    internal System.Windows.Forms.Button FindMissingButton;
 
-    internal System.Windows.Forms.Button LoadButton;
+    internal System.Windows.Forms.Button FindMismatchedButton;
 
     internal System.Windows.Forms.ToolStripMenuItem SettingsMenuItem;
 
@@ -190,27 +190,27 @@ internal sealed partial class DuplicateFileForm
 
     private System.Windows.Forms.Label label16;
 
-    private System.Windows.Forms.DateTimePicker dtp_startDate;
+    private System.Windows.Forms.DateTimePicker fromDatePicker;
 
     internal System.Windows.Forms.Label DateToLabel;
 
-    private System.Windows.Forms.DateTimePicker dtp_endDate;
+    private System.Windows.Forms.DateTimePicker toDatePicker;
 
     private System.Windows.Forms.Label label18;
 
-    private FilterControl betterLevelLinkLabel;
+    private FilterControl internalLevelFilter;
 
-    private FilterControl btn_selectQuickestLevel;
+    private FilterControl oldFormatFilter;
 
-    private FilterControl btn_selectWorstLevel;
+    private FilterControl twoPlayerFilter;
 
-    private FilterControl btn_selectersFrame;
+    private FilterControl duplicatesFilter;
 
-    private FilterControl btn_selectAll;
+    private FilterControl finishedFilter;
 
     private System.Windows.Forms.ToolTip toolTip;
 
-    private System.Windows.Forms.TableLayoutPanel tlp_mainSearch;
+    private System.Windows.Forms.TableLayoutPanel criteriaLayout;
 
     private System.Windows.Forms.Panel scrollPanel;
 
@@ -242,8 +242,8 @@ internal sealed partial class DuplicateFileForm
         ResultsList = new BrightIdeasSoftware.ObjectListView { Dock = System.Windows.Forms.DockStyle.Fill };
         ResultsContextMenu = new System.Windows.Forms.ContextMenuStrip(components);
         StartButton = new System.Windows.Forms.Button { Text = "Scan", AutoSize = true };
-        LoadButton = new System.Windows.Forms.Button { Text = "Find mismatched levels", AutoSize = true };
-        SaveButton = new System.Windows.Forms.Button { Text = "Find missing levels", AutoSize = true };
+        FindMismatchedButton = new System.Windows.Forms.Button { Text = "Find mismatched levels", AutoSize = true };
+        FindMissingButton = new System.Windows.Forms.Button { Text = "Find missing levels", AutoSize = true };
         BrowseButton = new System.Windows.Forms.Button { Text = "Browse", AutoSize = true };
         // Disabled while a scan runs; no folder list exists for them to edit, so they are not shown.
         AddFolderButton = new System.Windows.Forms.Button();
@@ -252,17 +252,17 @@ internal sealed partial class DuplicateFileForm
         ScanFolderLabel = new System.Windows.Forms.Label { AutoSize = true, Text = AppState.session.Paths.ScanFolder };
         PatternTextBox = new System.Windows.Forms.TextBox();
         RegexTextBox = new System.Windows.Forms.TextBox();
-        MinSizeBox = new DoubleParser();
-        MaxSizeBox = new DoubleParser();
+        MinTimeBox = new DoubleParser();
+        MaxTimeBox = new DoubleParser();
         MinFileSizeBox = new ParsedDoubleSetting();
         MaxFileSizeBox = new ParsedDoubleSetting { Value = 10000d };
-        dtp_startDate = new System.Windows.Forms.DateTimePicker { Value = System.Windows.Forms.DateTimePicker.MinimumDateTime };
-        dtp_endDate = new System.Windows.Forms.DateTimePicker { Value = System.Windows.Forms.DateTimePicker.MaximumDateTime };
-        betterLevelLinkLabel = new FilterControl();
-        btn_selectAll = new FilterControl();
-        btn_selectWorstLevel = new FilterControl();
-        btn_selectQuickestLevel = new FilterControl();
-        btn_selectersFrame = new FilterControl();
+        fromDatePicker = new System.Windows.Forms.DateTimePicker { Value = System.Windows.Forms.DateTimePicker.MinimumDateTime };
+        toDatePicker = new System.Windows.Forms.DateTimePicker { Value = System.Windows.Forms.DateTimePicker.MaximumDateTime };
+        internalLevelFilter = new FilterControl();
+        finishedFilter = new FilterControl();
+        twoPlayerFilter = new FilterControl();
+        oldFormatFilter = new FilterControl();
+        duplicatesFilter = new FilterControl();
         // Read into the criteria's range sets, which nothing in a replay is tested against; not shown.
         XorMinBox = new ParsedDoubleSetting();
         XorMaxBox = new ParsedDoubleSetting();
@@ -291,33 +291,33 @@ internal sealed partial class DuplicateFileForm
         StatusBar = new System.Windows.Forms.StatusStrip();
         ScanProgress = new System.Windows.Forms.ToolStripProgressBar();
         StatusText = new System.Windows.Forms.ToolStripStatusLabel();
-        tlp_mainSearch = new System.Windows.Forms.TableLayoutPanel { Dock = System.Windows.Forms.DockStyle.Top, AutoSize = true, ColumnCount = 3 };
+        criteriaLayout = new System.Windows.Forms.TableLayoutPanel { Dock = System.Windows.Forms.DockStyle.Top, AutoSize = true, ColumnCount = 3 };
         System.Windows.Forms.FlowLayoutPanel buttons = new System.Windows.Forms.FlowLayoutPanel { AutoSize = true };
         foreach ((string caption, System.Windows.Forms.Control first, System.Windows.Forms.Control second) in new (string, System.Windows.Forms.Control, System.Windows.Forms.Control)[]
         {
             ("Folder", BrowseButton, ScanFolderLabel),
             ("File names", PatternTextBox, null),
             ("Level name", RegexTextBox, null),
-            ("Time", MinSizeBox, MaxSizeBox),
+            ("Time", MinTimeBox, MaxTimeBox),
             ("Size (KB)", MinFileSizeBox, MaxFileSizeBox),
-            ("Date", dtp_startDate, dtp_endDate),
-            ("Internal level", betterLevelLinkLabel, null),
-            ("Finished", btn_selectAll, null),
-            ("Two players", btn_selectWorstLevel, null),
-            ("Old level format", btn_selectQuickestLevel, null),
-            ("Duplicates", btn_selectersFrame, null),
+            ("Date", fromDatePicker, toDatePicker),
+            ("Internal level", internalLevelFilter, null),
+            ("Finished", finishedFilter, null),
+            ("Two players", twoPlayerFilter, null),
+            ("Old level format", oldFormatFilter, null),
+            ("Duplicates", duplicatesFilter, null),
             (string.Empty, buttons, null)
         })
         {
-            tlp_mainSearch.Controls.Add(new System.Windows.Forms.Label { Text = caption, AutoSize = true, Anchor = System.Windows.Forms.AnchorStyles.Left });
-            tlp_mainSearch.Controls.Add(first);
-            tlp_mainSearch.SetColumnSpan(first, second == null ? 2 : 1);
+            criteriaLayout.Controls.Add(new System.Windows.Forms.Label { Text = caption, AutoSize = true, Anchor = System.Windows.Forms.AnchorStyles.Left });
+            criteriaLayout.Controls.Add(first);
+            criteriaLayout.SetColumnSpan(first, second == null ? 2 : 1);
             if (second != null)
             {
-                tlp_mainSearch.Controls.Add(second);
+                criteriaLayout.Controls.Add(second);
             }
         }
-        buttons.Controls.AddRange(new System.Windows.Forms.Control[] { StartButton, LoadButton, SaveButton });
+        buttons.Controls.AddRange(new System.Windows.Forms.Control[] { StartButton, FindMismatchedButton, FindMissingButton });
         StatusBar.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { ScanProgress, StatusText });
         ResultsContextMenu.Items.Add("Open level", null, OpenMenuItemClick);
         ResultsContextMenu.Items.Add("Show replays", null, ShowGroupsClick);
@@ -326,8 +326,8 @@ internal sealed partial class DuplicateFileForm
         ResultsList.ContextMenuStrip = ResultsContextMenu;
         ResultsList.ItemActivate += ShowGroupsClick;
         StartButton.Click += ScanButtonClick;
-        LoadButton.Click += ScanButtonClick;
-        SaveButton.Click += ScanButtonClick;
+        FindMismatchedButton.Click += ScanButtonClick;
+        FindMissingButton.Click += ScanButtonClick;
         BrowseButton.Click += (sender, e) =>
         {
             if (FolderDialog.ShowDialog(this) == System.Windows.Forms.DialogResult.OK)
@@ -338,7 +338,7 @@ internal sealed partial class DuplicateFileForm
         ClientSize = new System.Drawing.Size(720, 640);
         Text = "Replays";
         Controls.Add(ResultsList);
-        Controls.Add(tlp_mainSearch);
+        Controls.Add(criteriaLayout);
         Controls.Add(StatusBar);
     }
 

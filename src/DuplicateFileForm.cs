@@ -67,7 +67,7 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
     {
         public DuplicateFileForm Owner;
 
-        public bool IsRecursive;
+        public bool SkipHashing;
 
         public List<string> FilePaths;
 
@@ -85,7 +85,7 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
 
         public CancellationToken CancelToken;
 
-        public bool IsExclusiveMode;
+        public bool KeepRepeated;
 
         public Button ClickedButton;
 
@@ -117,7 +117,7 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
                     if (Criteria.Accepts(item))
                     {
                         Duplicates.Add(item);
-                        if (!IsRecursive)
+                        if (!SkipHashing)
                         {
                             // Replays can only be copies of each other when they are of the same level.
                             if (!GroupsByHash.TryGetValue(item.Level.ToUpperInvariant(), out List<DuplicateItem> group))
@@ -138,7 +138,7 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
 
         /// <summary>
         /// On the pool, one level at a time: the files of the same length and the same content hash
-        /// repeat. IsExclusiveMode keeps those, otherwise the files whose content is unique stay.
+        /// repeat. KeepRepeated keeps those, otherwise the files whose content is unique stay.
         /// </summary>
         public void HashFiles()
         {
@@ -153,7 +153,7 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
                     .GroupBy(HashOf)
                     .Where(LinqDelegateCache.StringGroupPredicate ??= sameHash => sameHash.Count() > 1)
                     .SelectMany(LinqDelegateCache.StringGroupValues ??= sameHash => sameHash));
-                Duplicates.AddRange(group.Where(item => repeated.Contains(item.Path) == IsExclusiveMode));
+                Duplicates.AddRange(group.Where(item => repeated.Contains(item.Path) == KeepRepeated));
                 Progress.Report((++ProcessedCount, GroupsByHash.Count, Duplicates.Count, 0));
             }
         }
@@ -285,19 +285,19 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
         context.ClickedButton = (Button)sender;
         if (context.ClickedButton.Equals(StartButton))
         {
-            // State 2 of the tri-state control skips the hashing pass below; state 0 selects
-            // exclusive mode.
-            context.IsRecursive = btn_selectersFrame.State == 2;
-            context.IsExclusiveMode = btn_selectersFrame.State == 0;
+            // State 2 of the tri-state control skips the hashing pass below; state 0 keeps the
+            // repeated files.
+            context.SkipHashing = duplicatesFilter.State == 2;
+            context.KeepRepeated = duplicatesFilter.State == 0;
         }
         else
         {
-            // The Load and Save buttons always skip hashing and never use exclusive mode.
-            context.IsRecursive = true;
-            context.IsExclusiveMode = false;
+            // The two find buttons always skip hashing and never keep the repeated files.
+            context.SkipHashing = true;
+            context.KeepRepeated = false;
         }
-        bool isLoad = context.ClickedButton.Equals(LoadButton);
-        bool isSave = context.ClickedButton.Equals(SaveButton);
+        bool findMismatched = context.ClickedButton.Equals(FindMismatchedButton);
+        bool findMissing = context.ClickedButton.Equals(FindMissingButton);
         if (!Guard.CanScan())
         {
             ListViewSetup.ShowMessage(Strings.Get(1873307208), Strings.Get(1873283907), MessageBoxIcon.Error);
@@ -315,10 +315,10 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
         Range<int> span2 = Range<int>.FromBoxes(Span2MinBox, Span2MaxBox);
         Range<int> range2 = Range<int>.FromBoxes(Range2MinBox, Range2MaxBox);
         Range<int> span1 = Range<int>.FromBoxes(Span1MinBox, Span1MaxBox);
-        Range<double> valueRange;
+        Range<double> timeRange;
         try
         {
-            valueRange = PatternHolder.ParseRange(MinSizeBox.Text, MaxSizeBox.Text);
+            timeRange = PatternHolder.ParseRange(MinTimeBox.Text, MaxTimeBox.Text);
         }
         catch (Exception)
         {
@@ -340,16 +340,16 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
         }
         context.Criteria = new ScanCriteria
         {
-            NameMatch = FilterRanges.ModeFrom(betterLevelLinkLabel),
-            CompareMode = FilterRanges.ModeFrom(btn_selectAll),
-            DateRange = new Range<DateTime>(dtp_startDate.Value, dtp_endDate.Value),
-            FolderMatch = FilterRanges.ModeFrom(btn_selectWorstLevel),
-            HashMode = CompareMode.Any,
-            SizeMode = CompareMode.Any,
+            InternalLevelMode = FilterRanges.ModeFrom(internalLevelFilter),
+            CompareMode = FilterRanges.ModeFrom(finishedFilter),
+            DateRange = new Range<DateTime>(fromDatePicker.Value, toDatePicker.Value),
+            TwoPlayerMode = FilterRanges.ModeFrom(twoPlayerFilter),
+            MismatchMode = CompareMode.Any,
+            LevelExistsMode = CompareMode.Any,
             Pattern = RegularExpression,
-            ExtensionMatch = FilterRanges.ModeFrom(btn_selectQuickestLevel),
+            OldFormatMode = FilterRanges.ModeFrom(oldFormatFilter),
             SizeRange = FileSizeBounds,
-            ValueRange = valueRange,
+            TimeRange = timeRange,
             PrimaryRanges = new ScanCriteria.RangeSet
             {
                 Range1 = xorRange,
@@ -370,20 +370,20 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
             }
         };
         // Load and Save discard the user filters and scan with one fixed mode each.
-        if (isLoad)
+        if (findMismatched)
         {
             context.Criteria.Reset();
-            context.Criteria.HashMode = CompareMode.Match;
+            context.Criteria.MismatchMode = CompareMode.Match;
         }
-        if (isSave)
+        if (findMissing)
         {
             context.Criteria.Reset();
-            context.Criteria.SizeMode = CompareMode.None;
+            context.Criteria.LevelExistsMode = CompareMode.None;
         }
         // Globs are case-sensitive on Linux, so the replay pattern is matched ignoring case.
         string[] files = PatternHolder.Filter(Directory.GetFiles(AppState.session.Paths.ScanFolder, "*", ((ScanSettings)AppState.session.Settings).SearchOption), Strings.Get(1873298440)).ToArray();
         // Load and Save take every file in the folder; only Start applies the name patterns.
-        context.FilePaths = (isLoad || isSave) ? files.ToList() : PatternHolder.Filter(files, FilePatterns).ToList();
+        context.FilePaths = (findMismatched || findMissing) ? files.ToList() : PatternHolder.Filter(files, FilePatterns).ToList();
         ResultsList.ClearObjects();
         context.OriginalButtonText = context.ClickedButton.Text;
         // Set before the await so a second click finds it and cancels.
@@ -408,9 +408,9 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
             context.Finish();
             return;
         }
-        // Hashing runs only when the first pass was not recursive; progress restarts counting
+        // Hashing runs only when it is not skipped; progress restarts counting
         // groups instead of files.
-        if (!context.IsRecursive)
+        if (!context.SkipHashing)
         {
             ScanProgress.Maximum = context.GroupsByHash.Count;
             context.ProcessedCount = 0;

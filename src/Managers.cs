@@ -57,9 +57,9 @@ internal sealed class DuplicateStore<T> : List<T>
 }
 internal sealed class ScanCriteria : FilterRanges
 {
-    internal CompareMode NameMatch, FolderMatch, ExtensionMatch, HashMode, SizeMode;
+    internal CompareMode InternalLevelMode, TwoPlayerMode, OldFormatMode, MismatchMode, LevelExistsMode;
     internal Regex Pattern;
-    internal Range<double> ValueRange;
+    internal Range<double> TimeRange;
     internal RangeSet PrimaryRanges, SecondaryRanges;
 
     /// <summary>
@@ -68,10 +68,10 @@ internal sealed class ScanCriteria : FilterRanges
     internal void Reset()
     {
         FilterRanges defaults = new FilterRanges();
-        CompareMode = NameMatch = FolderMatch = ExtensionMatch = HashMode = SizeMode = CompareMode.Any;
+        CompareMode = InternalLevelMode = TwoPlayerMode = OldFormatMode = MismatchMode = LevelExistsMode = CompareMode.Any;
         DateRange = defaults.DateRange;
         SizeRange = defaults.SizeRange;
-        ValueRange = new Range<double>(0d, double.MaxValue);
+        TimeRange = new Range<double>(0d, double.MaxValue);
         Pattern = new Regex(string.Empty);
     }
 
@@ -83,9 +83,9 @@ internal sealed class ScanCriteria : FilterRanges
     internal bool Accepts(DuplicateItem item)
     {
         FileInfoItem replay = item.Group.GetValue();
-        return Holds(NameMatch, replay.IsSpecial) && Holds(CompareMode, replay.HasRange) && Holds(FolderMatch, replay.HasSecondaryBlock)
-            && Holds(ExtensionMatch, replay.IsLegacyFormat) && Holds(HashMode, replay.IsMismatch) && Holds(SizeMode, replay.Exists())
-            && Pattern.IsMatch(replay.FileName) && SizeRange.Contains(item.Size) && DateRange.Contains(item.Date) && ValueRange.Contains(replay.MaxDuration);
+        return Holds(InternalLevelMode, replay.IsSpecial) && Holds(CompareMode, replay.HasRange) && Holds(TwoPlayerMode, replay.HasSecondaryBlock)
+            && Holds(OldFormatMode, replay.IsLegacyFormat) && Holds(MismatchMode, replay.IsMismatch) && Holds(LevelExistsMode, replay.Exists())
+            && Pattern.IsMatch(replay.FileName) && SizeRange.Contains(item.Size) && DateRange.Contains(item.Date) && TimeRange.Contains(replay.MaxDuration);
     }
 
     private static bool Holds(CompareMode mode, bool flag) => mode == CompareMode.Any || flag == (mode == CompareMode.Match);

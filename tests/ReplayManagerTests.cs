@@ -92,12 +92,12 @@ public sealed class ReplayManagerTests : IDisposable
             Assert.Equal(new[] { mismatched, single, multi }, Scan(form, form.StartButton));
 
             // Two seconds is the single-player replays' time.
-            form.MinSizeBox.Text = "2";
-            form.MaxSizeBox.Text = "0:02";
+            form.MinTimeBox.Text = "2";
+            form.MaxTimeBox.Text = "0:02";
             Assert.Equal(new[] { mismatched, single }, Scan(form, form.StartButton));
-            form.MaxSizeBox.Text = "1.999";
+            form.MaxTimeBox.Text = "1.999";
             Assert.Empty(Scan(form, form.StartButton));
-            form.MinSizeBox.Text = form.MaxSizeBox.Text = "";
+            form.MinTimeBox.Text = form.MaxTimeBox.Text = "";
 
             form.MinFileSizeBox.Text = form.MaxFileSizeBox.Text = "2";
             Assert.Equal(new[] { single }, Scan(form, form.StartButton));
@@ -127,8 +127,8 @@ public sealed class ReplayManagerTests : IDisposable
             Assert.Equal(new[] { mismatched, single }, Scan(form, form.StartButton));
 
             // The presets drop every filter set above.
-            Assert.Equal(new[] { mismatched }, Scan(form, form.LoadButton));
-            Assert.Equal(new[] { multi }, Scan(form, form.SaveButton));
+            Assert.Equal(new[] { mismatched }, Scan(form, form.FindMismatchedButton));
+            Assert.Equal(new[] { multi }, Scan(form, form.FindMissingButton));
             form.Close();
         });
     }
