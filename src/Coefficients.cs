@@ -3,8 +3,8 @@
 /// </summary>
 internal sealed class Coefficients
 {
-    internal double weightA;
-    internal double weightB;
-    internal double weightC;
+    internal double zoom;
+    internal double centerX;
+    internal double centerY;
     internal readonly int[] counts = new int[4];
 }

@@ -49,8 +49,8 @@ internal partial struct StrokeStyle
 }
 
 /// <summary>
-/// The editor's view of the level: the zoom and the centre, kept in the coefficients as weightA,
-/// weightB and weightC, and the viewport's size in their counts. Every change is reported through
+/// The editor's view of the level: the zoom and the centre, kept in the coefficients as zoom,
+/// centerX and centerY, and the viewport's size in their counts. Every change is reported through
 /// the changed callback.
 /// </summary>
 internal sealed class ViewController
@@ -71,11 +71,11 @@ internal sealed class ViewController
         this.changed = changed;
     }
 
-    public double GetZoom() => coefficients.weightA;
+    public double GetZoom() => coefficients.zoom;
 
     public void SetZoom(double zoom)
     {
-        coefficients.weightA = zoom;
+        coefficients.zoom = zoom;
         changed();
     }
 
@@ -84,8 +84,8 @@ internal sealed class ViewController
     /// </summary>
     public void CenterView()
     {
-        coefficients.weightB = (level.Min.X + level.Max.X) / 2d;
-        coefficients.weightC = (level.Min.Y + level.Max.Y) / 2d;
+        coefficients.centerX = (level.Min.X + level.Max.X) / 2d;
+        coefficients.centerY = (level.Min.Y + level.Max.Y) / 2d;
         changed();
     }
 
@@ -100,16 +100,16 @@ internal sealed class ViewController
     /// level unit is zoom pixels wide.
     /// </summary>
     public Bounds ToLevel(System.Drawing.Point point) => new Bounds(
-        coefficients.weightB + (point.X - coefficients.counts[2] / 2d) / GetZoom(),
-        coefficients.weightC + (point.Y - coefficients.counts[3] / 2d) / GetZoom());
+        coefficients.centerX + (point.X - coefficients.counts[2] / 2d) / GetZoom(),
+        coefficients.centerY + (point.Y - coefficients.counts[3] / 2d) / GetZoom());
 
     /// <summary>
     /// Moves the centre by a distance in level units.
     /// </summary>
     public void Pan(Bounds distance)
     {
-        coefficients.weightB += distance.X;
-        coefficients.weightC += distance.Y;
+        coefficients.centerX += distance.X;
+        coefficients.centerY += distance.Y;
         changed();
     }
 }

@@ -8,7 +8,7 @@ internal sealed partial class GlRenderer : IDisposable
 
 	private readonly OpenTK.Windowing.Common.IGraphicsContext windowContext;
 
-	private RenderSettings lvlD;
+	private RenderSettings renderSettings;
 
 	private int programId;
 
@@ -16,7 +16,7 @@ internal sealed partial class GlRenderer : IDisposable
 
 	private int arrayId;
 
-	private int trianglesCountPlaceholder;
+	private int triangleCount;
 
 	private RenderBuffer renderBuffer;
 
@@ -61,7 +61,7 @@ internal sealed partial class GlRenderer : IDisposable
 
 	private void ApplySettings(RenderSettings settings) => Apply(settings);
 
-	internal void Apply(RenderSettings settings) => lvlD = settings;
+	internal void Apply(RenderSettings settings) => renderSettings = settings;
 
 	internal void Apply(Entry entry) => Canvas = entry;
 
@@ -78,7 +78,7 @@ internal sealed partial class GlRenderer : IDisposable
 		var holder = new RenderItemHolder { Shape = shape };
 		RenderDelegateCache.IsVisible ??= region => region.Parts.Count > 2;
 		RenderDelegateCache.MapWithIndex ??= (item, index) => (item, index);
-		trianglesCountPlaceholder = Canvas.Polygons.Where(RenderDelegateCache.IsVisible).Sum(region => region.Parts.Count - 2)
+		triangleCount = Canvas.Polygons.Where(RenderDelegateCache.IsVisible).Sum(region => region.Parts.Count - 2)
 			+ Canvas.Objects.Select(RenderDelegateCache.MapWithIndex).Count(pair => !holder.Shape.HighlightedIds.Contains(pair.Item2)) * 2
 			+ (riders?.Count() ?? 0) * 2;
 	}

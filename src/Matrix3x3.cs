@@ -14,14 +14,14 @@ internal sealed class Matrix3x3
         {
             for (int j = 0; j < 3; j++)
             {
-                double num = 0;
+                double sum = 0;
                 for (int k = 0; k < 3; k++)
                 {
                     // result[i,j] = sum of right[i,k]*left[k,j], which is right times left.
                     // Swapping the operands changes the result.
-                    num += left.values[k, j] * right.values[i, k];
+                    sum += left.values[k, j] * right.values[i, k];
                 }
-                result.values[i, j] = num;
+                result.values[i, j] = sum;
             }
         }
         return result;

@@ -18,7 +18,7 @@ internal sealed partial class ShortcutMenuItem : System.Windows.Forms.ToolStripM
         // Without an owner there is no renderer, so only the base paint runs.
         if (this.Owner != null)
         {
-            bool flag;
+            bool showShortcut;
             System.Windows.Forms.ToolStripRenderer renderer = this.Owner.Renderer;
             bool rightToLeft = this.RightToLeft == System.Windows.Forms.RightToLeft.Yes;
             System.Drawing.Color color = System.Drawing.SystemColors.MenuText;
@@ -31,13 +31,13 @@ internal sealed partial class ShortcutMenuItem : System.Windows.Forms.ToolStripM
             // Shortcut text is drawn only when the display style includes Text.
             if ((this.DisplayStyle & System.Windows.Forms.ToolStripItemDisplayStyle.Text) == System.Windows.Forms.ToolStripItemDisplayStyle.Text)
             {
-                flag = this.ShowShortcutKeys;
+                showShortcut = this.ShowShortcutKeys;
                 // Outside design mode, items with drop-down items never draw shortcut text.
                 if (!base.DesignMode)
                 {
-                    flag = flag && !this.HasDropDownItems;
+                    showShortcut = showShortcut && !this.HasDropDownItems;
                 }
-                if (flag)
+                if (showShortcut)
                 {
                     renderer.DrawItemText(new System.Windows.Forms.ToolStripItemTextRenderEventArgs(graphics, this, this.ShortcutText, textRectangle, color, this.Font, rightToLeft ? System.Drawing.ContentAlignment.MiddleLeft : System.Drawing.ContentAlignment.MiddleRight));
                 }

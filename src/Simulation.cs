@@ -228,8 +228,8 @@ internal sealed partial class Simulation : IDisposable
     if (followed != null)
     {
       Bounds position = followed.value.At(GetTime());
-      _camera.weightB = position.X;
-      _camera.weightC = position.Y;
+      _camera.centerX = position.X;
+      _camera.centerY = position.Y;
     }
     _renderer.Draw(_shape, _view, _items.Select(item => (item.value.At(GetTime()), Color.FromArgb((int)_palette[item.priority % _palette.Length]))));
   }

@@ -10,7 +10,7 @@ using Button = System.Windows.Forms.Button;
 
 internal sealed partial class ViewerForm : FormBase {
 
-    private readonly TaskCompletionSource<bool> Tcs = new ();
+    private readonly TaskCompletionSource<bool> ready = new ();
 
     private bool AllowDetailedView;
     private System.Drawing.Point EditorMousePosition;
@@ -100,11 +100,11 @@ internal sealed partial class ViewerForm : FormBase {
     }
 
     /// <summary>
-    /// Completes only when Tcs is set, so callers wait here until configuration is signalled.
+    /// Completes only when ready is set, so callers wait here until configuration is signalled.
     /// </summary>
     private async Task WaitUntilConfigured()
     {
-        await Tcs.Task;
+        await ready.Task;
     }
 
     internal Task PrepareAsync() => WaitUntilConfigured();
@@ -147,7 +147,7 @@ internal sealed partial class ViewerForm : FormBase {
     private void GlControl_HandleCreated(object sender, EventArgs e)
     {
         Viewport ??= new Simulation(glControl, Settings.ResultLayout);
-        Tcs.TrySetResult(true);
+        ready.TrySetResult(true);
     }
 
     /// <summary>
