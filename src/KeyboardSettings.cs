@@ -1,12 +1,12 @@
 internal sealed partial class KeyboardSettings
 {
-    private SimulationMode firstValue;
+    private SimulationMode simulationMode;
 
-    private ZoomMode secondValue;
+    private ZoomMode zoomMode;
 
-    private bool firstFlag;
+    private bool hideToolbars;
 
-    private bool secondFlag;
+    private bool handleKeys;
 
     private bool thirdFlag;
 
@@ -69,13 +69,13 @@ internal sealed partial class KeyboardSettings
         dsu = other.dsu;
     }
 
-    public SimulationMode dsf { get => firstValue; set => firstValue = value; }
+    public SimulationMode dsf { get => simulationMode; set => simulationMode = value; }
 
-    public ZoomMode dsg { get => secondValue; set => secondValue = value; }
+    public ZoomMode dsg { get => zoomMode; set => zoomMode = value; }
 
-    public bool dsh { get => firstFlag; set => firstFlag = value; }
+    public bool dsh { get => hideToolbars; set => hideToolbars = value; }
 
-    public bool dsi { get => secondFlag; set => secondFlag = value; }
+    public bool dsi { get => handleKeys; set => handleKeys = value; }
 
     public bool dsj { get => thirdFlag; set => thirdFlag = value; }
 
