@@ -250,7 +250,7 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
         // checks.
         if (group.GetFirst().IsLoaded)
         {
-            await OpenSelectedAsync(new SelectionRequest(group.GetFirst().GetKey(), (SelectionOptions)null));
+            await OpenSelectedAsync(new SelectionRequest(group.GetFirst().GetKey(), null));
             return;
         }
         capture.FileName = group.GetFirst().FileName;
@@ -381,7 +381,7 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
             context.Criteria.LevelExistsMode = CompareMode.None;
         }
         // Globs are case-sensitive on Linux, so the replay pattern is matched ignoring case.
-        string[] files = PatternHolder.Filter(Directory.GetFiles(AppState.session.Paths.ScanFolder, "*", ((ScanSettings)AppState.session.Settings).SearchOption), Strings.Get(1873298440)).ToArray();
+        string[] files = PatternHolder.Filter(Directory.GetFiles(AppState.session.Paths.ScanFolder, "*", AppState.session.Settings.SearchOption), Strings.Get(1873298440)).ToArray();
         // Load and Save take every file in the folder; only Start applies the name patterns.
         context.FilePaths = (findMismatched || findMissing) ? files.ToList() : PatternHolder.Filter(files, FilePatterns).ToList();
         ResultsList.ClearObjects();
@@ -401,7 +401,7 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
         try
         {
             // A cancelled first pass ends the scan without hashing; Finish still restores the UI.
-            await Task.Run(new Action(context.ScanFiles), context.CancelToken);
+            await Task.Run(context.ScanFiles, context.CancelToken);
         }
         catch (OperationCanceledException)
         {
@@ -417,7 +417,7 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
             try
             {
                 // Cancellation during hashing is swallowed so partial results still reach Finish.
-                await Task.Run(new Action(context.HashFiles), context.CancelToken);
+                await Task.Run(context.HashFiles, context.CancelToken);
             }
             catch (OperationCanceledException)
             {

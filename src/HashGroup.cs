@@ -76,9 +76,9 @@ internal sealed class HashGroup<T0>(SelectionOptions first, T0 second) : IEquata
     // value's ToString nests too deeply.
     RuntimeHelpers.EnsureSufficientExecutionStack();
     b.Append(Strings.Get(1873284685));
-    b.Append((object?)GetAddress());
+    b.Append(GetAddress());
     b.Append(Strings.Get(1873284675));
-    b.Append((object?)GetValue());
+    b.Append(GetValue());
     // Always true, so ToString always writes the space before the closing brace.
     return true;
   }

@@ -19,7 +19,7 @@ internal sealed class MouseWheelPanel : System.Windows.Forms.Panel
                 long value = m.WParam.ToInt64();
                 // The raw WParam is passed on. Values above int.MaxValue are dropped instead of
                 // wrapping in the int cast.
-                if (value > 2147483647L)
+                if (value > int.MaxValue)
                 {
                     return;
                 }

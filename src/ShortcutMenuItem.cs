@@ -23,7 +23,7 @@ internal sealed partial class ShortcutMenuItem : System.Windows.Forms.ToolStripM
             bool rightToLeft = this.RightToLeft == System.Windows.Forms.RightToLeft.Yes;
             System.Drawing.Color color = System.Drawing.SystemColors.MenuText;
             // Where the runtime has no such member (Mono), the item paints as a plain item.
-            if (!(ReflectionHelper.GetMember(ReflectionHelper.GetMember((object)this, Strings.Get(1873315307)), Strings.Get(1873315312)) is System.Drawing.Rectangle textRectangle))
+            if (!(ReflectionHelper.GetMember(ReflectionHelper.GetMember(this, Strings.Get(1873315307)), Strings.Get(1873315312)) is System.Drawing.Rectangle textRectangle))
             {
                 return;
             }

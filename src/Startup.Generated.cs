@@ -340,7 +340,7 @@ internal sealed partial class ReportBuilder : IDisposable
                 bool isSpecial = text == Strings.Get(1873303215);
                 TextureKind effect = (isSpecial ? TextureKind.Texture : TextureKind.Picture);
                 int mass = 500;
-                LayerKind surface = (LayerKind)(isSpecial ? 1 : 0);
+                LayerKind surface = isSpecial ? LayerKind.Ground : LayerKind.Unclipped;
                 TileAnchor tex = TileAnchor.TopLeft;
                 ColorKey accStats = new ColorKey(text, effect, surface, mass);
                 if (Records.TryGetValue(text, out var value))
@@ -394,7 +394,7 @@ internal sealed partial class ReportBuilder : IDisposable
         {
             if (fileStream != null)
             {
-                ((IDisposable)fileStream).Dispose();
+                fileStream.Dispose();
             }
         }
     }

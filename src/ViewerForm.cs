@@ -129,7 +129,7 @@ internal sealed partial class ViewerForm : FormBase {
         hintLabel.Text = level == null ? Strings.Get(1873307157) : string.Empty;
         Viewport.Load(level ?? new Entry(), groups);
         selectionListBox.Items.Clear();
-        selectionListBox.Items.AddRange(Viewport.GetModels().Select(model => (object)model.Name).ToArray());
+        selectionListBox.Items.AddRange(Viewport.GetModels().Select(model => model.Name).ToArray());
         resultsListView.SetObjects(Viewport.GetModels());
         selectionListBox.SelectedIndex = 0;
         RefreshView(false);
