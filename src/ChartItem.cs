@@ -4,7 +4,7 @@ internal sealed partial class ChartItem : IItemView
 
     internal MatchKind Mode;
 
-    private Bounds currentBounds;
+    private Bounds position;
 
     internal readonly LayerMode Kind;
 
@@ -28,9 +28,9 @@ internal sealed partial class ChartItem : IItemView
         Kind = other.Kind;
     }
 
-    internal void SetPosition(Bounds bounds) => currentBounds = bounds;
+    internal void SetPosition(Bounds bounds) => position = bounds;
 
-    internal Bounds GetPosition() => currentBounds;
+    internal Bounds GetPosition() => position;
 
     /// <summary>
     /// Objects are drawn in the order of their kind.

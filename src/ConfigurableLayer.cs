@@ -38,7 +38,7 @@ internal sealed class ConfigurableLayer : ISeriesBase, IInputHandler, IReadiness
     {
         if (!enabled)
             return;
-        Level.Objects.Add(new ChartItem(binding, mode, MatchKind.Exact, width));
+        Level.Objects.Add(new ChartItem(mousePoint, mode, MatchKind.Exact, width));
         context.OnLevelEdited();
     }
 }

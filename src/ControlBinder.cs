@@ -11,7 +11,7 @@ internal sealed class ControlBinder
 
     private System.Windows.Forms.FormWindowState windowState;
 
-    private bool isActive;
+    private bool isFullScreen;
 
     public ControlBinder(System.Windows.Forms.Form form, System.EventHandler handler, System.Collections.Generic.List<System.Windows.Forms.Control> controls)
     {
@@ -29,8 +29,8 @@ internal sealed class ControlBinder
     /// </summary>
     public void ToggleFullScreen()
     {
-        isActive = !isActive;
-        if (isActive)
+        isFullScreen = !isFullScreen;
+        if (isFullScreen)
         {
             windowState = form.WindowState;
             form.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;

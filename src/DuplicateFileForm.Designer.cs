@@ -233,7 +233,7 @@ internal sealed partial class DuplicateFileForm
             ListViewSetup.ApplyToolTipStyle(ResultsList.CellToolTip);
         }
         AppState.session.Settings.AddListener(this);
-        LoadLayout();
+        ConfigureColumns();
     }
 
     private void InitializeComponent()
@@ -345,7 +345,7 @@ internal sealed partial class DuplicateFileForm
     /// <summary>
     /// The list's columns: one per property of a row.
     /// </summary>
-    private void LoadLayout() => ListViewSetup.Configure<DuplicateItem>(ResultsList, true);
+    private void ConfigureColumns() => ListViewSetup.Configure<DuplicateItem>(ResultsList, true);
 
     protected override System.Drawing.Size DefaultSize
     {

@@ -21,7 +21,7 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
 
         public static Func<string, DuplicateItem> ToCacheItem;
 
-        public static Func<string, long> ParseLong;
+        public static Func<string, long> FileLength;
 
         public static Func<IGrouping<long, string>, bool> LongGroupPredicate;
 
@@ -37,7 +37,7 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
 
         public static Func<DuplicateItem, double> SizeSelector;
 
-        public static Func<DuplicateItem, double> ScoreSelector;
+        public static Func<DuplicateItem, double> TimeSelector;
 
         public static Func<HashGroup<FileInfoItem>, FileInfoItem> FirstEntry;
 
@@ -147,7 +147,7 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
             {
                 CancelToken.ThrowIfCancellationRequested();
                 HashSet<string> repeated = new HashSet<string>(group.Select(item => item.Path)
-                    .GroupBy(LinqDelegateCache.ParseLong ??= path => new FileInfo(path).Length)
+                    .GroupBy(LinqDelegateCache.FileLength ??= path => new FileInfo(path).Length)
                     .Where(LinqDelegateCache.LongGroupPredicate ??= sameLength => sameLength.Count() > 1)
                     .SelectMany(LinqDelegateCache.LongGroupValues ??= sameLength => sameLength)
                     .GroupBy(HashOf)
@@ -173,7 +173,7 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
         /// </summary>
         public void Finish()
         {
-            Owner.ResultsList.SetObjects(Duplicates.OrderBy(LinqDelegateCache.SizeSelector ??= item => item.Size).ThenBy(LinqDelegateCache.ScoreSelector ??= item => item.Group.GetValue().MaxDuration));
+            Owner.ResultsList.SetObjects(Duplicates.OrderBy(LinqDelegateCache.SizeSelector ??= item => item.Size).ThenBy(LinqDelegateCache.TimeSelector ??= item => item.Group.GetValue().MaxDuration));
             ClickedButton.Text = OriginalButtonText;
             Owner.RemoveFolderButton.Enabled = true;
             Owner.AddFolderButton.Enabled = true;
@@ -250,7 +250,7 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
         // checks.
         if (group.GetFirst().IsLoaded)
         {
-            await OpenSelectedAsync(new SelectionRequest(group.GetFirst().GetKey(), null));
+            await OpenSelectedAsync(new SelectionRequest(group.GetFirst().GetInternalLevel(), null));
             return;
         }
         capture.FileName = group.GetFirst().FileName;

@@ -178,7 +178,7 @@ internal sealed partial class FileInfoItem
     /// The internal level, from the list of internal levels; null when that list lacks it, as a
     /// missing level file reads.
     /// </summary>
-    internal Entry GetKey() => AppState.entries.ElementAtOrDefault(levelNumber - 1);
+    internal Entry GetInternalLevel() => AppState.entries.ElementAtOrDefault(levelNumber - 1);
 
     internal bool Exists() => IsSpecial || System.IO.File.Exists(FoundPath);
 

@@ -27,7 +27,7 @@ internal sealed class GeometryOperations : ISeriesBase, IInputHandler, IReadines
         if (region != null)
             Commit();
         else
-            (region, _) = NearestVertex(binding);
+            (region, _) = NearestVertex(mousePoint);
     }
 
     public override void Commit()

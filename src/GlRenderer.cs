@@ -20,7 +20,7 @@ internal sealed partial class GlRenderer : IDisposable
 
 	private RenderBuffer renderBuffer;
 
-	internal Entry Canvas = new Entry();
+	internal Entry Level = new Entry();
 
 	private ViewController view;
 
@@ -63,7 +63,7 @@ internal sealed partial class GlRenderer : IDisposable
 
 	internal void Apply(RenderSettings settings) => renderSettings = settings;
 
-	internal void Apply(Entry entry) => Canvas = entry;
+	internal void Apply(Entry entry) => Level = entry;
 
 	internal void Apply(ReportBuilder graphics) => pictures = graphics;
 
@@ -78,8 +78,8 @@ internal sealed partial class GlRenderer : IDisposable
 		var holder = new RenderItemHolder { Shape = shape };
 		RenderDelegateCache.IsVisible ??= region => region.Parts.Count > 2;
 		RenderDelegateCache.MapWithIndex ??= (item, index) => (item, index);
-		triangleCount = Canvas.Polygons.Where(RenderDelegateCache.IsVisible).Sum(region => region.Parts.Count - 2)
-			+ Canvas.Objects.Select(RenderDelegateCache.MapWithIndex).Count(pair => !holder.Shape.HighlightedIds.Contains(pair.Item2)) * 2
+		triangleCount = Level.Polygons.Where(RenderDelegateCache.IsVisible).Sum(region => region.Parts.Count - 2)
+			+ Level.Objects.Select(RenderDelegateCache.MapWithIndex).Count(pair => !holder.Shape.HighlightedIds.Contains(pair.Item2)) * 2
 			+ (riders?.Count() ?? 0) * 2;
 	}
 

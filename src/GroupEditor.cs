@@ -32,12 +32,12 @@ internal sealed class GroupEditor : ISeriesBase, IInputHandler, IReadiness
             Commit();
             return;
         }
-        var (region, index) = NearestVertex(binding);
+        var (region, index) = NearestVertex(mousePoint);
         if (region == null)
             return;
         currentRegion = region;
         anchorBounds = region.Parts[index];
-        HandleElement(binding);
+        HandleElement(mousePoint);
     }
 
     public override void HandleElement(Bounds bounds)

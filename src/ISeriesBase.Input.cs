@@ -3,7 +3,7 @@ using System.Linq;
 
 /// <summary>
 /// The editing tools' shared input members: the right button and Escape drop unfinished work,
-/// Enter commits it, and the mouse's level point is kept in binding. A tool that keeps no state
+/// Enter commits it, and the mouse's level point is kept in mousePoint. A tool that keeps no state
 /// of its own does nothing on Activate, Commit and Cancel; a reset or a switch drops its work.
 /// </summary>
 internal abstract partial class ISeriesBase
@@ -22,7 +22,7 @@ internal abstract partial class ISeriesBase
       Cancel();
   }
 
-  public virtual void HandleElement(Bounds bounds) => binding = bounds;
+  public virtual void HandleElement(Bounds bounds) => mousePoint = bounds;
 
   public virtual void Reset() => Cancel();
 

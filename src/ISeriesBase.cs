@@ -6,7 +6,7 @@ internal abstract partial class ISeriesBase : IReadiness
   /// <summary>
   /// Starts as the zero vector until a derived type assigns it.
   /// </summary>
-  protected Bounds binding = default;
+  protected Bounds mousePoint = default;
 
   private readonly Control viewport;
 

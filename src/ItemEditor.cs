@@ -29,8 +29,8 @@ internal sealed class ItemEditor : ISeriesBase, IInputHandler, IReadiness
             Commit();
             return;
         }
-        (currentRegion, _) = NearestVertex(binding);
-        anchorBounds = binding;
+        (currentRegion, _) = NearestVertex(mousePoint);
+        anchorBounds = mousePoint;
     }
 
     public override void HandleKey(KeyEventArgs e)
@@ -51,7 +51,7 @@ internal sealed class ItemEditor : ISeriesBase, IInputHandler, IReadiness
     {
         if (currentRegion != null)
         {
-            Bounds offset = binding - anchorBounds.Value;
+            Bounds offset = mousePoint - anchorBounds.Value;
             for (int i = 0; i < currentRegion.Parts.Count; i++)
                 currentRegion.Parts[i] += offset;
             context.OnLevelEdited();

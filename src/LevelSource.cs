@@ -16,7 +16,7 @@ internal sealed class LevelSource : ISeriesBase, IInputHandler, IReadiness
     {
         base.HandleMouse(e);
         if (e.Button == MouseButtons.Left)
-            view = new LevelView { Anchor = binding };
+            view = new LevelView { Anchor = mousePoint };
     }
 
     public override void HandleElement(Bounds bounds)

@@ -4,10 +4,10 @@ internal sealed partial class ListEditorForm : FormBase {
 
     private System.ComponentModel.IContainer? components;
     internal Label PromptLabel;
-    internal TextBox valueBox;
+    internal TextBox findBox;
     internal Button OkButton;
     internal Label NameLabel;
-    internal TextBox nameBox;
+    internal TextBox replacementBox;
     internal Label HintLabel;
     internal Label CountLabel;
 
@@ -24,14 +24,14 @@ internal sealed partial class ListEditorForm : FormBase {
     }
 
     /// <summary>
-    /// Replaces the text of valueBox with that of nameBox in the file name of each row; each row
+    /// Replaces the text of findBox with that of replacementBox in the file name of each row; each row
     /// follows its file, and the manager lists its rows again. A failed rename is reported, and
     /// the files renamed before it stay renamed.
     /// </summary>
     private void OkButtonClick(object sender, EventArgs e) {
         try {
             foreach(DuplicateItem item in items) {
-                string name = item.Name.Replace(valueBox.Text, nameBox.Text);
+                string name = item.Name.Replace(findBox.Text, replacementBox.Text);
                 if(name != item.Name) {
                     item.MoveTo(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(item.Path), name));
                 }

@@ -9,7 +9,7 @@ internal sealed partial class MainForm
 
     internal PlaybackController Player => playbackController;
 
-    internal Entry CurrentLevel => selectionRequest.GetHash();
+    internal Entry CurrentLevel => selectionRequest.GetEntry();
 
     /// <summary>
     /// The open file's options; null for a level that was never saved.

@@ -414,7 +414,7 @@ internal sealed partial class MainForm : FormBase, IMessageFilter
         selectionRequest = request ??= CreateDefaultRequest();
         levelChanged = false;
         if (request.Items is not null)
-            RememberOpenedFile(new HashGroup<Entry>(request.Items, request.GetHash()));
+            RememberOpenedFile(new HashGroup<Entry>(request.Items, request.GetEntry()));
         // The player must be reset before a new view controller is built around CurrentLevel.
         await Player.ResetAsync();
 

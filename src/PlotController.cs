@@ -37,7 +37,7 @@ internal sealed class PlotController : ISeriesBase, IInputHandler, IReadiness
         for (int i = 0; i < pointCount; i++)
         {
             double angle = 2d * System.Math.PI * i / pointCount;
-            corners.Add(binding + new Bounds(System.Math.Cos(angle) * spacing * scale, System.Math.Sin(angle) * spacing * scale));
+            corners.Add(mousePoint + new Bounds(System.Math.Cos(angle) * spacing * scale, System.Math.Sin(angle) * spacing * scale));
         }
         regions.Add(new Region(corners));
         isActive = true;

@@ -6,7 +6,7 @@ internal sealed partial class RenderSettings
 
     private double doubleSetting1 = 1.0;
 
-    private string textSetting;
+    private string graphicsPath;
 
     private float floatSetting = 2f;
 
@@ -197,7 +197,7 @@ internal sealed partial class RenderSettings
 
     public double Option2 { get => doubleSetting1; set => doubleSetting1 = value; }
 
-    public string Option3 { get => textSetting; set => textSetting = value; }
+    public string Option3 { get => graphicsPath; set => graphicsPath = value; }
 
     public float Option4 { get => floatSetting; set => floatSetting = value; }
 

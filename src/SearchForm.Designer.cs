@@ -34,7 +34,7 @@ internal sealed partial class SearchForm
         ResultsList.ItemActivate += OpenSelectedClick;
         resultsMenu.Items.AddRange(new ToolStripItem[] { resultsMenuItem1, resultsMenuItem2 });
         resultsMenuItem1.Click += OpenSelectedClick;
-        resultsMenuItem2.Click += (sender, e) => ShowDetails(pictureFormManager.GetOrCreate());
+        resultsMenuItem2.Click += (sender, e) => ShowReplays(viewerHolder.GetOrCreate());
         SearchButton.Click += SearchButtonClick;
         listsLayout.Controls.AddRange(new Control[] { fileListLabel, fileListView, folderListLabel, folderListView });
         SearchTab.Controls.AddRange(new Control[] { ResultsList, listsLayout, SearchButton });

@@ -9,7 +9,7 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
     /// </summary>
     private CancellationTokenSource? cts;
 
-    private readonly FormHolder<ViewerForm> pictureFormManager = new();
+    private readonly FormHolder<ViewerForm> viewerHolder = new();
     /// <summary>
     /// Replaced with a fresh dictionary at the start of each search so results from an earlier run
     /// never carry over.
@@ -223,11 +223,11 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
     }
 
     /// <summary>
-    /// Reads the replays' headers: the level files that have replays go into levelNames, and each
+    /// Reads the replays' headers: the level files that have replays go into levelsWithReplays, and each
     /// one's replays into episodeChanges, both keyed by the lower-case file name. Unreadable
     /// replays are skipped.
     /// </summary>
-    private void ScanFiles(string[] replays, IProgress<(int, string)> progress, List<string> levelNames, CancellationToken token, List<HashGroup<Entry>> eps) {
+    private void ScanFiles(string[] replays, IProgress<(int, string)> progress, List<string> levelsWithReplays, CancellationToken token, List<HashGroup<Entry>> eps) {
         for(int i = 0; i < replays.Length; i++) {
             token.ThrowIfCancellationRequested();
             progress.Report((i + 1, Path.GetFileName(replays[i])));
@@ -240,7 +240,7 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
             string level = replay.FileName.ToLowerInvariant();
             if(!episodeChanges.TryGetValue(level, out var group)) {
                 episodeChanges[level] = group = new();
-                levelNames.Add(level);
+                levelsWithReplays.Add(level);
             }
             group.Add(HashGroup<FileInfoItem>.Create(replays[i], replay));
         }
@@ -250,12 +250,12 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
     /// Reads each level and keeps those that meet the criteria in hitStore. Levels that cannot be
     /// read are skipped.
     /// </summary>
-    private void FindMatches(List<string> levels, List<string> levelNames, IProgress<(int, string)> progress, CancellationToken token, SearchCriteria criteria) {
+    private void FindMatches(List<string> levels, List<string> levelsWithReplays, IProgress<(int, string)> progress, CancellationToken token, SearchCriteria criteria) {
         for(int i = 0; i < levels.Count; i++) {
             token.ThrowIfCancellationRequested();
             progress.Report((i + 1, Path.GetFileName(levels[i])));
             try {
-                if(criteria.Matches(levels[i], Entry.Load(levels[i]), levelNames.Contains(Path.GetFileName(levels[i]).ToLowerInvariant()))) {
+                if(criteria.Matches(levels[i], Entry.Load(levels[i]), levelsWithReplays.Contains(Path.GetFileName(levels[i]).ToLowerInvariant()))) {
                     hitStore.Add(new SearchHit { FilePath = levels[i] });
                 }
             } catch(Exception e) when(e is IOException || e is InvalidDataException || e is UnauthorizedAccessException) {
@@ -280,7 +280,7 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
     /// <summary>
     /// The replays of a level file that the last search found; null when it found none.
     /// </summary>
-    private List<HashGroup<FileInfoItem>> ResolveFile(string file) => episodeChanges.TryGetValue(Path.GetFileName(file).ToLowerInvariant(), out var groups) ? groups : null;
+    private List<HashGroup<FileInfoItem>> ReplaysOf(string file) => episodeChanges.TryGetValue(Path.GetFileName(file).ToLowerInvariant(), out var groups) ? groups : null;
 
     protected override void Dispose(bool disposing) {
         if(disposing && components != null) {
@@ -429,13 +429,13 @@ internal sealed partial class SearchForm : FormBase, IMessageSink {
     /// <summary>
     /// Shows the window before awaiting its initialization, so the window appears while it loads.
     /// </summary>
-    private async void ShowDetails(ViewerForm resultForm) {
+    private async void ShowReplays(ViewerForm resultForm) {
         if(!HasSelection()) {
             return;
         }
 
         // A level without replays has none to show.
-        var groups = ResolveFile(TypedResults.SelectedObject.GetFile());
+        var groups = ReplaysOf(TypedResults.SelectedObject.GetFile());
         if(groups == null) {
             return;
         }

@@ -15,5 +15,5 @@ internal sealed record SelectionRequest
 
     internal SelectionOptions Items => options;
 
-    internal Entry GetHash() => entry;
+    internal Entry GetEntry() => entry;
 }

@@ -30,8 +30,8 @@ internal sealed class SeriesControl : ISeriesBase, IInputHandler, IReadiness
             Commit();
             return;
         }
-        (region, _) = NearestVertex(binding);
-        bounds = binding;
+        (region, _) = NearestVertex(mousePoint);
+        bounds = mousePoint;
         scale = 1d;
     }
 

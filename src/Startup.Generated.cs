@@ -342,10 +342,10 @@ internal sealed partial class ReportBuilder : IDisposable
                 int mass = 500;
                 LayerKind surface = isSpecial ? LayerKind.Ground : LayerKind.Unclipped;
                 TileAnchor tex = TileAnchor.TopLeft;
-                ColorKey accStats = new ColorKey(text, effect, surface, mass);
+                ColorKey key = new ColorKey(text, effect, surface, mass);
                 if (Records.TryGetValue(text, out var value))
                 {
-                    accStats = value.Key();
+                    key = value.Key();
                     // Names in ExcludedNames take their stats from the record but keep the
                     // top-left anchor.
                     if (!ExcludedNames.Contains(value.Name()))
@@ -362,7 +362,7 @@ internal sealed partial class ReportBuilder : IDisposable
                 // Textures keep every pixel. Other images make one colour transparent: the corner
                 // pixel that the anchor names, pure black for Palette0, or nothing for
                 // NotTransparent. Any other anchor value falls to the top-left pixel.
-                if (accStats.Kind != TextureKind.Texture)
+                if (key.Kind != TextureKind.Texture)
                 {
                     switch (tex)
                     {
@@ -387,7 +387,7 @@ internal sealed partial class ReportBuilder : IDisposable
                 }
                 // Images are keyed by the stat key, not the file name. If two images share a key,
                 // the later one replaces the earlier in the dictionary.
-                Images[accStats.Name] = new ImageCacheKey(accStats, image);
+                Images[key.Name] = new ImageCacheKey(key, image);
             }
         }
         finally

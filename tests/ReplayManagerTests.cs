@@ -219,8 +219,8 @@ public sealed class ReplayManagerTests : IDisposable
             {
                 var editor = (ListEditorForm)shown;
                 count = editor.CountLabel.Text;
-                editor.valueBox.Text = Strings.Get(1873298440).Substring(0, 4);
-                editor.nameBox.Text = "x";
+                editor.findBox.Text = Strings.Get(1873298440).Substring(0, 4);
+                editor.replacementBox.Text = "x";
                 editor.OkButton.PerformClick();
             });
             form.ResultsContextMenu.Items[2].PerformClick();
