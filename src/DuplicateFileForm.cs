@@ -248,13 +248,13 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
         HashGroup<FileInfoItem> group = GetSelectedGroup();
         // A group whose first entry is already loaded opens directly by key, skipping the file
         // checks.
-        if (group.GetFirst().IsLoaded)
+        if (group.GetValue().IsSpecial)
         {
-            await OpenSelectedAsync(new SelectionRequest(group.GetFirst().GetInternalLevel(), null));
+            await OpenSelectedAsync(new SelectionRequest(group.GetValue().GetInternalLevel(), null));
             return;
         }
-        capture.FileName = group.GetFirst().FileName;
-        if (!group.GetFirst().Exists())
+        capture.FileName = group.GetValue().FileName;
+        if (!group.GetValue().Exists())
         {
             ListViewSetup.ShowMessage(Strings.Get(1873307554), Strings.Get(1873283907), MessageBoxIcon.Error);
             return;
@@ -446,7 +446,7 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
             return;
         }
         // Only the first group's first file is checked for existence.
-        if (!groups[0].GetFirst().Exists())
+        if (!groups[0].GetValue().Exists())
         {
             ListViewSetup.ShowMessage(Strings.Get(1873307157), Strings.Get(1873283907), MessageBoxIcon.Error);
             return;

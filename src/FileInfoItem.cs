@@ -170,11 +170,6 @@ internal sealed partial class FileInfoItem
     internal static FileInfoItem FromFile(string path) => new FileInfoItem(path);
 
     /// <summary>
-    /// An internal level needs no level file.
-    /// </summary>
-    internal bool IsLoaded => IsSpecial;
-
-    /// <summary>
     /// The internal level, from the list of internal levels; null when that list lacks it, as a
     /// missing level file reads.
     /// </summary>

@@ -35,8 +35,6 @@ internal sealed class HashGroup<T0>(SelectionOptions first, T0 second) : IEquata
     return _value;
   }
 
-  public T0 GetFirst() => GetValue();
-
   public void SetValue(T0 value)
   {
     _value = value;

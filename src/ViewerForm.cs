@@ -125,7 +125,7 @@ internal sealed partial class ViewerForm : FormBase {
     {
         await Viewport.StopAsync();
         FileInfoItem first = groups[0].GetValue();
-        Entry level = first.IsLoaded ? first.GetInternalLevel() : first.Exists() ? Entry.Load(first.FoundPath) : null;
+        Entry level = first.IsSpecial ? first.GetInternalLevel() : first.Exists() ? Entry.Load(first.FoundPath) : null;
         hintLabel.Text = level == null ? Strings.Get(1873307157) : string.Empty;
         Viewport.Load(level ?? new Entry(), groups);
         selectionListBox.Items.Clear();
