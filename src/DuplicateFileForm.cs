@@ -60,7 +60,7 @@ internal sealed partial class DuplicateFileForm : FormBase, IMessageSink
     {
         public string FileName;
 
-        public bool Matches(string path) => string.Equals(Path.GetFileName(path), FileName, StringComparison.OrdinalIgnoreCase);
+        public bool Matches(string path) => Formatter.SameName(Path.GetFileName(path), FileName);
     }
 
     private sealed partial class ScanContext
